@@ -1,0 +1,57 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.WebControls;
+using Fenvimex.Clases;
+
+namespace Delta_editoresWeb.GridColumns
+{
+    public class ColumnaBarraProgreso: TemplateField
+    {
+        public string DataField { get; set; }
+
+        public ColumnaBarraProgreso()
+        {
+          ItemTemplate = new ItemBarraProgresoTemplate(this);
+        }
+
+    }
+
+    public class ItemBarraProgresoTemplate : ITemplate
+    {
+        protected ColumnaBarraProgreso datos;
+        string nombre = "";
+        public ItemBarraProgresoTemplate(ColumnaBarraProgreso padre)
+        {
+            datos = padre;
+        }
+
+
+        public void InstantiateIn(Control container)
+        {
+            LiteralControl ltlinkFinal = new LiteralControl();
+            ltlinkFinal.DataBinding += new EventHandler(linkFinal_DataBinding);
+            container.Controls.Add(ltlinkFinal);
+        }
+
+        private void linkFinal_DataBinding(object sender, System.EventArgs e)
+        {
+            LiteralControl ltlinkFinal = (LiteralControl)sender;
+            IDataItemContainer container = (IDataItemContainer)ltlinkFinal.NamingContainer;
+            
+                ltlinkFinal.Page.Header.Controls.Add(Utilerias.CrearLinkCSS(ltlinkFinal.Page, GetType(), "Delta_editoresWeb.Plugins.css.gral.css"));
+
+                object Porciento = DataBinder.Eval(container.DataItem, datos.DataField);
+                nombre = datos.DataField + "_" + container.DataItemIndex;
+                ltlinkFinal.Text = "<div id='progressBar_" + nombre + "' class='default'><div></div></div>";
+
+                Utilerias.ExecScript(ltlinkFinal.Page, "progress(" + Porciento.ToString() + ", $('#progressBar_" + nombre + "'));", "fijar_valor_" + System.DateTime.Now.Ticks, true);            
+
+        }
+
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace Fenvimex.Clases
+{
+	class DefaultTipo<T>
+	{
+		public object ObtenerValorDefault()
+		{
+			return default(T);
+		}
+	}
+
+}

@@ -1,0 +1,9 @@
+namespace SitioRenlaTec.Ejemplos
+{
+    public partial class GridPersonalizado
+    {
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
+
+        protected global::Delta_webControl.DynamicData.Delta_grid dlPersonas;
+    }
+}

@@ -1,0 +1,11 @@
+namespace SitioRenlaTec
+{
+	public partial class PlantillaEditor
+	{
+		protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+		protected global::System.Web.UI.WebControls.ContentPlaceHolder head;
+		protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+		protected global::System.Web.UI.WebControls.ContentPlaceHolder contenidoMasOpciones;
+		protected global::System.Web.UI.WebControls.ContentPlaceHolder ContentPlaceHolder1;
+	}
+}

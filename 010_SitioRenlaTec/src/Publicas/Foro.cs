@@ -1,0 +1,23 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+
+
+namespace SitioRenlaTec.Publicas
+{
+   /// <summary>
+   /// Page with no logic of its own; its content comes from markup.
+   /// </summary>
+   public class Foro : System.Web.UI.Page
+
+   {
+      protected void Page_Load(object sender, EventArgs e)
+      {
+
+      }
+   }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using Delta_entidad;
+using Fenvimex.DynamicData;
+using Delta_entidad.Base;
+using Fenvimex.Excepciones;
+using SitioRenlaTec.Entidades;
+using Newtonsoft.Json;
+using Fenvimex.Estaticos;
+using Fenvimex.Estaticos.Enumerados;
+
+namespace SitioRenlaTec.Publicas
+{
+    public partial class PaginaDeltaGrid   : System.Web.UI.Page
+    {
+        /// <summary>
+        /// All grid behaviour on this page comes from markup and entity attributes; no server-side
+        /// setup runs here.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+         
+        }
+     }
+}
