@@ -8,7 +8,7 @@ using Delta_entidad.Atributos;
 using Delta_entidad.EntidadesControl;
 using Fenvimex.Clases;
 using Fenvimex.Estaticos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 
 namespace Delta_webrender
 {

@@ -12,7 +12,6 @@ using System.Data.Common;
 using System.Reflection;
 using Delta_entidad.Atributos;
 using Delta_entidad.Base;
-using Fenvimex.Clases.Sistema;
 using Delta_entidad.EntidadesControl;
 using TIPO_QUERY = Fenvimex.Estaticos.Enumerados.TIPO_QUERY;
 
@@ -434,10 +433,10 @@ namespace Delta_bussines.Base
        #region Metodos Comunes
 
         /// <summary>
-        /// The type argument T is not used by this method. The optional primary object shares its
-        /// connection and transaction, and this instance then leaves both open.
+        /// The optional primary object shares its connection and transaction, and this instance
+        /// then leaves both open.
         /// </summary>
-        public void Insertar<T>(TENTIDAD Datos, object perPrimaria = null) where T : ITipo, new()
+        public void Insertar(TENTIDAD Datos, object perPrimaria = null)
         {
             
             try{

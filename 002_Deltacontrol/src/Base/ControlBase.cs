@@ -29,7 +29,7 @@ namespace Delta_control.Base
                 Cat_tipo_gral infoTipoGral = persistencia.ConfigCamposUsers;
                 if (infoTipoGral != null)
                 {
-                    infoUser = infoTipoGral.campos.ToList();
+                    infoUser = infoTipoGral.campos.ToList<Object>();
                 }
                 return infoUser;
             }
@@ -253,6 +253,71 @@ namespace Delta_control.Base
                 resInfo = null;
             }
             return resInfo;
+        }
+
+        /// <summary>
+        /// Pasa el listado actual a una vista de datos para el grid: una columna por propiedad de la entidad y por campo dinámico, y una
+        /// fila por elemento en el mismo orden. En tablas generales el listado es ListaDinamica (si aún no se carga, se obtiene del Dato
+        /// con los parametros). Con aplicarFiltro aplica en memoria el mismo filtro que EjecutarComando y quita también del listado los
+        /// elementos que no lo cumplen, para que el índice de cada fila del grid siga siendo su posición en el listado.
+        /// </summary>
+        public DataView ListaATabla(bool aplicarFiltro = false, TipoBase datosFiltro = null, List<Cat_campo_tecnico> infoConfig = null, Dictionary<string, object> parametros = null)
+        {
+            System.Collections.IList lista = typeof(D) == typeof(TablasGral) ? (System.Collections.IList)(ListaDinamica ?? (ListaDinamica = ObtenerListadoTablaXML(parametros))) : Lista;
+            DataTable tabla = new DataTable();
+            foreach (TipoBase item in lista)
+            {
+                foreach (System.Reflection.PropertyInfo pi in item.GetType().GetProperties())
+                {
+                    Type tipoCol = Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType;
+                    if (pi.CanRead && pi.GetIndexParameters().Length == 0 && !tabla.Columns.Contains(pi.Name))
+                        tabla.Columns.Add(pi.Name, tipoCol.IsValueType || tipoCol == typeof(string) ? tipoCol : typeof(object));
+                }
+                foreach (KeyValuePair<string, object> campo in item.VarDinamicas)
+                {
+                    Cat_campo_tecnico info;
+                    Type tipoCol = item.VarInfoCampo.TryGetValue(campo.Key, out info) && info != null && info.tipo != null && !string.IsNullOrWhiteSpace(info.tipo.tipo_codigo) ? Type.GetType(info.tipo.tipo_codigo) : null;
+                    if (!tabla.Columns.Contains(campo.Key))
+                        tabla.Columns.Add(campo.Key, tipoCol ?? (campo.Value != null ? campo.Value.GetType() : typeof(string)));
+                }
+            }
+            foreach (TipoBase item in lista)
+            {
+                DataRow fila = tabla.NewRow();
+                foreach (DataColumn col in tabla.Columns)
+                    fila[col] = item.ObtenerValor(col.ColumnName, null) ?? DBNull.Value;
+                tabla.Rows.Add(fila);
+            }
+
+            //Mismo filtro que EjecutarComando, solo sobre las columnas que existen en la tabla
+            string filtro = null;
+            if (aplicarFiltro && datosFiltro != null && infoConfig != null)
+            {
+                foreach (Cat_campo_tecnico infoCampo in infoConfig)
+                {
+                    Object valor = datosFiltro.ObtenerValor(infoCampo.nombre, null);
+                    if (valor != null && !string.IsNullOrWhiteSpace(valor.ToString()) && tabla.Columns.Contains(infoCampo.nombre))
+                    {
+                        string strCaracter = tabla.Columns[infoCampo.nombre].DataType == typeof(string) || tabla.Columns[infoCampo.nombre].DataType == typeof(DateTime) ? "'" : "";
+                        string strCaracterLike = infoCampo.filtro.operacion.ToUpper() == "LIKE" ? "%" : "";
+                        string condicion = string.Format("{0} {1} {2}{3}{4}{3}{2}", infoCampo.nombre, infoCampo.filtro.operacion, strCaracter, strCaracterLike, valor.ToString().Replace("'", "''"));
+                        filtro = filtro == null ? condicion : filtro + " or " + condicion;
+                    }
+                }
+            }
+            if (!string.IsNullOrWhiteSpace(filtro))
+            {
+                HashSet<DataRow> quedan = new HashSet<DataRow>(tabla.Select(filtro));
+                for (int i = tabla.Rows.Count - 1; i >= 0; i--)
+                {
+                    if (!quedan.Contains(tabla.Rows[i]))
+                    {
+                        tabla.Rows.RemoveAt(i);
+                        lista.RemoveAt(i);
+                    }
+                }
+            }
+            return tabla.DefaultView;
         }
 
         /// <summary>

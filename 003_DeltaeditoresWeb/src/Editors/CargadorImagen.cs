@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Fenvimex.Clases;
-using Fenvimex.Entidades;
 using System.ComponentModel;
 
 namespace Delta_editoresWeb.Editors

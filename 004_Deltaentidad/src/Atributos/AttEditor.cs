@@ -31,5 +31,14 @@ namespace Delta_entidad.Atributos
             editor.grid_formato = FormatoGrid;
             editor.valores_propiedades = ValoresControl;
         }
+
+        /// <summary>
+        /// Only the control's property values (valores_propiedades format), e.g.
+        /// "TextMode|1,Rows|5,*maxlength|1000"; the rest comes from AttPropiedad.
+        /// </summary>
+        public AttEditor(string MascaraEditText)
+            : this(null, null, null, null, null, null, MascaraEditText)
+        {
+        }
     }
 }

@@ -1,7 +1,7 @@
 #region using
 using System;
 using Delta_entidad.EntidadesControl;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Fenvimex;using Fenvimex.Clases;
 #endregion
 namespace Delta_entidad.Atributos

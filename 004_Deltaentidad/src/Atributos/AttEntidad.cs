@@ -1,5 +1,5 @@
 using System;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 
 namespace Delta_entidad.Atributos
 {
@@ -102,5 +102,40 @@ namespace Delta_entidad.Atributos
             this.manejarDataUsers = ManejarDatosDinamicos;
             this.usarUpdatePanelEdicion = UpdatePanelEnEdicion;
         }
+
+        /// <summary>
+        /// Named-argument form (Clave:, EsEntidadControl:, Operaciones:), without user fields.
+        /// </summary>
+        public AttEntidad(string Tabla, string Clave, Boolean EsEntidadControl, TIPO_OPERACION_GRID[] Operaciones)
+            : this(Tabla, Clave, false, 0, true, true, Operaciones)
+        {
+            this.esEntidadControl = EsEntidadControl;
+        }
+
+        /// <summary>
+        /// Named-property form (Ruta = ..., LlavePrimaria = ...), with the same defaults as the
+        /// constructor above.
+        /// </summary>
+        public AttEntidad()
+            : this(null, null, false)
+        {
+        }
+
+        /// <summary>
+        /// Marks a catalogue of the grid itself; the entity's own constructor sets
+        /// TipoBase.EsEntidadControl as well.
+        /// </summary>
+        public Boolean esEntidadControl { get; set; }
+
+        #region Propiedades con nombre
+        public string Ruta { get { return TablaBase; } set { TablaBase = value; } }
+        public string LlavePrimaria { get { return keys; } set { keys = value; } }
+        public int RegistrosPagina { get { return registros; } set { registros = value; } }
+        public Boolean CacheResultados { get { return guardarListaEnCache; } set { guardarListaEnCache = value; } }
+        public TIPO_OPERACION_GRID[] TipoOperacion { get { return operaciones; } set { operaciones = value; } }
+        // Sin equivalente en la configuración: se guardan tal cual.
+        public Boolean SesionPaginador { get; set; }
+        public Boolean EsGenerica { get; set; }
+        #endregion
     }
 }

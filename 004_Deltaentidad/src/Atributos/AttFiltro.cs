@@ -1,5 +1,5 @@
 using System;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 
 namespace Delta_entidad.Atributos
 {

@@ -1,5 +1,5 @@
 using System;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Delta_entidad.EntidadesControl;
 using Delta_entidad.Base;
 using Fenvimex; using Fenvimex.Clases;
@@ -109,6 +109,52 @@ namespace Delta_entidad.Atributos
             set { datos_campo.comentario = value; }
         }
 
+        #region Propiedades con nombre (forma Etiqueta = ..., Orden = ...)
+        public string Etiqueta { get { return titulo; } set { titulo = value; } }
+        public bool Requerida { get { return requerido; } set { requerido = value; } }
+        public bool EsVisible { get { return incluirGrid; } set { incluirGrid = value; } }
+        public TIPO_EDITOR TipoEditor { get { return tipoEditor; } set { tipoEditor = value; } }
+        public string Ayuda { get { return comentarios; } set { comentarios = value; } }
+        public short Orden { get { return datos_campo.orden; } set { datos_campo.orden = value; } }
+        public string DataBind { get { return clave; } set { clave = value; } }
+        public string DataText { get { return texto; } set { texto = value; } }
+        public string ConfiguracionEspecial { get { return dependencias; } set { dependencias = value; } }
+        /// <summary>
+        /// Parámetros del método de la lista, p. ej. "-,1" agrega el registro vacío (agregarSeleccione).
+        /// </summary>
+        public string Combinados { get { return parametros; } set { parametros = value; } }
+
+        /// <summary>
+        /// Lista fija "texto|valor,texto|valor", como ListaFija del constructor.
+        /// </summary>
+        public string ValoresPredefinidos
+        {
+            get { return datos_campo.tipo.listado_fijo ? datos_campo.tipo.data_source : null; }
+            set
+            {
+                datos_campo.tipo.listado_fijo = true;
+                datos_campo.tipo.data_source = value;
+            }
+        }
+
+        // Ensamblado, Mapa y MetodoCarga forman data_source "dll|clase|metodo", como en el constructor.
+        private string _ensamblado, _mapa, _metodoCarga;
+        public string Ensamblado { get { return _ensamblado; } set { _ensamblado = value; FijarDataSource(); } }
+        public string Mapa { get { return _mapa; } set { _mapa = value; FijarDataSource(); } }
+        public string MetodoCarga { get { return _metodoCarga; } set { _metodoCarga = value; FijarDataSource(); } }
+        private void FijarDataSource()
+        {
+            if (!string.IsNullOrWhiteSpace(_ensamblado))
+                datos_campo.tipo.data_source = _ensamblado + "|" + _mapa + "|" + _metodoCarga;
+        }
+
+        // Sin equivalente en Cat_campo_tecnico: se guardan tal cual.
+        public bool Auto { get; set; }
+        public bool Llave { get; set; }
+        public bool EsFiltro { get; set; }
+        public bool EsIdentificativa { get; set; }
+        #endregion
+
         /// <summary>
         /// Turns the enum into WebForms control and grid column class names, all taken from
         /// System.Web, so ensamblado is null.
@@ -169,6 +215,13 @@ namespace Delta_entidad.Atributos
                         return; 
                     }
             }
+        }
+
+        /// <summary>
+        /// Same defaults as the overload with IncluirEnGrid, for the named-property form.
+        /// </summary>
+        public AttPropiedad() : this(TituloCampo: null)
+        {
         }
 
         /// <summary>
@@ -264,6 +317,20 @@ namespace Delta_entidad.Atributos
             texto = NombreCampoTexto;
             // The int is narrowed to short; a value above 32767 will wrap around.
             datos_campo.orden=(short)Orden;
+        }
+
+        /// <summary>
+        /// Named-argument form (Order:, Help:, DllObjeto:, ClaseObjeto:, ItemsObjeto:, ItemsId:,
+        /// ItemsDesc:). ItemsObjeto without DllObjeto is a fixed list, e.g. ">,<,!=,=,LIKE".
+        /// </summary>
+        public AttPropiedad(string TituloCampo, bool IncluirEnGrid, bool SoloLectura, bool EsRequerido, bool EsEditable, int Order
+            , TIPO_EDITOR TipoEditor = TIPO_EDITOR.CajonTextoSinEspacios, string Help = null
+            , string DllObjeto = null, string ClaseObjeto = null, string ItemsObjeto = null, string ItemsId = null, string ItemsDesc = null
+            , bool EsIdentificativa = false)
+            : this(TituloCampo, IncluirEnGrid, SoloLectura, EsRequerido, EsEditable, TipoEditor, Help
+                  , DllObjeto, ClaseObjeto, ItemsObjeto, ItemsId, ItemsDesc, ListaFija: DllObjeto == null && ItemsObjeto != null, Orden: Order)
+        {
+            this.EsIdentificativa = EsIdentificativa;
         }
     }
 }

@@ -39,6 +39,15 @@ namespace Delta_entidad.Atributos
             set { _tipos = value; }
         }
 
+        /// <summary>
+        /// Named-property form of OperacionesAParticipar.
+        /// </summary>
+        public Enumerados.TIPO_QUERY[] TipoOperacion
+        {
+            get { return _tipos.ToArray(); }
+            set { _tipos = new List<Enumerados.TIPO_QUERY>(value); }
+        }
+
         SqlDbType _tipoDato;
         public SqlDbType propTipoDato
         {

@@ -12,10 +12,7 @@ using Delta_entidad.EntidadesControl;
 using System.Xml;
 using System.Security;
 using System.Reflection;
-using Fenvimex.Clases.Nucleo;
 using Delta_entidad.Atributos;
-using Fenvimex.Linq;
-using Fenvimex.Extensions;
 
 namespace Delta_entidad.Base
 {

@@ -3,7 +3,7 @@ using System;
 using System.Data;
 using Delta_entidad.Base;
 using Delta_entidad.Atributos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Fenvimex;using Fenvimex.Clases;
 #endregion
 namespace Delta_entidad.EntidadesControl
@@ -35,8 +35,8 @@ namespace Delta_entidad.EntidadesControl
         #region int id_campo
         private int _id_campo;
         /// <summary>
-        /// Takes part in UpdateBy, SelectWhere and Select, so it is both a key and a filter when
-        /// rows are read.
+        /// Takes part in UpdateBy, SelectWhere, Select and DeleteWhere, so it is both a key and a
+        /// filter when rows are read, and a delete removes only this field.
         /// </summary>
         [AttrParametro(SqlDbType.Int
             , 4
@@ -45,6 +45,7 @@ namespace Delta_entidad.EntidadesControl
             , TIPO_QUERY.UpdateBy
             , TIPO_QUERY.SelectWhere
             , TIPO_QUERY.Select
+            , TIPO_QUERY.DeleteWhere
             )]
         [AttPropiedad("Clave", false, true, false, false, TIPO_EDITOR.CajonTextoSinEspacios, null, 1)]
         public int id_campo
@@ -163,8 +164,8 @@ namespace Delta_entidad.EntidadesControl
         #region int id_tipo_gral
         private int _id_tipo_gral;
         /// <summary>
-        /// Second half of the composite key and the only member marked DeleteWhere, so deletes are
-        /// filtered by entity type alone. The column is SmallInt although the property is an int.
+        /// Second half of the composite key; with id_campo it addresses the delete. The column is
+        /// SmallInt although the property is an int.
         /// </summary>
         [AttrParametro(SqlDbType.SmallInt
                 , 4

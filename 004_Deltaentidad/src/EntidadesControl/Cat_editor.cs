@@ -1,6 +1,6 @@
 using System;
 using Delta_entidad.Atributos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using System.Data;
 
 namespace Delta_entidad.EntidadesControl

@@ -40,8 +40,8 @@ namespace Delta_entidad.EntidadesControl
         }
 
         private string _nombre_tipo;
-        // Like the remaining data fields, this one is sent only on insert (Agregable). An update
-        // sends just the key, so edits to these fields are not passed to the update procedure.
+        // Like the remaining data fields, this one is sent on save (Agregable), which both inserts
+        // and updates through the same _IU procedure.
         [AttrParametro(SqlDbType.VarChar, 100, OperacionesAParticipar: new[] { Enumerados.TIPO_QUERY.Agregable })]
         [AttPropiedad("Nombre", true, false, false, true, Order: 2)]
         public string nombre_tipo

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Delta_entidad.Atributos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using System.Data;
 
 namespace Delta_entidad.EntidadesControl

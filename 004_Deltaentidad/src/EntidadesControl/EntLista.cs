@@ -1,6 +1,6 @@
 using Delta_entidad.Base;
 using Delta_entidad.Atributos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Fenvimex;using Fenvimex.Clases;
 
 namespace Delta_entidad.EntidadesControl

@@ -3,7 +3,7 @@ using System;
 using System.Data;
 using Delta_entidad.Base;
 using Delta_entidad.Atributos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Fenvimex;using Fenvimex.Clases;
 #endregion
 namespace Delta_entidad.EntidadesControl

@@ -1,7 +1,7 @@
 using System;
 using Delta_entidad.Base;
 using Delta_entidad.Atributos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 
 namespace Delta_entidad.EntidadesControl
 {

@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using Delta_entidad.Atributos;
 using Delta_entidad.Base;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 
 
 namespace Delta_entidad.EntidadesControl
@@ -31,7 +31,7 @@ namespace Delta_entidad.EntidadesControl
         }
 
         [AttPropiedad("id_tipo_gral", false, false, false, true, TIPO_EDITOR.COMBO_BOX, null, 1)]
-        [AttrParametro(System.Data.SqlDbType.SmallInt, 4, null, System.Data.ParameterDirection.Input, new[] { TIPO_QUERY.DETALLE, TIPO_QUERY.ELIMINAR })]
+        [AttrParametro(System.Data.SqlDbType.SmallInt, 4, null, System.Data.ParameterDirection.Input, new[] { TIPO_QUERY.DETALLE, TIPO_QUERY.ELIMINAR, TIPO_QUERY.OBTENER })]
         public int id_tipo_gral
         {
             get { return _id_tipo_gral; }
@@ -55,7 +55,7 @@ namespace Delta_entidad.EntidadesControl
         }
 
         [AttPropiedad("referencia1", false, false, false, true, TIPO_EDITOR.COMBO_BOX, null, 4)]
-        [AttrParametro(System.Data.SqlDbType.VarChar, 50, null, System.Data.ParameterDirection.Input, new[] { TIPO_QUERY.DETALLE, TIPO_QUERY.ELIMINAR })]
+        [AttrParametro(System.Data.SqlDbType.VarChar, 50, null, System.Data.ParameterDirection.Input, new[] { TIPO_QUERY.DETALLE, TIPO_QUERY.ELIMINAR, TIPO_QUERY.OBTENER })]
         public string referencia1
         {
             get { return _referencia1; }
@@ -63,7 +63,7 @@ namespace Delta_entidad.EntidadesControl
         }
 
         [AttPropiedad("folio", false, false, false, true, TIPO_EDITOR.COMBO_BOX, null, 5)]
-        [AttrParametro(System.Data.SqlDbType.Int, 4, null, System.Data.ParameterDirection.Input, new[] { TIPO_QUERY.DETALLE, TIPO_QUERY.ELIMINAR })]
+        [AttrParametro(System.Data.SqlDbType.Int, 4, null, System.Data.ParameterDirection.Input, new[] { TIPO_QUERY.DETALLE, TIPO_QUERY.ELIMINAR, TIPO_QUERY.OBTENER })]
         public int folio
         {
             get { return _folio; }

@@ -20,7 +20,7 @@ using System.Runtime.Remoting;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 using System.Media;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 namespace Fenvimex.Clases
 {
     public static class Comun
@@ -66,7 +66,7 @@ namespace Fenvimex.Clases
         /// <param name="fuente"></param>
         /// <param name="nombre"></param>
         /// <returns></returns>
-        public static Object ObtenerDato(object fuente, string nombre)
+        public static Object ObtenerDato(this object fuente, string nombre)
         {
             var _prop = fuente.GetType().GetProperty(nombre);
             var _field = fuente.GetType().GetField(nombre);
@@ -582,8 +582,11 @@ namespace Fenvimex.Clases
         /// </summary>
         /// <param name="control_"></param>
         /// <param name="valor"></param>
-        public static void SetValorControlWeb(System.Web.UI.Control control_, string propiedad, object valor)
+        public static void SetValorControlWeb(System.Web.UI.Control control_, string propiedad, object valor, string formato = null)
         {
+            // El formato (grid_formato) se aplica como en ObtenerValorPropiedad
+            if (!string.IsNullOrWhiteSpace(formato) && valor != null)
+                valor = string.Format(formato, valor);
             if (control_ is System.Web.UI.UpdatePanel)
             {
 

@@ -23,7 +23,6 @@ using System.Reflection;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Fenvimex.Engine;
 
 
 using System.Xml.Linq;

@@ -11,6 +11,7 @@ namespace DeltaGrid_v2_Imp.Entidades
     [Serializable]
     public class Validar : TipoBase
     {
+        private string _tec_campo, _tec_valor_minimo, _tec_descripcion_minimo, _tec_tabla, _tec_valor_maximo, _tec_descripcion_maximo;
         public string tec_campo { get { return this._tec_campo; } set { this._tec_campo = value; } }
         /// <summary>
         /// Minimum and maximum are kept as strings, so any numeric comparison needs a parse first.

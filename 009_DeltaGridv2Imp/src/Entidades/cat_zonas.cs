@@ -11,9 +11,8 @@ namespace DeltaGrid_v2_Imp.Entidades
     [Serializable]
     public class cat_zonas : TipoBase
     {
-        /// <summary>
-        /// Backing fields are not declared here; they come from TipoBase.
-        /// </summary>
+        private int _tec_id_zona;
+        private string _tec_descripcion_zona;
         public int tec_id_zona { get { return this._tec_id_zona; } set { this._tec_id_zona = value; } }
         public string tec_descripcion_zona { get { return this._tec_descripcion_zona; } set { this._tec_descripcion_zona = value; } }
     }

@@ -2,8 +2,7 @@ using System;
 using Delta_entidad.Base;
 using System.Data;
 using Delta_entidad.Atributos;
-using Fenvimex.Estaticos.Enumerados;
-using Fenvimex.Estaticos.ControlesFuncionales;
+using static Fenvimex.Estaticos.Enumerados;
 
 namespace SitioRenlaTec.Entidades
 {

@@ -4,7 +4,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI;
 using Delta_entidad;
 using Delta_entidad.Base;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Delta_entidad.Atributos;
 using System.Data;
 

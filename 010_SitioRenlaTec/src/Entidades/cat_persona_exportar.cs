@@ -2,7 +2,7 @@
 using System;
 using System.Data;
 using Delta_entidad.Atributos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 #endregion
 
 namespace SitioRenlaTec.Entidades

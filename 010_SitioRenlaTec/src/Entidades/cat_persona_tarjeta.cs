@@ -2,7 +2,7 @@ using System;
 using System.Web;
 using Delta_entidad;
 using Delta_entidad.Base;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Delta_entidad.Atributos;
 using System.Data;
 

@@ -3,7 +3,7 @@ using System.Data.SqlTypes;
 using System.Data;
 using Delta_entidad.Base;
 using Delta_entidad.Atributos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 namespace SitioRenlaTec.Entidades {
 	/// <summary>
 	/// The key is the string codigo rather than a numeric id, so product codes must be unique.
