@@ -2,7 +2,7 @@ using System;
 using System.Web.Security;
 using System.Web;
 using Delta_webControl.DynamicData;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Fenvimex.Clases;
 using System.Web.UI.WebControls;
 using Delta_webrender.Dynamic;

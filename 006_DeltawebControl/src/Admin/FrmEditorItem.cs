@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 
 namespace Delta_webControl.Admin
 {
-    public class FrmEditorItem : Delta_webControl.Admin.BaseUserControl
+    public class FrmEditorItem : Delta_webControl.BaseUserControl
     {
         internal Delta_editor_dato editor;
 

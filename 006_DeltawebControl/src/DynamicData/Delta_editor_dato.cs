@@ -81,7 +81,7 @@ namespace Delta_webControl.DynamicData
         {
             get
             {
-                return Comun.ObtenerAtributoEntidad<AttEntidad>(tipoBaseEntidad, null);
+                return Comun.ObtenerAtributoEntidad<AttEntidad>(tipoBaseEntidad);
             }
         }
         protected internal Cat_tipo_gral ConfiguracionUser
@@ -327,7 +327,7 @@ namespace Delta_webControl.DynamicData
                         EdoControl.DatosConfiguracionDinamica = Comun.ObtenerValorPropiedad<Cat_tipo_gral>(_ctrl, "InformacionUsers");
                         // This dereferences ConfiguracionUser without a null check, so a missing
                         // configuration ends up in the catch block and disables the panel.
-                        configTabla.configUsers = ConfiguracionUser.campos.ToList();
+                        configTabla.configUsers = ConfiguracionUser.campos.ToList<object>();
                         configTabla.tipo = null;
                         //Cargar los datos si la fila de edicion es valida
                         if (filaEdicion > 0)
@@ -341,7 +341,7 @@ namespace Delta_webControl.DynamicData
                     configTabla.Entidad = EntidadEdicion;
                     if (ConfiguracionUser != null && ConfiguracionUser.campos != null)
                     {
-                        configTabla.configUsers = ConfiguracionUser.campos.ToList();
+                        configTabla.configUsers = ConfiguracionUser.campos.ToList<object>();
                     }
                     else
                     {
@@ -354,7 +354,7 @@ namespace Delta_webControl.DynamicData
                         EdoControl.DatosConfiguracionDinamica = Comun.ObtenerValorPropiedad<Cat_tipo_gral>(_ctrl, "InformacionUsers");
                         if (ConfiguracionUser != null && ConfiguracionUser.campos != null)
                         {
-                            configTabla.configUsers = ConfiguracionUser.campos.ToList();
+                            configTabla.configUsers = ConfiguracionUser.campos.ToList<object>();
                         }
                         else
                         {

@@ -11,8 +11,6 @@ using System.Drawing.Design;
 using Delta_entidad.Atributos;
 using Delta_entidad.EntidadesControl;
 using Fenvimex.Estaticos;
-using Delta_webrender.WebControl;
-using Delta_webrender.WebControl.Base;
 
 namespace Delta_webControl.DynamicData
 {
@@ -195,7 +193,7 @@ namespace Delta_webControl.DynamicData
         /// Propiedad de control privada que almacena el rango del listado actual con el cual se esta llenando el grid de información.
         /// Esta propiedad es utilizada por el datasource del control
         /// </summary>
-        public object ListaCtrl
+        public System.Collections.IList ListaCtrl
         {
             get
             {
@@ -204,7 +202,7 @@ namespace Delta_webControl.DynamicData
                 // grids with that ID.
                 if (Page.Cache["DDG_ListadoEntidad" + ID_COMPONENTE] == null)
                     return null;
-                return Page.Cache["DDG_ListadoEntidad" + ID_COMPONENTE];
+                return (System.Collections.IList)Page.Cache["DDG_ListadoEntidad" + ID_COMPONENTE];
             }
             set
             {

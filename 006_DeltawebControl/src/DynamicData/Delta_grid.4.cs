@@ -36,7 +36,7 @@ namespace Delta_webControl.DynamicData
                 this.Page.LoadComplete += new EventHandler(PaginaBase_LoadComplete);
                 BtnImportarDatos.OnClientClick = "MostrarImportar_" + this.ID + "(); return false;";
                 //Ingreso dinamico del css del desarollo
-                LiteralControl lcss = Utilerias.CrearLinkCSS(this.Page, this.GetType(), "Delta_webControl.css.pkCSS.css");
+                Control lcss = Utilerias.CrearLinkCSS(this.Page, this.GetType(), "Delta_webControl.css.pkCSS.css");
                 this.Page.Header.Controls.Add(lcss);
                 lcss = Utilerias.CrearLinkCSS(this.Page, this.GetType(), "Delta_webControl.css.jquery.window.css");
                 this.Page.Header.Controls.Add(lcss);

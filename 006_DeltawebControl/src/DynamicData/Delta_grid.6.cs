@@ -1,7 +1,7 @@
 using Delta_entidad.Base;
 using Delta_entidad.EntidadesControl;
 using Fenvimex.Clases;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Delta_webrender.Dynamic;
 using System;
 using System.Data;

@@ -68,7 +68,7 @@ namespace Delta_webControl.DynamicData
                 ControlDato.Obtener(filtro);
                 EntidadActual = ControlDato.Dato;
                 tipoCTRL = typeof(ItemGral);
-                Comun.EjecutarMetodoObjGet(typeof(Comun), ControlDato, "CargarConfiguracionUser", null, IdTipoGral);
+                Comun.EjecutarMetodoObjGet(ControlDato, "CargarConfiguracionUser", null, IdTipoGral);
             }
 
             if (actualizar == true)

@@ -44,7 +44,7 @@ namespace Delta_webControl.DynamicData
             if (ListaEnlaces != null && ListaEnlaces.Count > 0)
             { PasarVariablesEnlace(); }
             //Programado por el usuario externo (Pagina...)
-            if (ah != null) ah(sender, e);
+            if (SeleccionFila != null) SeleccionFila(sender, e);
         }
         protected void Grid_RowCancelingEdit(Object sender, GridViewCancelEditEventArgs e)
         {
@@ -81,12 +81,12 @@ namespace Delta_webControl.DynamicData
                 Delta_entidad.EntidadesControl.ItemGral item=null;
                 if (esTabla)
                     item =  (EntidadActual as Delta_entidad.EntidadesControl.TablasGral).ObtenerItem(1, ControlDato.InformacionUsers);
-                if (ae != null)
+                if (Antes_Eliminar_Grid != null)
                 {
                     if(!esTabla)
-                        ae(sender, e, EntidadActual,EntidadMaster);
+                        Antes_Eliminar_Grid(sender, e, EntidadActual,EntidadMaster);
                     else
-                        ae(sender, e, item, EntidadMaster);
+                        Antes_Eliminar_Grid(sender, e, item, EntidadMaster);
                 }
                 if (!esTabla)
                 {
@@ -97,10 +97,10 @@ namespace Delta_webControl.DynamicData
                 else
                 {
                     Delta_entidad.EntidadesControl.TablasGral tb = EntidadActual as Delta_entidad.EntidadesControl.TablasGral;
-                    // DataItemIndex is zero-based, so one is added; the edit button's row number
-                    // in RowDataBound uses the same shift, so the two must change together.
-                    tb.EliminarFila(grdRegistros.Rows[e.RowIndex].DataItemIndex + 1);
-                    Fenvimex.Clases.Comun.EjecutarMetodoObj(typeof(Fenvimex.Clases.Comun), ControlDato, "Insertar", tb, true);
+                    // The XML row number is the row's Fila key, the one the edit button sends from
+                    // RowDataBound; DataItemIndex is only the position in the (filtered) list.
+                    tb.EliminarFila(Fenvimex.Clases.Comun.Convertir<int>(grdRegistros.DataKeys[e.RowIndex]["Fila"]));
+                    Fenvimex.Clases.Comun.EjecutarMetodoObj(ControlDato, "Insertar", tb, true);
                     EntidadActual = tb;
                 }
                 
@@ -108,12 +108,12 @@ namespace Delta_webControl.DynamicData
                 // through ControlDato or the table entity; MostrarGrid then rebinds.
                 e.Cancel = true;
                 MostrarGrid( true, null, false);
-                if (af != null)
+                if (Despues_Eliminar_Grid != null)
                 {
                     if (!esTabla)
-                        af(sender, e, EntidadActual, EntidadMaster);
+                        Despues_Eliminar_Grid(sender, e, EntidadActual, EntidadMaster);
                     else
-                        af(sender, e, item, EntidadMaster);
+                        Despues_Eliminar_Grid(sender, e, item, EntidadMaster);
                 }
             }
             catch (Exception exc)
@@ -187,8 +187,8 @@ namespace Delta_webControl.DynamicData
                 }
 
             }
-            if (ag != null)
-                ag(sender, e);
+            if (CreacionFila != null)
+                CreacionFila(sender, e);
 
         }
 

@@ -14,22 +14,16 @@ namespace Delta_webControl.DynamicData
   
 
     using Fenvimex;
-    using Fenvimex.Funciones;
     using Fenvimex.Clases;
-    using Fenvimex.HTML;
     using Fenvimex.Estaticos;
-    using Fenvimex.Estaticos.Enumerados;
+    using static Fenvimex.Estaticos.Enumerados;
 
     using Delta_entidad.EntidadesControl;
     using Delta_entidad.Base;
 
-    using webVistas.Presentadores;
-    using webVistas.Presentadores.Configuracion;
-    using webVistas.Presentadores.Dinamico;
 
     using Delta_webrender;
     using Delta_webrender.Dynamic;
-    using Fenvimex.Recursos;
     using Delta_webControl.Seguridad;
     using dicHash = System.Collections.Hashtable;
     

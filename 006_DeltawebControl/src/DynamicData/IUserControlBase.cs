@@ -5,11 +5,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Delta_control.Clases;
-using Fenvimex.BaseDatos;
 using Fenvimex.Clases;
-using Fenvimex.Logs;
-using Delta_entidad.Forms;
 using Delta_entidad.Base;
 
 namespace Delta_webControl.DynamicData{

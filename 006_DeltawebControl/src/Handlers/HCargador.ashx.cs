@@ -6,14 +6,12 @@ using Fenvimex.Clases;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Delta_entidad.generales;
 using Delta_webControl;
 using Fenvimex;
 using Delta_webrender;
 using Delta_control.Base;
 using Delta_entidad.EntidadesControl;
 using Delta_entidad.Base;
-using Delta_webrender.Usuarios;
 
 namespace Delta_webControl.Handlers
 {
@@ -172,7 +170,7 @@ namespace Delta_webControl.Handlers
                                 dynamic o = RellenarClavesEntidad(xl_sheetControl, j, _tipo_dato);
                                 if (o == null)
                                 {
-                                    Comun.EjecutarMetodoObj(_ctrl, "CrearNuevoDato");
+                                    Comun.EjecutarMetodoObj(_ctrl, "CrearEntidad");
                                     o = Comun.ObtenerValorPropiedad(_ctrl, "Dato");
                                 }
                                 foreach (Cat_campo_tecnico ct in ofg.CamposDibujar)

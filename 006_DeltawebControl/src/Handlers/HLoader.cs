@@ -2,8 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
-using Delta_webrender.Clases;
-using Fenvimex.Reportes;
 using Fenvimex.Clases;
 using Delta_entidad;
 using OfficeOpenXml;

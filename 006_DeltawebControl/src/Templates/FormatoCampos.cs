@@ -3,8 +3,7 @@ using System.Linq;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI;
-using Delta_webControl.Base;
-using Fenvimex;
+using Fenvimex.Clases;
 using Delta_entidad.Base;
 using Delta_entidad.EntidadesControl;
 
