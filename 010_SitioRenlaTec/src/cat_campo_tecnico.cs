@@ -3,7 +3,7 @@ using System.Data.SqlTypes;
 using System.Data;
 using Delta_entidad.Base;
 using Delta_entidad.Atributos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 
 /// <summary>
 /// Entity bound to the cat_campo_tecnico table with id_campo named as its key column; the grid

@@ -4,13 +4,11 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using SitioRenlaTec.Entidades;
-using Fenvimex.Estaticos.Tipos;
 using Delta_entidad;
 
 using Fenvimex.Estaticos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Newtonsoft.Json;
-using Fenvimex.HelperControls.MaterialLoader;
 namespace SitioRenlaTec.Ejemplos
 {
     public partial class GrdFiltro   : System.Web.UI.Page

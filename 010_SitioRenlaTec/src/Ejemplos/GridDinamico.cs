@@ -5,12 +5,10 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Fenvimex.Clases;
 using System.Data.SqlClient;
 using SitioRenlaTec.Entidades;
-using Fenvimex.Estaticos.Parametros;
-using Delta_entidad.Clases;
 using Delta_entidad.Base;
 
 namespace SitioRenlaTec.Ejemplos

@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 using Delta_webControl.DynamicData;
 using Fenvimex.Clases;
 using System.Data;
-using Delta_entidad.Estructura.TablaBasica;
 
 namespace SitioRenlaTec.Ejemplos
 {

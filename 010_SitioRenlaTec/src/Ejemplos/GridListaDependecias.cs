@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Fenvimex.Clases;
 using Delta_webControl.DynamicData;
-using Delta_entidad.Clases;
 
 namespace SitioRenlaTec.Ejemplos
 {

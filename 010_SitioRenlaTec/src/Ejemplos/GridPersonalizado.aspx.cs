@@ -6,8 +6,7 @@ using System.Web.UI.HtmlControls;
 using Fenvimex.Estaticos;
 using SitioRenlaTec.Entidades;
 using Newtonsoft.Json;
-using Fenvimex.DynamicData;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using Newtonsoft.Json.Linq;
 
 namespace SitioRenlaTec.Ejemplos

@@ -1,11 +1,10 @@
 using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 using SitioRenlaTec.Entidades;
 using Delta_control.Base;
 using Delta_webControl.DynamicData;
-using Delta_entidad.Entidades;
 
 namespace SitioRenlaTec.Ejemplos
 {

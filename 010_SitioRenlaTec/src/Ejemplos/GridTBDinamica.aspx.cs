@@ -1,8 +1,7 @@
 using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Fenvimex.Estaticos.Enumerados;
-using Delta_entidad.Entidades;
+using static Fenvimex.Estaticos.Enumerados;
 using Delta_control.Base;
 using Delta_webControl.DynamicData;
 using SitioRenlaTec.Entidades;

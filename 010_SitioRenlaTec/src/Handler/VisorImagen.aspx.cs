@@ -34,7 +34,7 @@ namespace SitioRenlaTec.Handler
             }
 			ltImagenes.Text = resultado.ToString();
             WebClient wc = new WebClient();
-            string respuesta = wc.DownloadString("http://demo.example/Handler/HImagenes.ashx?grupo=dg");
+            string respuesta = wc.DownloadString((System.Configuration.ConfigurationManager.AppSettings["servidorImagenes"] ?? "http://demo.example/") + "Handler/HImagenes.ashx?grupo=dg");
             Context.Response.Write(respuesta);
 		}
 	}

@@ -4,13 +4,11 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Delta_entidad;
-using Fenvimex.DynamicData;
 using Delta_entidad.Base;
-using Fenvimex.Excepciones;
 using SitioRenlaTec.Entidades;
 using Newtonsoft.Json;
 using Fenvimex.Estaticos;
-using Fenvimex.Estaticos.Enumerados;
+using static Fenvimex.Estaticos.Enumerados;
 
 namespace SitioRenlaTec.Publicas
 {

@@ -1,0 +1,6 @@
+<%@ Page Title="Grid personalizado" Language="C#" MasterPageFile="~/DorleLoremplate.Master" AutoEventWireup="true" Inherits="SitioRenlaTec.Ejemplos.GridPersonalizado" %>
+<%@ Register Assembly="Delta_webControl" Namespace="Delta_webControl.DynamicData" TagPrefix="dg" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <dg:Delta_grid ID="dlPersonas" runat="server" TipoDato="SitioRenlaTec.Entidades.cat_persona_tarjeta" Titulo="Personas" />
+</asp:Content>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="appImplementacion.admin_dn.HLoader" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta charset="utf-8" />
+    <title>Cargador</title>
+    <link rel="stylesheet" type="text/css" href="/Scripts/lib/jquery-ui.min.css" />
+    <link rel="stylesheet" type="text/css" href="/Styles/sitio.css" />
+    <script type="text/javascript" src="/Scripts/lib/jquery.min.js"></script>
+    <script type="text/javascript" src="/Scripts/lib/jquery-ui.min.js"></script>
+</head>
+<body>
+    <form id="form1" runat="server">
+    </form>
+</body>
+</html>
