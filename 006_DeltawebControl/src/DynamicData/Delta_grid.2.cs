@@ -193,7 +193,7 @@ namespace Delta_webControl.DynamicData
         /// Propiedad de control privada que almacena el rango del listado actual con el cual se esta llenando el grid de información.
         /// Esta propiedad es utilizada por el datasource del control
         /// </summary>
-        public System.Collections.IList ListaCtrl
+        public dynamic ListaCtrl
         {
             get
             {
@@ -202,7 +202,7 @@ namespace Delta_webControl.DynamicData
                 // grids with that ID.
                 if (Page.Cache["DDG_ListadoEntidad" + ID_COMPONENTE] == null)
                     return null;
-                return (System.Collections.IList)Page.Cache["DDG_ListadoEntidad" + ID_COMPONENTE];
+                return Page.Cache["DDG_ListadoEntidad" + ID_COMPONENTE];
             }
             set
             {

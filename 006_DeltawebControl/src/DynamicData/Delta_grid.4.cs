@@ -120,7 +120,7 @@ namespace Delta_webControl.DynamicData
                     // A grid with a DeltaPadre does not fill itself here.
                     if (DeltaPadre == null)
                     {
-                        MostrarGrid();
+                        MostrarGrid(true);
                     }
                     Utilerias.ExecScript(this.Page, "ConfigurarAjax();", "configAjax");
                     RellenarDefault();
