@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace Pruebas
+{
+    /// <summary>
+    /// Cliente HTTP de las pruebas de los sitios (iniciar.sh los sirve en 127.0.0.1): guarda la
+    /// sesión en cookies y hace los postback de WebForms con los campos del propio formulario.
+    /// </summary>
+    public class Navegador
+    {
+        public const string Sitio010 = "http://127.0.0.1:8080/";
+        public const string Sitio009 = "http://127.0.0.1:8090/";
+
+        private readonly CookieContainer cookies = new CookieContainer();
+        public string Url { get; private set; }
+        public string Html { get; private set; }
+
+        public string Get(string url)
+        {
+            return Enviar(url, null, null);
+        }
+
+        /// <summary>
+        /// Envía el formulario de la última página leída, con sus campos (input, select, textarea),
+        /// el __EVENTTARGET dado y los valores que se cambian o agregan.
+        /// </summary>
+        public string PostBack(string eventTarget, string eventArgument = "", IDictionary<string, string> valores = null, string url = null)
+        {
+            var campos = CamposFormulario(Html);
+            campos["__EVENTTARGET"] = eventTarget;
+            campos["__EVENTARGUMENT"] = eventArgument;
+            if (valores != null)
+                foreach (var v in valores)
+                {
+                    if (v.Value == null) campos.Remove(v.Key); else campos[v.Key] = v.Value;
+                }
+            var cuerpo = new StringBuilder();
+            foreach (var c in campos)
+                cuerpo.Append(cuerpo.Length == 0 ? "" : "&").Append(Uri.EscapeDataString(c.Key)).Append('=').Append(Uri.EscapeDataString(c.Value ?? ""));
+            return Enviar(url ?? Url, "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes(cuerpo.ToString()));
+        }
+
+        public string Enviar(string url, string tipo, byte[] cuerpo)
+        {
+            var peticion = (HttpWebRequest)WebRequest.Create(new Uri(new Uri(Url ?? Sitio010), url));
+            peticion.CookieContainer = cookies;
+            peticion.Timeout = 120000;
+            if (cuerpo != null)
+            {
+                peticion.Method = "POST";
+                peticion.ContentType = tipo;
+                using (var s = peticion.GetRequestStream()) s.Write(cuerpo, 0, cuerpo.Length);
+            }
+            using (var r = (HttpWebResponse)peticion.GetResponse())
+            using (var lector = new StreamReader(r.GetResponseStream(), Encoding.UTF8))
+            {
+                Url = r.ResponseUri.ToString();
+                Html = lector.ReadToEnd();
+                return Html;
+            }
+        }
+
+        /// <summary>Campos con nombre de los input (sin botones ni casillas sin marcar), select y textarea.</summary>
+        public static Dictionary<string, string> CamposFormulario(string html)
+        {
+            var campos = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(html, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
+            {
+                string nombre = Atributo(m.Value, "name"), tipo = (Atributo(m.Value, "type") ?? "text").ToLower();
+                if (nombre == null || tipo == "submit" || tipo == "button" || tipo == "image" || tipo == "file") continue;
+                if ((tipo == "checkbox" || tipo == "radio") && !Regex.IsMatch(m.Value, @"\schecked", RegexOptions.IgnoreCase)) continue;
+                campos[nombre] = WebUtility.HtmlDecode(Atributo(m.Value, "value") ?? (tipo == "checkbox" ? "on" : ""));
+            }
+            foreach (Match m in Regex.Matches(html, @"<select\b([^>]*)>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+            {
+                string nombre = Atributo(m.Groups[1].Value, "name");
+                if (nombre == null) continue;
+                Match op = Regex.Match(m.Groups[2].Value, @"<option\b[^>]*selected[^>]*>", RegexOptions.IgnoreCase);
+                if (!op.Success) op = Regex.Match(m.Groups[2].Value, @"<option\b[^>]*>", RegexOptions.IgnoreCase);
+                campos[nombre] = op.Success ? WebUtility.HtmlDecode(Atributo(op.Value, "value") ?? "") : "";
+            }
+            foreach (Match m in Regex.Matches(html, @"<textarea\b([^>]*)>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+            {
+                string nombre = Atributo(m.Groups[1].Value, "name");
+                if (nombre != null) campos[nombre] = WebUtility.HtmlDecode(m.Groups[2].Value);
+            }
+            return campos;
+        }
+
+        public static string Atributo(string etiqueta, string nombre)
+        {
+            Match m = Regex.Match(etiqueta, @"\s" + nombre + @"\s*=\s*(""([^""]*)""|'([^']*)')", RegexOptions.IgnoreCase);
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value) : null;
+        }
+    }
+}
