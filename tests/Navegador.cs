@@ -5,6 +5,9 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 
+// Las clases de prueba comparten la base de datos y los sitios: se ejecutan una tras otra.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Pruebas
 {
     /// <summary>

@@ -57,7 +57,7 @@ namespace Fenvimex.Clases
                 }
                 return Convertir(_nodo.Attributes[campo].Value, Type.GetType(tipo), null);
             }
-            return Comun.EjecutarMetodoObjGenerico(typeof(Comun), "obtenerValorDefaultTipo", Type.GetType(tipo));
+            return ObtenerDefaultTipo(Type.GetType(tipo));
             
         }
         /// <summary>
