@@ -332,8 +332,9 @@ begin
     on conflict (id_operacion) do update set nombre = excluded.nombre;
 end $$;
 
--- Cat_operaciones sends no parameter to its delete call, so there is nothing to pick a row by.
-create function dg_cat_operaciones_eliminar() returns void language sql as $$ select; $$;
+create function dg_cat_operaciones_eliminar(id_operacion smallint default null) returns void language sql as $$
+    delete from dg_cat_operaciones o where o.id_operacion = dg_cat_operaciones_eliminar.id_operacion;
+$$;
 
 create function dg_cat_operaciones_obtener(id_operacion smallint default null)
 returns table (id_operacion smallint, nombre varchar)

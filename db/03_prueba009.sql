@@ -1,6 +1,7 @@
 -- Site 009 (DeltaGrid_v2_Imp): entities Validar and cat_zonas carry no AttEntidad and no
 -- AttrParametro, so both call the default names with an empty table name ("_IU", "_Eliminar",
--- "_Obtener") and send no parameters. One "_Obtener" therefore feeds both grids: it returns the
+-- "_Obtener") and send no parameters. Their columns, titles and operations come from their web
+-- configuration (DG_Cat_tipo_gral with configuracion_web, fields and operations, at the end). One "_Obtener" therefore feeds both grids: it returns the
 -- columns of both tables, the n-th rule beside the n-th zone, and each grid reads its own columns.
 
 create table validar (
@@ -41,3 +42,23 @@ insert into validar (id_validar, tec_tabla, tec_campo, tec_valor_minimo, tec_des
 
 insert into cat_zonas (tec_id_zona, tec_descripcion_zona) values
     (1, 'Zona Norte'), (2, 'Zona Centro'), (3, 'Zona Sur'), (4, 'Zona Occidente');
+
+-- Web configuration of both grids (the entities have no attributes to draw from): fields as the
+-- admin screen FrmCamposTabla keeps them, and operation 5 (select) so a rule can be picked.
+insert into dg_cat_tipo_gral (id_tipo_gral, nombre, tabla, tipoentidad, es_general, consulta, llaves_tabla, manejar_users,
+    configuracion_web, registros_por_pag, titulo, guardar_lista_en_cache, actualizar_al_filtrar, upanel_en_edicion) values
+    (20, 'Validaciones', 'validar', 'DeltaGrid_v2_Imp.Entidades.Validar', false, null, null, false, true, 10, 'Validaciones', true, false, true),
+    (21, 'Zonas', 'cat_zonas', 'DeltaGrid_v2_Imp.Entidades.cat_zonas', false, null, 'tec_id_zona', false, true, 10, 'Zonas', true, false, true);
+
+insert into dg_cat_campo_tecnico (id_campo, id_tipo_gral, nombre, titulo, id_tipo_columna, tamanio, orden, mostrar_tabla, editable,
+    requerido, solo_lectura, es_virtual, es_dinamico) values
+    (200, 20, 'tec_tabla', 'Tabla', 1, 100, 1, true, true, false, false, false, false),
+    (201, 20, 'tec_campo', 'Campo', 1, 100, 2, true, true, false, false, false, false),
+    (202, 20, 'tec_valor_minimo', 'Mínimo', 1, 50, 3, true, true, false, false, false, false),
+    (203, 20, 'tec_descripcion_minimo', 'Mensaje del mínimo', 1, 200, 4, true, true, false, false, false, false),
+    (204, 20, 'tec_valor_maximo', 'Máximo', 1, 50, 5, true, true, false, false, false, false),
+    (205, 20, 'tec_descripcion_maximo', 'Mensaje del máximo', 1, 200, 6, true, true, false, false, false, false),
+    (206, 21, 'tec_id_zona', 'Clave', 2, 0, 1, true, true, true, false, false, false),
+    (207, 21, 'tec_descripcion_zona', 'Zona', 1, 100, 2, true, true, false, false, false, false);
+
+insert into dg_operaciones_tipo (id_tipo_gral, id_operacion) values (20, 5), (21, 5);

@@ -102,7 +102,7 @@ namespace Delta_webrender
             grid.AutoGenerateColumns = false;
             int registros = 0;
             
-            AttEntidad entidad = Comun.ObtenerAtributoEntidad<AttEntidad>(tipobase);
+            AttEntidad entidad = Comun.ObtenerAtributoEntidad<AttEntidad>(tipobase) ?? new AttEntidad();
 
             if (configUsers != null && configUsers.configuracion_web)
             {

@@ -24,6 +24,9 @@ namespace Delta_control.Control_Admin
 
                 // The transaction wraps both import paths, so columns are inserted all or nothing.
                 persistencia.ProcesoConTransaccion();
+                // Kept open by the calls below (the table import would otherwise close it and roll
+                // the transaction back) until FinalizarTransaccion and LiberarConexion here.
+                persistencia.CerrarConexionManual = true;
 
                 // When the type has no query, the table import is handed to the persistence layer;
                 // otherwise the query's columns become field definitions.

@@ -37,7 +37,7 @@ namespace Delta_entidad.EntidadesControl
                 , 4
                 , null
                 , ParameterDirection.Input
-                , TIPO_QUERY.UpdateBy,TIPO_QUERY.Select,TIPO_QUERY.SelectWhere)]
+                , TIPO_QUERY.UpdateBy,TIPO_QUERY.Select,TIPO_QUERY.SelectWhere,TIPO_QUERY.DeleteWhere)]
         [AttPropiedad("Clave", true, false, false, false, TIPO_EDITOR.CajonTextoSinEspacios, null, 1)]
         public byte id_operacion
         {

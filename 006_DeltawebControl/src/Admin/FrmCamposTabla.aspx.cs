@@ -35,6 +35,8 @@ namespace Delta_webControl.Admin
             this.btnImportar = new Button { ID = "btnImportar", Text = "Importar columnas tabla", OnClientClick = "pkMsgModal('Importando datos...');" };
             this.btnImportar.Enabled = false;
             this.btnImportar.Click += new EventHandler(btnImportar_Click);
+            // Before the view state loads: inserted later it would shift the state of the grid's controls by one.
+            this.dlColumnasTipo.UPanel.ContentTemplateContainer.Controls.AddAt(0, btnImportar);
 
             this.dlTipoDatos.SeleccionFila += new Delta_grid.del_Grid_SelectedIndexChanged(dlTipoDatos_SeleccionFila);
             this.dlColumnasTipo.Despues_Eliminar_Grid += new Delta_grid.del_Grid_Eliminar(dlTipoDatos_Despues_Eliminar_Grid);
@@ -74,7 +76,6 @@ namespace Delta_webControl.Admin
                 this.dlOperaciones.PermitirEdicion = Delta_grid.ObtenerEstatusGlobales(PERMISOS_GLOBALES.FRMCAMPOSTABLA_OPERACIONES_EDITAR, estadosPermisos);
                 this.dlOperaciones.PermitirEliminar = Delta_grid.ObtenerEstatusGlobales(PERMISOS_GLOBALES.FRMCAMPOSTABLA_OPERACIONES_BORRAR, estadosPermisos);
 
-                this.dlColumnasTipo.UPanel.ContentTemplateContainer.Controls.AddAt(0, btnImportar);
                 this.dlColumnasTipo.DeltaPadre = this.dlTipoDatos;
                 this.dlOperaciones.DeltaPadre = this.dlTipoDatos;
 

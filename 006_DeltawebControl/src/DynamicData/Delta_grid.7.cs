@@ -101,7 +101,7 @@ namespace Delta_webControl.DynamicData
             else ControlDato.ListaDinamica = ListaCtrl;
 
             grdRegistros.DataSource = ControlDato.ListaATabla(MostrarFiltro, DatoFiltroPanel, TablaControles?.listaCamposDibujar, ParametrosFiltroLista);
-            AttEntidad attDatoAdd = Utilerias.ObtenerAtributoPropiedad<AttEntidad>(TipoBaseControl);
+            AttEntidad attDatoAdd = Utilerias.ObtenerAtributoPropiedad<AttEntidad>(TipoBaseControl) ?? AtributosEntidad;
 
             var ev = attDatoAdd != null ? attDatoAdd.keys : "";
             // Dynamic lists use "Fila" as the key expression instead of the entity attribute's
@@ -109,8 +109,6 @@ namespace Delta_webControl.DynamicData
             if (EsDinamico)
                 ev = "Fila";
             Nullable<bool> permiteEditar = null;
-            // attDatoAdd is dereferenced here and below, so TipoBaseControl is expected to carry
-            // AttEntidad.
             if (PermiteSeleccionar && attDatoAdd.operaciones.Contains(Fenvimex.Estaticos.Enumerados.TIPO_OPERACION_GRID.SIN_SELECCION) == false)
                 permiteEditar = PermiteSeleccionar;
             ctrlGrid.AplicarFormatoGrid(this.Page, this.GetType(), tipoCTRL, grdRegistros, ev, Comun.ObtenerValorPropiedad<Cat_tipo_gral>(ControlDato, "InformacionUsers"),
@@ -133,6 +131,11 @@ namespace Delta_webControl.DynamicData
             else
             {
                 grdRegistros.DataBind();
+                // The rebind replaces the row button (an image input, posted as name.x) that the page
+                // already took for the postback, so its command is raised on the new button instead.
+                string boton = Page.Request.Form.AllKeys.FirstOrDefault(k => k != null && k.StartsWith(grdRegistros.UniqueID + "$") && k.EndsWith(".x"));
+                if (boton != null && Page.FindControl(boton.Substring(0, boton.Length - 2)) is IPostBackEventHandler nuevo)
+                    Page.RegisterRequiresRaiseEvent(nuevo);
             }
         }
 

@@ -714,7 +714,13 @@ namespace Delta_webrender.Dynamic
                 Comun.FijarValorObjeto(ncontrol, infoCampo.tipo.campo_valor, "DataValueField");
                 Comun.FijarValorObjeto(ncontrol, infoCampo.tipo.campo_texto, "DataTextField");
                 Comun.FijarValorObjeto(ncontrol, resultado, "DataSource", false);
-                ncontrol.DataBind();
+                // Mono's ListControl calls ToString() on a null DataValueField value (Microsoft's writes ""), and the
+                // empty first row that "-,1" adds (agregarSeleccione) has a null key: its items are added the same way here.
+                if (ncontrol is ListControl && !string.IsNullOrEmpty(infoCampo.tipo.campo_valor) && resultado is IEnumerable)
+                    foreach (object fila in (IEnumerable)resultado)
+                        ((ListControl)ncontrol).Items.Add(new ListItem(DataBinder.GetPropertyValue(fila, string.IsNullOrEmpty(infoCampo.tipo.campo_texto) ? infoCampo.tipo.campo_valor : infoCampo.tipo.campo_texto, null), DataBinder.GetPropertyValue(fila, infoCampo.tipo.campo_valor, null)));
+                else
+                    ncontrol.DataBind();
             }
 
 
