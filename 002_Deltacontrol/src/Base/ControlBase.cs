@@ -267,18 +267,19 @@ namespace Delta_control.Base
             DataTable tabla = new DataTable();
             foreach (TipoBase item in lista)
             {
-                foreach (System.Reflection.PropertyInfo pi in item.GetType().GetProperties())
-                {
-                    Type tipoCol = Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType;
-                    if (pi.CanRead && pi.GetIndexParameters().Length == 0 && !tabla.Columns.Contains(pi.Name))
-                        tabla.Columns.Add(pi.Name, tipoCol.IsValueType || tipoCol == typeof(string) ? tipoCol : typeof(object));
-                }
+                // Dynamic fields first, in their configured order: a page reads a general table's fields by index.
                 foreach (KeyValuePair<string, object> campo in item.VarDinamicas)
                 {
                     Cat_campo_tecnico info;
                     Type tipoCol = item.VarInfoCampo.TryGetValue(campo.Key, out info) && info != null && info.tipo != null && !string.IsNullOrWhiteSpace(info.tipo.tipo_codigo) ? Type.GetType(info.tipo.tipo_codigo) : null;
                     if (!tabla.Columns.Contains(campo.Key))
                         tabla.Columns.Add(campo.Key, tipoCol ?? (campo.Value != null ? campo.Value.GetType() : typeof(string)));
+                }
+                foreach (System.Reflection.PropertyInfo pi in item.GetType().GetProperties())
+                {
+                    Type tipoCol = Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType;
+                    if (pi.CanRead && pi.GetIndexParameters().Length == 0 && !tabla.Columns.Contains(pi.Name))
+                        tabla.Columns.Add(pi.Name, tipoCol.IsValueType || tipoCol == typeof(string) ? tipoCol : typeof(object));
                 }
             }
             foreach (TipoBase item in lista)

@@ -282,7 +282,7 @@ namespace Delta_entidad.Base
                 fila.id_tabla_gral = id_tabla;
                 fila.campos_user = item.OuterXml;
                 fila.FijarConfiguracionDinamica(configuracion);
-                if (ItemGralFiltro(fila, datosFiltro))
+                if (ItemGralFiltro(fila, datosFiltro, true))
                 {
                     retVal.Add(fila);
                 }

@@ -436,7 +436,9 @@ namespace Delta_webControl.DynamicData
                             configTabla.RellenarControl(this, ((dynamic)_ctrl).ObtenerDatosItemGral(filaEdicion));
 
                         }
-                        else
+                        // A new general-table row starts from the defaults (the master's keys), not
+                        // from the fields of the table that holds it.
+                        else if (tipoBaseEntidad != typeof(TablasGral))
                         {
                             configTabla.RellenarTabla(tbCaptura, EntidadEdicion);
                             configTabla.RellenarControl(this, EntidadEdicion);

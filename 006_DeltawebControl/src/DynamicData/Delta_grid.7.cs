@@ -133,6 +133,11 @@ namespace Delta_webControl.DynamicData
             else
             {
                 grdRegistros.DataBind();
+                // The rebind replaces the row button (an image input, posted as name.x) that the page
+                // already took for the postback, so its command is raised on the new button instead.
+                string boton = Page.Request.Form.AllKeys.FirstOrDefault(k => k != null && k.StartsWith(grdRegistros.UniqueID + "$") && k.EndsWith(".x"));
+                if (boton != null && Page.FindControl(boton.Substring(0, boton.Length - 2)) is IPostBackEventHandler nuevo)
+                    Page.RegisterRequiresRaiseEvent(nuevo);
             }
         }
 

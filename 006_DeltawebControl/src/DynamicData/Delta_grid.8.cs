@@ -28,9 +28,9 @@ namespace Delta_webControl.DynamicData
 
             if (grdRegistros.SelectedIndex >= 0 && ListaCtrl != null && ListaCtrl.Count > 0)
             {
-                // Rows holds only the current page, so the row's DataItemIndex maps the selection
-                // back to its position in the whole ListaCtrl list.
-                EntidadActual = (Delta_entidad.Base.TipoBase)ListaCtrl[grdRegistros.Rows[grdRegistros.SelectedIndex].DataItemIndex];
+                // Rows holds only the current page, so the row is mapped back to its position in the
+                // whole ListaCtrl list.
+                EntidadActual = (Delta_entidad.Base.TipoBase)ListaCtrl[IndiceEnLista(grdRegistros.SelectedIndex)];
             }
             else
             {
@@ -91,7 +91,7 @@ namespace Delta_webControl.DynamicData
                 if (!esTabla)
                 {
                     ControlDato.Lista = ListaCtrl;
-                    ControlDato.SeleccionarIndice(grdRegistros.Rows[e.RowIndex].DataItemIndex);
+                    ControlDato.SeleccionarIndice(IndiceEnLista(e.RowIndex));
                     ControlDato.Eliminar(null, true);
                 }
                 else
@@ -126,6 +126,15 @@ namespace Delta_webControl.DynamicData
                 ActualizarListadoFiltros();
                 ConfigurarUI();
             }
+        }
+
+        /// <summary>
+        /// Position in the whole list of a row of the current page: the rows of the pages before it
+        /// plus its index (Mono's GridView numbers DataItemIndex within the page).
+        /// </summary>
+        private int IndiceEnLista(int fila)
+        {
+            return (grdRegistros.AllowPaging ? grdRegistros.PageIndex * grdRegistros.PageSize : 0) + fila;
         }
 
         protected void grdRegistros_PageIndexChanging(object sender, GridViewPageEventArgs e)

@@ -411,7 +411,7 @@ namespace Delta_webControl.DynamicData
                     if ((_CtrlDato == null))
                     {
                         _CtrlDato = Fenvimex.Clases.Comun.CrearInstanciaGenerico(typeof(Delta_control.Base.ControlBase<>), new Type[] { _tipo_dato });
-                        _CtrlDato.CargarConfiguracionUser(null, null);
+                        _CtrlDato.CargarConfiguracionUser(null, IdTipoGral > 0 ? IdTipoGral : (int?)null);
                         ((StateDeltaGrid)EdoControl).DatosConfiguracionDinamica = ((Delta_entidad.EntidadesControl.Cat_tipo_gral)(_CtrlDato.InformacionUsers));
                         this.Page.Cache["control" + ID_COMPONENTE] = _CtrlDato;
                     }
