@@ -44,7 +44,7 @@ namespace Pruebas
                 }
             var cuerpo = new StringBuilder();
             foreach (var c in campos)
-                cuerpo.Append(cuerpo.Length == 0 ? "" : "&").Append(Uri.EscapeDataString(c.Key)).Append('=').Append(Uri.EscapeDataString(c.Value ?? ""));
+                cuerpo.Append(cuerpo.Length == 0 ? "" : "&").Append(WebUtility.UrlEncode(c.Key)).Append('=').Append(WebUtility.UrlEncode(c.Value ?? ""));
             return Enviar(url ?? Url, "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes(cuerpo.ToString()));
         }
 

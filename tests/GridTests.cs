@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using Delta_entidad.EntidadesControl;
+using Xunit;
+
+namespace Pruebas
+{
+    /// <summary>
+    /// Trabajos del Delta_grid en el sitio 010 en marcha, como los hace el navegador (editor por HLoader, botones de
+    /// imagen de la fila). Cada prueba usa registros propios o deja como estaban los que cambia.
+    /// </summary>
+    public class GridTests
+    {
+        const string Sitio = Navegador.Sitio010 + "Ejemplos/";
+
+        static string Unico() { return "Prueba" + Guid.NewGuid().ToString("N").Substring(0, 8); }
+        static string Html(Navegador nav) { return WebUtility.HtmlDecode(nav.Html); }
+        static string Get(Navegador nav, string pagina) { nav.Get(Sitio + pagina); return Html(nav); }
+
+        /// <summary>Fila (tr) con el texto, desde el grid dado.</summary>
+        static string Fila(string html, string texto, string grid = null)
+        {
+            if (grid != null) html = html.Substring(html.IndexOf("id=\"" + grid + "_pnlBarra\""));
+            return html.Split(new[] { "<tr" }, StringSplitOptions.None).First(f => f.Contains(texto));
+        }
+
+        /// <summary>Botón de imagen (Edit, Delete, Select) de la fila: se envía como nombre.x y nombre.y.</summary>
+        static string Pulsar(Navegador nav, string fila, string alt)
+        {
+            string boton = Regex.Match(fila, "name=\"([^\"]+)\"[^>]*alt=\"" + alt + "\"").Groups[1].Value;
+            nav.PostBack("", "", new Dictionary<string, string> { { boton + ".x", "5" }, { boton + ".y", "5" } });
+            return Html(nav);
+        }
+
+        static string PostBack(Navegador nav, string objetivo, string argumento = "") { nav.PostBack(objetivo, argumento); return Html(nav); }
+        static string Pagina(Navegador nav, string html, int n) { return PostBack(nav, Regex.Match(html, @"__doPostBack\('([^']*grdRegistros)','Page\$").Groups[1].Value, "Page$" + n); }
+
+        /// <summary>ActualizarGrid_{grid} al cerrar el editor: postback del botón Nuevo.</summary>
+        static string Actualizar(Navegador nav, string grid) { return PostBack(nav, Regex.Match(Html(nav), @"__doPostBack\('([^']*\$" + grid + @"\$btnNuevo)'").Groups[1].Value); }
+
+        /// <summary>URL que abre MostrarEdicion_{grid}: la del botón Nuevo o la de edición de la fila.</summary>
+        static string UrlEditor(string html, string grid, string fila = null)
+        {
+            Match f = Regex.Match(html, "MostrarEdicion_" + grid + @"\(edicion.*?url: '([^']*)&fl='.*?parametros\+'([^']*)'");
+            Match l = Regex.Match(fila ?? html, "MostrarEdicion_" + grid + @"\((?:true|false),'([^']*)','([^']*)','([^']*)'(?:,'([^']*)')?\)");
+            return f.Groups[1].Value + "&fl=" + l.Groups[4].Value + "&kv=" + l.Groups[1].Value + "&dat=" + l.Groups[2].Value + "&def=" + l.Groups[3].Value + f.Groups[2].Value;
+        }
+
+        /// <summary>Abre el editor, escribe los campos (nombre, valor, ...) y pulsa Guardar.</summary>
+        static string Guardar(string url, params string[] campos)
+        {
+            var nav = new Navegador();
+            string html = nav.Get(url);
+            var valores = new Dictionary<string, string> { { Regex.Match(html, "name=\"([^\"]*btnGuardar)\"").Groups[1].Value, "Guardar" } };
+            for (int i = 0; i < campos.Length; i += 2)
+                valores[Regex.Match(html, "name=\"([^\"]*\\|" + campos[i] + "(?:\\$[^\"]*)?)\"").Groups[1].Value] = campos[i + 1];
+            return WebUtility.HtmlDecode(nav.PostBack("", "", valores));
+        }
+
+        [Fact]
+        public void Lista_pagina_con_el_tamano_de_la_entidad_y_el_paginador_cambia_de_pagina()
+        {
+            var nav = new Navegador();
+            string html = Get(nav, "GridPersonalEditor.aspx");
+            Assert.Contains("López Hernández", html);
+            Assert.DoesNotContain("Sánchez Ramírez", html);
+            html = Pagina(nav, html, 2);
+            Assert.Contains("Sánchez Ramírez", html);
+            Assert.DoesNotContain("López Hernández", html);
+        }
+
+        [Fact]
+        public void Nuevo_y_edicion_guardan_por_el_editor_y_el_grid_muestra_el_cambio()
+        {
+            string nombre = Unico();
+            var nav = new Navegador();
+            Assert.Contains("CerrarVentana(true)", Guardar(UrlEditor(Get(nav, "GridBasico.aspx"), "dlPersonas"), "nombre", nombre, "apellidos", "Alta", "edad", "30"));
+            string html = Actualizar(nav, "dlPersonas");
+            Assert.Contains("Alta", Fila(html, nombre));
+
+            Assert.Contains("CerrarVentana(true)", Guardar(UrlEditor(html, "dlPersonas", Fila(html, nombre)), "apellidos", "Editado"));
+            html = Actualizar(nav, "dlPersonas");
+            Assert.Contains("Editado", Fila(html, nombre));
+            Assert.DoesNotContain(nombre, Pulsar(nav, Fila(html, nombre), "Delete"));
+        }
+
+        [Fact]
+        public void Campo_requerido_vacio_se_rechaza_con_su_mensaje()
+        {
+            string respuesta = Guardar(UrlEditor(Get(new Navegador(), "GridBasico.aspx"), "dlPersonas"), "apellidos", Unico());
+            Assert.Contains("El campo Nombre es requerido", respuesta);
+            Assert.DoesNotContain("CerrarVentana(true)", respuesta);
+        }
+
+        [Fact]
+        public void Editor_de_fecha_del_sitio_guarda_y_la_columna_de_fecha_lo_muestra()
+        {
+            var nav = new Navegador();
+            string url = UrlEditor(Get(nav, "GridPersonalEditor.aspx"), "dlPersonas", Fila(Html(nav), "López Hernández"));
+            try
+            {
+                Assert.Contains("CerrarVentana(true)", Guardar(url, "fecha_nacimiento", "13/03/1985"));
+                Assert.Contains("13/03/1985", Fila(Get(nav, "GridPersonalEditor.aspx"), "López Hernández"));
+                Assert.Contains("PNG", new Navegador().Get(Navegador.Sitio010 + "imagenes/cumple.png"));
+            }
+            finally { Guardar(url, "fecha_nacimiento", "12/03/1985"); }
+        }
+
+        [Fact]
+        public void Eliminar_en_otra_pagina_borra_esa_fila()
+        {
+            string nombre = Unico();
+            var nav = new Navegador();
+            Guardar(UrlEditor(Get(nav, "GridBasico.aspx"), "dlPersonas"), "nombre", nombre);
+            string html = Get(nav, "GridPersonalEditor.aspx");
+            html = Pagina(nav, html, Regex.Matches(html, @"'Page\$(\d+)'").Cast<Match>().Max(m => int.Parse(m.Groups[1].Value)));
+            Assert.DoesNotContain(nombre, Pulsar(nav, Fila(html, nombre), "Delete"));
+            html = Get(nav, "GridBasico.aspx");
+            foreach (string demo in new[] { "López Hernández", "García Martínez", "Rodríguez Pérez", "Navarro Medina" })
+                Assert.Contains(demo, html);
+        }
+
+        [Fact]
+        public void Seleccionar_fila_la_marca_y_la_hace_entidad_actual()
+        {
+            var nav = new Navegador();
+            Get(nav, "GridEnlaceBasico.aspx");
+            string html = Pulsar(nav, Fila(Html(nav), "A0002"), "Select");
+            Assert.Contains("FilaGridSeleccionada", Fila(html, "A0002"));
+            Assert.DoesNotContain("FilaGridSeleccionada", Fila(html, "A0001"));
+            Assert.Contains("240", Fila(html, "P002", "dlCompraDetalle"));
+        }
+
+        [Theory]
+        [InlineData("GridEnlaceBasico.aspx", "A0002", "dlCompraDetalle", "2", "440")]
+        [InlineData("GridEnlaceCConsulta.aspx", "P001", "dlVentas", null, "$ 3,130.00")]
+        [InlineData("GridEnlaceCTbTinamica.aspx", "A0003", "dlPagosCompra", "3", "$ 5,800.00")]
+        public void Maestro_detalle_filtra_el_hijo_con_las_claves_de_enlace(string pagina, string maestro, string hijo, string clave, string texto)
+        {
+            var nav = new Navegador();
+            Get(nav, pagina);
+            string html = Pulsar(nav, Fila(Html(nav), maestro), "Select");
+            Assert.Contains(texto, html.Substring(html.IndexOf("id=\"" + hijo + "_pnlBarra\"")));
+            if (clave == null) return;
+            string editor = new Navegador().Get(UrlEditor(html, hijo));
+            Assert.Equal(clave, Navegador.Atributo(Regex.Match(editor, "<input[^>]*\\|id_compra\"[^>]*>").Value, "value"));
+        }
+
+        [Fact]
+        public void Consulta_ejecuta_su_procedimiento_y_pagina_con_DG_Cat_tipo_gral()
+        {
+            var nav = new Navegador();
+            string html = Get(nav, "GridTBConsulta.aspx");
+            Assert.Contains("Castro Romero", html);
+            Assert.DoesNotContain("Vázquez Cruz", html);
+            Assert.Contains("Vázquez Cruz", Pagina(nav, html, 2));
+        }
+
+        [Fact]
+        public void Tabla_dinamica_toma_su_configuracion_y_agrega_edita_y_elimina_filas_del_XML()
+        {
+            var nav = new Navegador();
+            string html = Get(nav, "GridTBDinamica.aspx");
+            Assert.Equal(2, Regex.Matches(html, "TituloModulo\">Personas \\(tabla dinámica\\)<").Count);
+
+            string nombre = Unico();
+            Assert.Contains("CerrarVentana(true)", Guardar(UrlEditor(html, "dlPersonas2"), "nombre", nombre, "telefono", "81 1"));
+            html = Actualizar(nav, "dlPersonas2");
+            Assert.Contains("81 1", Fila(html, nombre, "dlPersonas2"));
+            Assert.DoesNotContain(nombre, html.Substring(0, html.IndexOf("id=\"dlPersonas2_pnlBarra\"")));
+
+            Assert.Contains("CerrarVentana(true)", Guardar(UrlEditor(html, "dlPersonas2", Fila(html, nombre, "dlPersonas2")), "telefono", "81 2"));
+            html = Actualizar(nav, "dlPersonas2");
+            Assert.Contains("81 2", Fila(html, nombre, "dlPersonas2"));
+            html = Pulsar(nav, Fila(html, nombre, "dlPersonas2"), "Delete");
+            Assert.DoesNotContain(nombre, html);
+            Assert.Contains("Domínguez Soto", html);
+        }
+
+        [Fact]
+        public void ClavesEnlace_pasa_propiedad_del_maestro_con_su_nombre_o_al_parametro_tras_la_barra()
+        {
+            var grid = new Delta_webControl.DynamicData.Delta_grid { ClavesEnlace = "id_tipo_gral,nombre|titulo" };
+            Assert.Null(grid.RellenarParametrosMaster(new Cat_campo_tecnico()));
+            grid.EntidadMaster = new Cat_tipo_gral { id_tipo_gral = 7, nombre = "maestro" };
+            var hijo = (Cat_campo_tecnico)grid.RellenarParametrosMaster(new Cat_campo_tecnico());
+            Assert.Equal(7, hijo.id_tipo_gral);
+            Assert.Equal("maestro", hijo.titulo);
+            Assert.Null(hijo.nombre);
+        }
+
+        [Fact]
+        public void Filtro_de_tabla_general_compara_con_el_tipo_del_campo_y_conserva_la_fila_del_XML()
+        {
+            Func<string, string, Cat_campo_tecnico> campo = (nombre, tipo) => new Cat_campo_tecnico { nombre = nombre, es_dinamico = true, tipo = new Cat_tipo_columna { tipo_codigo = tipo } };
+            var config = new Cat_tipo_gral { campos = new List<Cat_campo_tecnico> { campo("id_compra", "System.Int32"), campo("monto", "System.Double") } };
+            var tabla = new TablasGral { dato = "<tabla><dat id_compra=\"1\" monto=\"5\" /><dat id_compra=\"3\" monto=\"7\" /></tabla>" };
+
+            List<ItemGral> filas = tabla.ObtenerITemsTabla(config, 1, 3, new Dictionary<string, object> { { "id_compra", 3 } });
+            Assert.Equal(2, Assert.Single(filas).Fila);
+            Assert.Equal(7.0, filas[0].ObtenerValor("monto"));
+            Assert.Equal(2, tabla.ObtenerITemsTabla(config, 1, 3).Count);
+        }
+    }
+}
