@@ -52,8 +52,8 @@ namespace Fenvimex.Clases
             {
                 if (tipo.ToUpper() == typeof(DateTime).FullName.ToUpper())
                 {
-                    System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
-                    return  DateTime.Parse(_nodo.Attributes[campo].Value);
+                    // Dates are stored in the en-US short pattern (TipoBase.SetValue); the thread culture is left as it is.
+                    return  DateTime.Parse(_nodo.Attributes[campo].Value, new CultureInfo("en-US"));
                 }
                 return Convertir(_nodo.Attributes[campo].Value, Type.GetType(tipo), null);
             }
