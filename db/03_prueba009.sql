@@ -43,8 +43,9 @@ insert into validar (id_validar, tec_tabla, tec_campo, tec_valor_minimo, tec_des
 insert into cat_zonas (tec_id_zona, tec_descripcion_zona) values
     (1, 'Zona Norte'), (2, 'Zona Centro'), (3, 'Zona Sur'), (4, 'Zona Occidente');
 
--- Web configuration of both grids (the entities have no attributes to draw from): fields as the
--- admin screen FrmCamposTabla keeps them, and operation 5 (select) so a rule can be picked.
+-- Web configuration of both grids (the entities have no attributes to draw from), as the admin
+-- screen FrmCamposTabla keeps it: the rules' fields with their titles, the zones' fields as
+-- "Importar columnas tabla" writes them from cat_zonas, and operation 5 (select) on both.
 insert into dg_cat_tipo_gral (id_tipo_gral, nombre, tabla, tipoentidad, es_general, consulta, llaves_tabla, manejar_users,
     configuracion_web, registros_por_pag, titulo, guardar_lista_en_cache, actualizar_al_filtrar, upanel_en_edicion) values
     (20, 'Validaciones', 'validar', 'DeltaGrid_v2_Imp.Entidades.Validar', false, null, null, false, true, 10, 'Validaciones', true, false, true),
@@ -58,7 +59,7 @@ insert into dg_cat_campo_tecnico (id_campo, id_tipo_gral, nombre, titulo, id_tip
     (203, 20, 'tec_descripcion_minimo', 'Mensaje del mínimo', 1, 200, 4, true, true, false, false, false, false),
     (204, 20, 'tec_valor_maximo', 'Máximo', 1, 50, 5, true, true, false, false, false, false),
     (205, 20, 'tec_descripcion_maximo', 'Mensaje del máximo', 1, 200, 6, true, true, false, false, false, false),
-    (206, 21, 'tec_id_zona', 'Clave', 2, 0, 1, true, true, true, false, false, false),
-    (207, 21, 'tec_descripcion_zona', 'Zona', 1, 100, 2, true, true, false, false, false, false);
+    (206, 21, 'tec_id_zona', 'tec_id_zona', 2, 0, 1, true, true, true, false, false, false),
+    (207, 21, 'tec_descripcion_zona', 'tec_descripcion_zona', 1, 100, 2, true, true, false, false, false, false);
 
 insert into dg_operaciones_tipo (id_tipo_gral, id_operacion) values (20, 5), (21, 5);

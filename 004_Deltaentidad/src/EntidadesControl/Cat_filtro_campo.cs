@@ -25,7 +25,7 @@ namespace Delta_entidad.EntidadesControl
          // zero. It is InputOutput so the database can return the generated id.
          private Nullable<short> _id_cat_filtro_campo;
          [AttrParametro(SqlDbType.SmallInt, DireccionParametro: ParameterDirection.InputOutput,
-             OperacionesAParticipar: new[] { Enumerados.TIPO_QUERY.Agregable, Enumerados.TIPO_QUERY.Actualizable, Enumerados.TIPO_QUERY.Borrable, Enumerados.TIPO_QUERY.Consultable })]
+             OperacionesAParticipar: new[] { Enumerados.TIPO_QUERY.Agregable, Enumerados.TIPO_QUERY.Actualizable, Enumerados.TIPO_QUERY.Borrable, Enumerados.TIPO_QUERY.Consultable, Enumerados.TIPO_QUERY.Filtro })]
          [AttPropiedad("Clave", true, false, false, false, Order: 1)]
          public Nullable<short> id_cat_filtro_campo
          {

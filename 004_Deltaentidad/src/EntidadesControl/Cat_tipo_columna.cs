@@ -31,7 +31,7 @@ namespace Delta_entidad.EntidadesControl
         // can hand back the generated id into this property. Changing it to Input would leave new
         // rows with a zero key on the client.
         [AttrParametro(SqlDbType.SmallInt, DireccionParametro: ParameterDirection.InputOutput,
-            OperacionesAParticipar: new[] { Enumerados.TIPO_QUERY.Agregable, Enumerados.TIPO_QUERY.Actualizable, Enumerados.TIPO_QUERY.Borrable, Enumerados.TIPO_QUERY.Consultable })]
+            OperacionesAParticipar: new[] { Enumerados.TIPO_QUERY.Agregable, Enumerados.TIPO_QUERY.Actualizable, Enumerados.TIPO_QUERY.Borrable, Enumerados.TIPO_QUERY.Consultable, Enumerados.TIPO_QUERY.Filtro })]
         [AttPropiedad("Clave", true, false, false, false, Order: 1)]
         public short id_tipo_columna
         {

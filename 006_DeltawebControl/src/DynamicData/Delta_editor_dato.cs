@@ -200,7 +200,8 @@ namespace Delta_webControl.DynamicData
         {
             tbrBotones.Cells.Add(tbCellGuardar);
             tbrBotones.Cells.Add(tbCellCancelar);
-            tbCaptura.Rows.Add(tbrBotones);
+            // tbrBotones stays out of tbCaptura, whose rows CrearPanelCaptura clears: on a postback a row there took
+            // the view state of the first field's row (an image uploader lost its path).
             
             //Elementos del panel
             pnlEdicion.Controls.Add(tbCaptura);
