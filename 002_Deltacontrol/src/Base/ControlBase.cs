@@ -223,11 +223,13 @@ namespace Delta_control.Base
                             // Single quotes are doubled so the value stays one literal inside the
                             // Select expression, e.g. O'Neil becomes O''Neil.
                             string valorFiltro = valor.ToString().Replace("'", "''");
+                            // DataTable.Select writes "not equal" as <>; the filter catalogue offers !=.
+                            string operacion = infoCampo.filtro.operacion == "!=" ? "<>" : infoCampo.filtro.operacion;
 
                             if (filtro == null)
-                                filtro = string.Format("{0} {1} {2}{3}{4}{3}{2}", infoCampo.nombre, infoCampo.filtro.operacion, strCaracter, strCaracterLike, valorFiltro);
+                                filtro = string.Format("{0} {1} {2}{3}{4}{3}{2}", infoCampo.nombre, operacion, strCaracter, strCaracterLike, valorFiltro);
                             else
-                                filtro += string.Format(" or {0} {1} {2}{3}{4}{3}{2}", infoCampo.nombre, infoCampo.filtro.operacion, strCaracter, strCaracterLike, valorFiltro);
+                                filtro += string.Format(" or {0} {1} {2}{3}{4}{3}{2}", infoCampo.nombre, operacion, strCaracter, strCaracterLike, valorFiltro);
                         }
                     }
                 }
@@ -300,7 +302,7 @@ namespace Delta_control.Base
                     {
                         string strCaracter = tabla.Columns[infoCampo.nombre].DataType == typeof(string) || tabla.Columns[infoCampo.nombre].DataType == typeof(DateTime) ? "'" : "";
                         string strCaracterLike = infoCampo.filtro.operacion.ToUpper() == "LIKE" ? "%" : "";
-                        string condicion = string.Format("{0} {1} {2}{3}{4}{3}{2}", infoCampo.nombre, infoCampo.filtro.operacion, strCaracter, strCaracterLike, valor.ToString().Replace("'", "''"));
+                        string condicion = string.Format("{0} {1} {2}{3}{4}{3}{2}", infoCampo.nombre, infoCampo.filtro.operacion == "!=" ? "<>" : infoCampo.filtro.operacion, strCaracter, strCaracterLike, valor.ToString().Replace("'", "''"));
                         filtro = filtro == null ? condicion : filtro + " or " + condicion;
                     }
                 }

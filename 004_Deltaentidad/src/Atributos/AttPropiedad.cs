@@ -112,7 +112,10 @@ namespace Delta_entidad.Atributos
         #region Propiedades con nombre (forma Etiqueta = ..., Orden = ...)
         public string Etiqueta { get { return titulo; } set { titulo = value; } }
         public bool Requerida { get { return requerido; } set { requerido = value; } }
-        public bool EsVisible { get { return incluirGrid; } set { incluirGrid = value; } }
+        /// <summary>
+        /// Visible en el formulario de edición: las columnas solo de consulta (virtuales) lo ponen en false y siguen en la tabla.
+        /// </summary>
+        public bool EsVisible { get { return editable; } set { editable = value; } }
         public TIPO_EDITOR TipoEditor { get { return tipoEditor; } set { tipoEditor = value; } }
         public string Ayuda { get { return comentarios; } set { comentarios = value; } }
         public short Orden { get { return datos_campo.orden; } set { datos_campo.orden = value; } }

@@ -584,8 +584,10 @@ namespace Fenvimex.Clases
         /// <param name="valor"></param>
         public static void SetValorControlWeb(System.Web.UI.Control control_, string propiedad, object valor, string formato = null)
         {
-            // El formato (grid_formato) se aplica como en ObtenerValorPropiedad
-            if (!string.IsNullOrWhiteSpace(formato) && valor != null)
+            // El formato (grid_formato) se aplica como en ObtenerValorPropiedad; solo la parte antes de '~' (después va el
+            // formato de Excel) y solo si no nombra otra propiedad ("NullDisplayText|-"), como en FormatoGrid
+            formato = formato == null ? null : formato.Split('~')[0];
+            if (!string.IsNullOrWhiteSpace(formato) && formato.IndexOf('|') < 0 && valor != null)
                 valor = string.Format(formato, valor);
             if (control_ is System.Web.UI.UpdatePanel)
             {

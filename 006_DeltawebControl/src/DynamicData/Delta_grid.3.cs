@@ -231,7 +231,8 @@ namespace Delta_webControl.DynamicData
 
                 // The method name and the cache key travel encrypted in the query string.
                 string Rutatmp = ruta_cargador.Replace("~/", Utilerias.ObtenerHttpServer(this.Page)) + "?url=" + Utilerias.Encriptar("METHOD:GenerarDatosExcel", ConfigProy.claveKey) + "&nm=" + Utilerias.Encriptar("xlsx_" + ID_COMPONENTE, ConfigProy.claveKey);
-                Rutatmp = this.Page.Server.UrlPathEncode(Rutatmp);
+                // HttpUtility's form encodes only the path (Mono's Server.UrlPathEncode also encodes "http://").
+                Rutatmp = HttpUtility.UrlPathEncode(Rutatmp);
 
                 string visualizarExcel = "var ifrm = document.createElement('IFRAME');ifrm.setAttribute('style', 'visibility:hidden');ifrm.setAttribute('src', '" + Rutatmp + "');document.body.appendChild(ifrm);";
                 // A hidden iframe starts the download without leaving the page; if building it

@@ -275,6 +275,10 @@ namespace Delta_webControl.DynamicData
                 // name, so filters stay distinct when a page holds several grids.
                 campo.ID = this.ID + "|wfiltro|" + cmp.nombre;
                 campo.ClientIDMode = ClientIDMode.Static;
+                // The filter's own text box or list is read and cleared through Text (a list's Text is its
+                // selected value), a filter editor through its property, not through the field editor's.
+                if (campo is WebControl)
+                    ((WebControl)campo).Attributes["data-DataValue"] = campo is TextBox || campo is ListControl ? "Text" : cmp.editorFiltro.propiedad_valor;
                 TablaControles.ConfigurarCampo(ref campo, cmp, Page, true);
 
                 // New title/control cells go into the second-to-last row of tbFiltro; the last row

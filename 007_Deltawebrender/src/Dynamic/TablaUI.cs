@@ -301,13 +301,14 @@ namespace Delta_webrender.Dynamic
 
             // This is null if the control type lacks the property named in the editor metadata.
             // The line below then throws when it reads prop.DeclaringType.
-            PropertyInfo prop = ctrlWeb.GetType().GetProperty(dato.tipo_editor.propiedad_valor);
+            string propiedad = string.IsNullOrWhiteSpace(propConfig) ? dato.tipo_editor.propiedad_valor : propConfig;
+            PropertyInfo prop = ctrlWeb.GetType().GetProperty(propiedad);
 
             // The field is cleared only if the entity reports it as existing. For fields that do
             // not exist, the control keeps its current value.
             if (entidad.ExisteCampo(dato.nombre, true))
             {
-                Comun.SetValorControlWeb(ctrlWeb, dato.tipo_editor.propiedad_valor, Comun.ObtenerDefaultTipo(prop.DeclaringType), null);
+                Comun.SetValorControlWeb(ctrlWeb, propiedad, Comun.ObtenerDefaultTipo(prop.DeclaringType), null);
             }
 
         }
@@ -433,7 +434,7 @@ namespace Delta_webrender.Dynamic
                         }
                         else
                         {
-                            LimpiarControlWeb(ctrl, entidad, null, tag);
+                            LimpiarControlWeb(ctrl, entidad, (ctrl as WebControl)?.Attributes["data-DataValue"], tag);
                         }
                     }
                 }
@@ -540,7 +541,7 @@ namespace Delta_webrender.Dynamic
                             // For a plain control, the control itself is both the hook owner and
                             // the argument.
                             Comun.EjecutarMetodoObj(ctrl, "GuardandoDatoControlAntes", ctrl, entidad);  //Antes de asignar dato web a entidad se ejecuta el evento de captura
-                            RellenarEntidadWeb(ctrl, entidad, null, tag);
+                            RellenarEntidadWeb(ctrl, entidad, (ctrl as WebControl)?.Attributes["data-DataValue"], tag);
                             Comun.EjecutarMetodoObj(ctrl, "GuardandoDatoControl", ctrl, entidad);//Despues de la captura de un dato se invoca el evento guardar dato control
                         }
                     }

@@ -11,6 +11,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
+        <%-- Postbacks completos: el ScriptManager de Mono no admite un postback asíncrono de un control cuyo ID lleva '|'
+             (los del editor, "editor|wcontrol|campo", p. ej. las listas dependientes). --%>
+        <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="false" />
     </form>
 </body>
 </html>
