@@ -420,7 +420,10 @@ insert into dg_cat_editor (id_editor, nombre, ensamblado, editor, propiedad_valo
     (4, 'Cargador de imagen', 'Delta_editoresWeb', 'Delta_editoresWeb.Editors.CargadorImagen', 'Text',
         'Delta_editoresWeb', 'Delta_editoresWeb.GridColumns.ColumnaFoto', null, 'RutaCarpeta|~/imagenes/galeria'),
     (5, 'Cargador de documentos', 'Delta_editoresWeb', 'Delta_editoresWeb.Editors.CargadorDocs', 'Text',
-        'Delta_editoresWeb', 'Delta_editoresWeb.GridColumns.ColumnaDocs', null, 'RutaCarpeta|~/archivos,ExtensionesValidas|pdf doc docx xls xlsx txt');
+        'Delta_editoresWeb', 'Delta_editoresWeb.GridColumns.ColumnaDocs', null, 'RutaCarpeta|~/archivos,ExtensionesValidas|pdf doc docx xls xlsx txt'),
+    (6, 'Contraseña (MD5)', 'Delta_editoresWeb', 'Delta_editoresWeb.Editors.EditorMD5', 'Text|SetText', null, null, null, null),
+    (7, 'Porcentaje con barra', null, 'System.Web.UI.WebControls.TextBox', 'Text',
+        'Delta_editoresWeb', 'Delta_editoresWeb.GridColumns.ColumnaBarraProgreso', null, null);
 
 -- Column types (type 1 is the one imported query columns get).
 insert into dg_cat_tipo_columna (id_tipo_columna, nombre_tipo, tipo_codigo, tipo_bd, listado_fijo, id_editor) values
@@ -430,7 +433,9 @@ insert into dg_cat_tipo_columna (id_tipo_columna, nombre_tipo, tipo_codigo, tipo
     (4, 'Fecha', 'System.DateTime', 'DATETIME', false, 1),
     (5, 'Sí/No', 'System.Boolean', 'BIT', false, 2),
     (6, 'Imagen', 'System.String', 'VARCHAR', false, 4),
-    (7, 'Documento', 'System.String', 'VARCHAR', false, 5);
+    (7, 'Documento', 'System.String', 'VARCHAR', false, 5),
+    (8, 'Contraseña', 'System.String', 'VARCHAR', false, 6),
+    (9, 'Porcentaje', 'System.Int32', 'INT', false, 7);
 
 -- Filters (operacion is one of >,<,!=,=,LIKE).
 insert into dg_cat_filtro_campo (id_cat_filtro_campo, id_editor, nombre, operacion, tomar_valor_grid) values

@@ -436,6 +436,11 @@ insert into dg_cat_campo_tecnico (id_campo, id_tipo_gral, nombre, titulo, id_tip
     -- 5: user fields of cat_persona (stored in cat_persona.campos_user)
     (18, 5, 'correo', 'Correo electrónico', 1, 100, 7, true, true, false, false, false, true),
     (19, 5, 'telefono', 'Teléfono', 1, 20, 8, true, true, false, false, false, true),
+    -- the editors and columns of 003 on the same user fields: document (CargadorDocs, ColumnaDocs), password kept as its
+    -- MD5 (EditorMD5, not in the grid), progress (ColumnaBarraProgreso)
+    (21, 5, 'documento', 'Documento', 7, 100, 9, true, true, false, false, false, true),
+    (22, 5, 'clave', 'Contraseña', 8, 32, 10, false, true, false, false, false, true),
+    (23, 5, 'avance', 'Avance (%)', 9, 0, 11, true, true, false, false, false, true),
     -- 6: cat_fotografias.url drawn with the image uploader and the photo column
     (20, 6, 'url', 'Imagen', 6, 100, 1, true, true, false, false, false, false);
 

@@ -44,7 +44,7 @@ namespace Pruebas
                 }
             var cuerpo = new StringBuilder();
             foreach (var c in campos)
-                cuerpo.Append(cuerpo.Length == 0 ? "" : "&").Append(Uri.EscapeDataString(c.Key)).Append('=').Append(Uri.EscapeDataString(c.Value ?? ""));
+                cuerpo.Append(cuerpo.Length == 0 ? "" : "&").Append(WebUtility.UrlEncode(c.Key)).Append('=').Append(WebUtility.UrlEncode(c.Value ?? ""));
             return Enviar(url ?? Url, "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes(cuerpo.ToString()));
         }
 
@@ -66,6 +66,35 @@ namespace Pruebas
                 Html = lector.ReadToEnd();
                 return Html;
             }
+        }
+
+        /// <summary>Respuesta binaria (p. ej. el xlsx del cargador) con la misma sesión.</summary>
+        public byte[] Descargar(string url)
+        {
+            var peticion = (HttpWebRequest)WebRequest.Create(new Uri(new Uri(Url ?? Sitio010), url));
+            peticion.CookieContainer = cookies;
+            using (var r = peticion.GetResponse())
+            using (var m = new MemoryStream())
+            {
+                r.GetResponseStream().CopyTo(m);
+                return m.ToArray();
+            }
+        }
+
+        /// <summary>PostBack multipart: los campos del formulario, los valores dados y un archivo en el FileUpload campoArchivo.</summary>
+        public string PostBackArchivo(string campoArchivo, string nombreArchivo, byte[] archivo, IDictionary<string, string> valores)
+        {
+            var campos = CamposFormulario(Html);
+            foreach (var v in valores) campos[v.Key] = v.Value;
+            string limite = "----" + Guid.NewGuid().ToString("N");
+            var cuerpo = new MemoryStream();
+            Action<string> escribir = t => { byte[] b = Encoding.UTF8.GetBytes(t); cuerpo.Write(b, 0, b.Length); };
+            foreach (var c in campos)
+                escribir("--" + limite + "\r\nContent-Disposition: form-data; name=\"" + c.Key + "\"\r\n\r\n" + c.Value + "\r\n");
+            escribir("--" + limite + "\r\nContent-Disposition: form-data; name=\"" + campoArchivo + "\"; filename=\"" + nombreArchivo + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+            cuerpo.Write(archivo, 0, archivo.Length);
+            escribir("\r\n--" + limite + "--\r\n");
+            return Enviar(Url, "multipart/form-data; boundary=" + limite, cuerpo.ToArray());
         }
 
         /// <summary>Campos con nombre de los input (sin botones ni casillas sin marcar), select y textarea.</summary>

@@ -623,6 +623,8 @@ namespace Delta_webControl.DynamicData
                     // Any error in clearing is silently ignored, with no message shown to the
                     // user.
                     MostrarGrid(ActualizarAlFiltrar, null);
+                    // As after the other reloads, the lists of grid values follow the list now shown.
+                    ActualizarListadoFiltros();
                 }
                 catch { }
             }
@@ -651,6 +653,7 @@ namespace Delta_webControl.DynamicData
                     // the grid refreshes; otherwise ActualizarAlFiltrar decides. ConfiguracionUser
                     // can be null when EdoControl is null.
                     MostrarGrid(AplicarConfiguracionWEB ? ConfiguracionUser.actualizar_al_filtrar : ActualizarAlFiltrar , null);
+                    ActualizarListadoFiltros();
                 }
                 catch (Exception er)
                 {

@@ -74,7 +74,11 @@ namespace Delta_webControl.Handlers
                     this.Page.Response.AddHeader("Content-Disposition", string.Format("attachment;filename={0}", "EditorArchivo.xlsx"));
                     this.Page.Response.Clear();
                     archivoExcel.SaveAs(this.Page.Response.OutputStream);
-                    this.Page.Response.End();
+                    // Ends the response without Response.End: under Mono the thread abort of End intermittently
+                    // surfaces again in a later request of the same thread (HTTP 500, "Unable to reset abort").
+                    this.Page.Response.Flush();
+                    this.Page.Response.SuppressContent = true;
+                    this.Context.ApplicationInstance.CompleteRequest();
                 }
             }
             catch (Exception){                
