@@ -444,6 +444,10 @@ insert into dg_cat_campo_tecnico (id_campo, id_tipo_gral, nombre, titulo, id_tip
     -- 6: cat_fotografias.url drawn with the image uploader and the photo column
     (20, 6, 'url', 'Imagen', 6, 100, 1, true, true, false, false, false, false);
 
+-- GridDinamico's filter panel (operation 7) from DG filter rows: correo "Contiene" (LIKE), avance "Mayor que" (>).
+update dg_cat_campo_tecnico set id_cat_filtro_campo = 2 where id_campo = 18;
+update dg_cat_campo_tecnico set id_cat_filtro_campo = 4 where id_campo = 23;
+
 insert into dg_operaciones_tipo (id_tipo_gral, id_operacion) values
     (3, 1), (3, 2), (3, 3),
     (4, 1), (4, 2), (4, 3),

@@ -102,6 +102,11 @@ namespace Pruebas
             n.PostBack("", "", V(campo + "sexo", "Femenino", aplicar, "Aplicar"));
             Assert.Contains("<td>Femenino</td>", n.Html);
             Assert.DoesNotContain("<td>Masculino</td>", n.Html);
+
+            n.Get(Dinamico); // campo de usuario con la fila DG "Contiene" (LIKE)
+            n.PostBack("", "", V(campo + "correo", "lupita", aplicar, "Aplicar"));
+            Assert.Contains("<td>Guadalupe</td>", n.Html);
+            Assert.DoesNotContain("<td>Jos", n.Html);
         }
 
         [Fact]
@@ -205,6 +210,10 @@ namespace Pruebas
                 xml = XElement.Parse(Personas(marca).Single().campos_user);
                 Assert.Equal(Comun.getMD5("secreta"), (string)xml.Attribute("clave"));
                 Assert.Equal("", (string)xml.Attribute("documento"));
+
+                n.Get(editor);
+                n.PostBackArchivo(Nombre(n.Html, "type=\"file\""), marca + ".exe", new byte[] { 1 }, V(Nombre(n.Html, "btnGuardar"), "Guardar"));
+                Assert.Contains("No se permite el tipo de archivo", n.Html);
             }
             finally { Borrar(marca); }
         }
