@@ -79,8 +79,11 @@ namespace Delta_webControl.DynamicData
                 grdRegistros.SelectedIndex = -1;
                 var esTabla = TipoBaseControl == typeof(Delta_entidad.EntidadesControl.TablasGral);
                 Delta_entidad.EntidadesControl.ItemGral item=null;
+                // The XML row number is the row's Fila key, the one the edit button sends from
+                // RowDataBound; DataItemIndex is only the position in the (filtered) list.
+                int fila = esTabla ? Fenvimex.Clases.Comun.Convertir<int>(grdRegistros.DataKeys[e.RowIndex]["Fila"]) : 0;
                 if (esTabla)
-                    item =  (EntidadActual as Delta_entidad.EntidadesControl.TablasGral).ObtenerItem(1, ControlDato.InformacionUsers);
+                    item =  (EntidadActual as Delta_entidad.EntidadesControl.TablasGral).ObtenerItem(fila, ControlDato.InformacionUsers);
                 if (Antes_Eliminar_Grid != null)
                 {
                     if(!esTabla)
@@ -97,9 +100,7 @@ namespace Delta_webControl.DynamicData
                 else
                 {
                     Delta_entidad.EntidadesControl.TablasGral tb = EntidadActual as Delta_entidad.EntidadesControl.TablasGral;
-                    // The XML row number is the row's Fila key, the one the edit button sends from
-                    // RowDataBound; DataItemIndex is only the position in the (filtered) list.
-                    tb.EliminarFila(Fenvimex.Clases.Comun.Convertir<int>(grdRegistros.DataKeys[e.RowIndex]["Fila"]));
+                    tb.EliminarFila(fila);
                     Fenvimex.Clases.Comun.EjecutarMetodoObj(ControlDato, "Insertar", tb, true);
                     EntidadActual = tb;
                 }
