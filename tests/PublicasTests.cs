@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -72,7 +70,10 @@ namespace Pruebas
             var n = new Navegador();
             string html = WebUtility.HtmlDecode(n.Get(Sitio + "Handler/FrmImagenes.aspx"));
             n.Get(AdminTests.UrlEditor(html, "dlPersonas"));
-            Assert.Contains("CerrarVentana(true)", Multipart(n, archivo, jpg, "|titulo", marca, "|grupo", marca, "|url_th", "~/imagenes/galeria/th/tulum.jpg", "btnGuardar", "Guardar"));
+            Func<string, string> campo = t => Regex.Match(n.Html, "name=\"([^\"]*" + Regex.Escape(t) + ")\"").Groups[1].Value;
+            var valores = new Dictionary<string, string> { { campo("|titulo"), marca }, { campo("|grupo"), marca },
+                { campo("|url_th"), "~/imagenes/galeria/th/tulum.jpg" }, { campo("btnGuardar"), "Guardar" } };
+            Assert.Contains("CerrarVentana(true)", n.PostBackArchivo(Regex.Match(n.Html, "type=\"file\" name=\"([^\"]*)\"").Groups[1].Value, archivo, jpg, valores));
             try
             {
                 Assert.Contains("<a href=\"" + ruta + "\">", n.Get(Sitio + "Handler/HImagenes.ashx?grupo=" + marca));
@@ -83,7 +84,7 @@ namespace Pruebas
                 string fila = html.Split(new[] { "<tr" }, StringSplitOptions.None).First(f => f.Contains(marca));
                 n.Get(AdminTests.UrlEditor(html, "dlPersonas", fila));
                 Assert.Contains("CerrarVentana(true)", n.PostBack("", "", new Dictionary<string, string> {
-                    { Regex.Match(n.Html, "type=\"checkbox\" name=\"([^\"]*)\"").Groups[1].Value, "on" }, { Regex.Match(n.Html, "name=\"([^\"]*btnGuardar)\"").Groups[1].Value, "Guardar" } }));
+                    { Regex.Match(n.Html, "type=\"checkbox\" name=\"([^\"]*)\"").Groups[1].Value, "on" }, { campo("btnGuardar"), "Guardar" } }));
                 Assert.Throws<WebException>(() => wc.DownloadData(ruta));
             }
             finally
@@ -92,24 +93,6 @@ namespace Pruebas
                 string borrar = Regex.Match(html.Split(new[] { "<tr" }, StringSplitOptions.None).First(f => f.Contains(marca)), "name=\"([^\"]+)\"[^>]*alt=\"Delete\"").Groups[1].Value;
                 n.PostBack("", "", new Dictionary<string, string> { { borrar + ".x", "5" }, { borrar + ".y", "5" } });
             }
-        }
-
-        /// <summary>PostBack multipart del editor: sus campos, los dados (terminación del nombre, valor) y el archivo en su FileUpload.</summary>
-        static string Multipart(Navegador n, string nombreArchivo, byte[] archivo, params string[] valores)
-        {
-            var campos = Navegador.CamposFormulario(n.Html);
-            for (int i = 0; i < valores.Length; i += 2)
-                campos[Regex.Match(n.Html, "name=\"([^\"]*" + Regex.Escape(valores[i]) + ")\"").Groups[1].Value] = valores[i + 1];
-            string limite = "----" + Guid.NewGuid().ToString("N");
-            var cuerpo = new MemoryStream();
-            Action<string> escribir = t => { byte[] b = Encoding.UTF8.GetBytes(t); cuerpo.Write(b, 0, b.Length); };
-            foreach (var c in campos)
-                escribir("--" + limite + "\r\nContent-Disposition: form-data; name=\"" + c.Key + "\"\r\n\r\n" + c.Value + "\r\n");
-            escribir("--" + limite + "\r\nContent-Disposition: form-data; name=\"" + Regex.Match(n.Html, "type=\"file\" name=\"([^\"]*)\"").Groups[1].Value
-                + "\"; filename=\"" + nombreArchivo + "\"\r\nContent-Type: image/jpeg\r\n\r\n");
-            cuerpo.Write(archivo, 0, archivo.Length);
-            escribir("\r\n--" + limite + "--\r\n");
-            return n.Enviar(n.Url, "multipart/form-data; boundary=" + limite, cuerpo.ToArray());
         }
     }
 }
