@@ -19,8 +19,8 @@ namespace SitioRenlaTec.Entidades
 
         private int _id_persona;
         /// <summary>
-        /// Only the key is sent for modify and delete as well as add; every other field is sent
-        /// only when adding, so edits touch nothing but the key.
+        /// The key is sent to read one row and to delete as well as to add; every other field is
+        /// sent only when adding, that is to the insert-or-update procedure (_IU).
         /// </summary>
         [AttrParametro(SqlDbType.Int, 10, null, ParameterDirection.Input, TIPO_QUERY.agregando, TIPO_QUERY.modificar, TIPO_QUERY.eliminar)]
         [AttPropiedad("Clave de persona", true, false, false, false, TIPO_EDITOR.lblInt)]

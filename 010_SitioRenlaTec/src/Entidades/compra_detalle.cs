@@ -20,8 +20,8 @@ namespace SitioRenlaTec.Entidades
         /// Descripción: Atributo de tipo smallint perteneciente a la tabla compra_detalle
         /// </summary>
         private Int16 _id_compra;
-        // Visible key field and the only one here with a DELETE parameter, so a delete is
-        // addressed by purchase.
+        // Visible key field and the only one here with a DELETE parameter, which lists the
+        // details by purchase.
         [Delta_entidad.Atributos.AttPropiedad(Etiqueta = "Clave compra", Auto = true, Llave = true, Requerida = false, EsVisible = true, TipoEditor = Fenvimex.Estaticos.Enumerados.TIPO_EDITOR.BASICO, Orden = 0)]
         [AttrParametro(SqlDbType.SmallInt, 5, TipoOperacion = new TIPO_QUERY[] { TIPO_QUERY.SELECT, TIPO_QUERY.INSERT, TIPO_QUERY.DELETE, TIPO_QUERY.UPDATE })]
         public Int16 id_compra

@@ -45,8 +45,8 @@ namespace SitioRenlaTec.Entidades
         /// Descripción: Atributo de tipo smallint perteneciente a la tabla devoluciones
         /// </summary>
         private Int16 _cantidad;
-        // Sent only on SELECT, so the grid's insert and update do not carry the quantity as a
-        // parameter.
+        // Sent only on SELECT, which carries the columns to the insert-or-update procedure
+        // (_IU).
         [Delta_entidad.Atributos.AttPropiedad(Etiqueta = "Cantidad", Auto = true, Llave = false, Requerida = false, EsVisible = true, TipoEditor = TIPO_EDITOR.BASICO, Orden = 2)]
         [Delta_entidad.Atributos.AttrParametro(SqlDbType.SmallInt, 5, TipoOperacion = new TIPO_QUERY[] { TIPO_QUERY.SELECT })]
         public Int16 cantidad
