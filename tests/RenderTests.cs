@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI;
@@ -35,7 +34,7 @@ namespace Pruebas
         public int existencia { get; set; }
     }
 
-    /// <summary>Editor con los eventos que TablaUI llama antes y después de pasar su valor a la entidad.</summary>
+    /// <summary>Editor con los eventos que TablaUI llama antes y después de la captura.</summary>
     public class EditorMayusculas : TextBox
     {
         public object Visto;
@@ -46,33 +45,35 @@ namespace Pruebas
     /// <summary>Grid (FormatoGrid), edición (TablaUI), permisos por Tag y fechas de tablas dinámicas.</summary>
     public class RenderTests
     {
-        static string[] Encabezados(GridView g) { return g.Columns.Cast<DataControlField>().Select(c => c.HeaderText).ToArray(); }
+        static string Describir(GridView g)
+        {
+            var b = (CommandField)g.Columns[0];
+            return string.Join("|", g.Columns.Cast<DataControlField>().Select(c => c.HeaderText + (c as BoundField)?.DataFormatString))
+                + " " + b.ShowEditButton + b.ShowDeleteButton + b.ShowSelectButton + " " + string.Join(",", g.DataKeyNames) + " " + g.PageSize;
+        }
 
-        [Fact]
-        public void FormatoGrid_toma_columnas_orden_paginado_y_botones_de_la_entidad_o_de_la_configuracion()
+        static void Formato()
         {
             var grid = new GridView();
             var formato = new FormatoGrid();
             formato.AplicarFormatoGrid(new Page(), typeof(Delta_grid), typeof(Articulo), grid, "clave", null, false, null, true);
-            Assert.Equal(new[] { "", "Existencia", "Nombre" }, Encabezados(grid));
-            var botones = (CommandField)grid.Columns[0];
-            Assert.False(botones.ShowEditButton);   // sin permiso
-            Assert.True(botones.ShowDeleteButton);
-            Assert.False(botones.ShowSelectButton); // sin la operación
-            Assert.Equal("{0:N0}", ((BoundField)grid.Columns[1]).DataFormatString);
-            Assert.Equal(new[] { "clave" }, grid.DataKeyNames);
-
-            // Con configuración web: sus llaves, su paginado y sus operaciones reemplazan las dadas; sus campos se agregan.
+            string entidad = Describir(grid);
             var config = new Cat_tipo_gral { configuracion_web = true, registros_por_pag = 3, llaves_tabla = "id",
                 operaciones = new List<Operaciones_tipo> { new Operaciones_tipo { id_operacion = 5 } },
                 campos = new List<Cat_campo_tecnico> { new Cat_campo_tecnico { nombre = "extra", titulo = "Extra", mostrar_tabla = true, orden = 5 } } };
             formato.AplicarFormatoGrid(new Page(), typeof(Delta_grid), typeof(Articulo), grid, "clave", config, null, null, null, TIPO_OPERACION_GRID.ELIMINAR);
-            Assert.Equal(new[] { "", "Existencia", "Nombre", "Extra" }, Encabezados(grid));
-            botones = (CommandField)grid.Columns[0];
-            Assert.True(botones.ShowSelectButton);
-            Assert.False(botones.ShowDeleteButton);
-            Assert.Equal(new[] { "id" }, grid.DataKeyNames);
-            Assert.Equal(3, grid.PageSize);
+            AppDomain.CurrentDomain.SetData("resultado", entidad + " / " + Describir(grid));
+        }
+
+        /// <summary>
+        /// Columnas, botones, llaves y página: edición sin permiso, selección sin la operación; la configuración web reemplaza
+        /// llaves, página y operaciones, y agrega sus campos. (Page en otro dominio: System.Web deja a este sin appSettings.)
+        /// </summary>
+        [Fact]
+        public void FormatoGrid_toma_columnas_orden_paginado_y_botones_de_la_entidad_o_de_la_configuracion()
+        {
+            Assert.Equal("|Existencia{0:N0}|Nombre FalseTrueFalse clave 7 / |Existencia{0:N0}|Nombre|Extra FalseFalseTrue id 3",
+                Ajuste.EnOtroDominio("vdefEstatus", "true", Formato));
         }
 
         [Fact]
@@ -80,7 +81,7 @@ namespace Pruebas
         {
             var tabla = new TablaUI { contenedor = "c", tipo = typeof(Articulo) };
             var tb = new Table();
-            tabla.CrearPanelCaptura(tb, new Page());
+            tabla.CrearPanelCaptura(tb, null);
             Func<string, Control> control = n => tb.Rows.Cast<TableRow>().SelectMany(r => r.Cells.Cast<TableCell>())
                 .SelectMany(c => c.Controls.Cast<Control>()).Single(x => x.ID == "c|wcontrol|" + n);
             Assert.Equal(new[] { "tb_existencia", "tb_nombre", null }, tb.Rows.Cast<TableRow>().Select(r => r.ID));
@@ -95,10 +96,7 @@ namespace Pruebas
 
             dynamic leido = new Articulo();
             tabla.RellenarEntidad(tb, ref leido);
-            Assert.Equal(4, leido.clave);
-            Assert.Equal("DOS", leido.nombre);
-            Assert.Equal(12, leido.existencia);
-            Assert.Equal("DOS", editor.Visto);
+            Assert.Equal("4 DOS 12 DOS", leido.clave + " " + leido.nombre + " " + leido.existencia + " " + editor.Visto);
         }
 
         /// <summary>Página que corre una acción en su Load, con el contexto de ProcessRequest.</summary>
@@ -113,25 +111,31 @@ namespace Pruebas
             public void Cargar(Page p) { Page = p; Page_Load(this, EventArgs.Empty); }
         }
 
-        [Fact]
-        public void Permiso_apagado_en_el_Tag_del_grid_hace_que_la_pantalla_de_administracion_se_niegue()
+        const PERMISOS_GLOBALES Permiso = PERMISOS_GLOBALES.LISTA_EDITORES_PERMISO_PAGINA;
+
+        static void Negar()
         {
             var salida = new StringWriter();
             string tag = HttpUtility.UrlEncode(Utilerias.Encriptar("Render", new[] { "CHANGE_ME_KEY_16", "CHANGE_ME_IV_15" }));
             var ctx = new HttpContext(new HttpRequest("", "http://127.0.0.1/", "tag=" + tag), new HttpResponse(salida));
             SessionStateUtility.AddHttpSessionStateToContext(ctx, new HttpSessionStateContainer("s", new SessionStateItemCollection(),
                 new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-            bool render = true, general = false;
             new Anfitrion { Carga = p =>
             {
-                new Delta_grid { Tag = "Render" }.AsignarEstatusGlobales(PERMISOS_GLOBALES.LISTA_EDITORES_PERMISO_PAGINA, false, p);
-                render = Delta_grid.ObtenerEstatusGlobales(PERMISOS_GLOBALES.LISTA_EDITORES_PERMISO_PAGINA, p, "Render");
-                general = Delta_grid.ObtenerEstatusGlobales(PERMISOS_GLOBALES.LISTA_EDITORES_PERMISO_PAGINA, p);
+                new Delta_grid { Tag = "Render" }.AsignarEstatusGlobales(Permiso, false, p);
+                salida.Write(Delta_grid.ObtenerEstatusGlobales(Permiso, p, "Render") + " "
+                    + Delta_grid.ObtenerEstatusGlobales(Permiso, p) + " ");
                 new Editores().Cargar(p);
             } }.ProcessRequest(ctx);
-            Assert.Contains("No tiene permiso para acceder a esta pagina", salida.ToString());
-            Assert.False(render);
-            Assert.True(general);
+            AppDomain.CurrentDomain.SetData("resultado", salida.ToString());
+        }
+
+        [Fact]
+        public void Permiso_apagado_en_el_Tag_del_grid_hace_que_la_pantalla_de_administracion_se_niegue()
+        {
+            string salida = Ajuste.EnOtroDominio("vdefEstatus", "true", Negar);
+            Assert.StartsWith("False True ", salida); // su Tag; GENERAL toma vdefEstatus
+            Assert.Contains("No tiene permiso para acceder a esta pagina", salida);
         }
 
         [Fact]
@@ -139,8 +143,8 @@ namespace Pruebas
         {
             var config = new Cat_tipo_gral { campos = new List<Cat_campo_tecnico> {
                 new Cat_campo_tecnico { nombre = "fecha", es_dinamico = true, tipo = new Cat_tipo_columna { tipo_codigo = "System.DateTime" } } } };
-            CultureInfo cultura = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("es-MX");
+            CultureInfo cultura = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("es-MX");
             try
             {
                 var fila = new ItemGral();
@@ -150,7 +154,7 @@ namespace Pruebas
                 leida.FijarConfiguracionDinamica(config);
                 Assert.Equal(new DateTime(2024, 5, 1), leida.ObtenerValor("fecha"));
             }
-            finally { Thread.CurrentThread.CurrentCulture = cultura; }
+            finally { CultureInfo.CurrentCulture = cultura; }
         }
     }
 }
