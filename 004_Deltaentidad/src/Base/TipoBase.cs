@@ -360,7 +360,7 @@ namespace Delta_entidad.Base
                     // Typed text of a date field becomes a DateTime in the thread culture, so SetValue stores it in the
                     // en-US pattern that ObtenerValorXML reads.
                     Cat_campo_tecnico info;
-                    if (valor is string && varInfoCampo.TryGetValue(propiedad, out info) && info != null && info.tipo.tipo_codigo == typeof(DateTime).FullName)
+                    if (valor is string && varInfoCampo.TryGetValue(propiedad, out info) && info?.tipo?.tipo_codigo == typeof(DateTime).FullName)
                         valor = Comun.Convertir(valor, typeof(DateTime));
                     this.SetValue(propiedad, valor);
                 }
