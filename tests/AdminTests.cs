@@ -34,32 +34,6 @@ namespace Pruebas
             return html.Substring(html.IndexOf(grid + "_grdRegistros")).Split(new[] { "<tr" }, StringSplitOptions.None).First(f => f.Contains(texto));
         }
 
-        /// <summary>Botón de imagen de la fila (Select, Delete): se envía como nombre.x y nombre.y.</summary>
-        static string Pulsar(Navegador n, string fila, string alt)
-        {
-            string b = Regex.Match(fila, "name=\"([^\"]+)\"[^>]*alt=\"" + alt + "\"").Groups[1].Value;
-            return WebUtility.HtmlDecode(n.PostBack("", "", new Dictionary<string, string> { { b + ".x", "5" }, { b + ".y", "5" } }));
-        }
-
-        /// <summary>URL que abre MostrarEdicion_{grid}: la del botón Nuevo o la de edición de la fila.</summary>
-        internal static string UrlEditor(string html, string grid, string fila = null)
-        {
-            Match f = Regex.Match(html, "MostrarEdicion_" + grid + @"\(edicion.*?url: '([^']*)&fl='.*?parametros\+'([^']*)'");
-            Match l = Regex.Match(fila ?? html, "MostrarEdicion_" + grid + @"\((?:true|false),'([^']*)','([^']*)','([^']*)'(?:,'([^']*)')?\)");
-            return f.Groups[1].Value + "&fl=" + l.Groups[4].Value + "&kv=" + l.Groups[1].Value + "&dat=" + l.Groups[2].Value + "&def=" + l.Groups[3].Value + f.Groups[2].Value;
-        }
-
-        /// <summary>Abre el editor, escribe los campos (nombre, valor, ...), pulsa Guardar y dice si cerró la ventana.</summary>
-        static bool Guardar(string url, params string[] campos)
-        {
-            var n = new Navegador();
-            string html = n.Get(url);
-            var valores = new Dictionary<string, string> { { Nombre(html, "btnGuardar"), "Guardar" } };
-            for (int i = 0; i < campos.Length; i += 2)
-                valores[Nombre(html, "\\|" + campos[i])] = campos[i + 1];
-            return n.PostBack("", "", valores).Contains("CerrarVentana(true)");
-        }
-
         static List<Cat_campo_tecnico> Campos(int tipo)
         {
             var c = new ControlBase<Cat_campo_tecnico>();
@@ -75,11 +49,11 @@ namespace Pruebas
         {
             string nombre = Unico(), url = Enlace(new Navegador().Get(Basico), opcion);
             var n = new Navegador();
-            Assert.True(Guardar(UrlEditor(Get(n, url), "dlTipoDatos"), new[] { campo, nombre }.Concat(otros).ToArray()));
+            Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(Get(n, url), "dlTipoDatos"), new[] { campo, nombre }.Concat(otros).ToArray()));
             string html = Get(n, url);
-            Assert.True(Guardar(UrlEditor(html, "dlTipoDatos", Fila(html, nombre, "dlTipoDatos")), campo, nombre + "b"));
+            Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(html, "dlTipoDatos", Fila(html, nombre, "dlTipoDatos")), campo, nombre + "b"));
             Assert.Contains(nombre + "b", Get(n, url));
-            Assert.DoesNotContain(nombre, Pulsar(n, Fila(n.Html, nombre, "dlTipoDatos"), "Delete"));
+            Assert.DoesNotContain(nombre, n.Pulsar(Fila(n.Html, nombre, "dlTipoDatos"), "Delete"));
         }
 
         [Fact]
@@ -94,9 +68,9 @@ namespace Pruebas
                 string url = Enlace(n.Get(Basico), "ver editores"), html = Get(n, url);
                 Assert.Contains("Delta_editoresWeb.Editors.CargadorImagen", html);
                 Assert.Matches("btnNuevo\"[^>]*disabled", html);
-                Assert.True(Guardar(UrlEditor(html, "dlEditores", Fila(html, nombre, "dlEditores")), "propiedad_valor", "Texto"));
+                Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(html, "dlEditores", Fila(html, nombre, "dlEditores")), "propiedad_valor", "Texto"));
                 Assert.Contains("<td>Texto</td>", Get(n, url));
-                Assert.DoesNotContain(nombre, Pulsar(n, Fila(n.Html, nombre, "dlEditores"), "Delete"));
+                Assert.DoesNotContain(nombre, n.Pulsar(Fila(n.Html, nombre, "dlEditores"), "Delete"));
             }
             finally { editores.Eliminar(new Cat_editor { id_editor = editores.Dato.id_editor }); }
         }
@@ -112,7 +86,7 @@ namespace Pruebas
             try
             {
                 var n = new Navegador();
-                string html = Pulsar(n, Fila(Get(n, Enlace(n.Get(Basico), "Ver tipos configurados")), nombre, "dlTipoDatos"), "Select");
+                string html = n.Pulsar(Fila(Get(n, Enlace(n.Get(Basico), "Ver tipos configurados")), nombre, "dlTipoDatos"), "Select");
                 html = WebUtility.HtmlDecode(n.PostBack("", "", new Dictionary<string, string> { { Nombre(html, "btnImportar"), "Importar columnas tabla" } }));
 
                 // Campo, tipo de columna y editor por propiedad con AttPropiedad; el procedimiento no repite nombres.
@@ -124,20 +98,20 @@ namespace Pruebas
                 Assert.Contains("siglas_cat_departamento", html);
 
                 // Campo nuevo (con la lista de filtros y su registro vacío), su edición y su baja; una operación del tipo.
-                Assert.True(Guardar(UrlEditor(html, "dlColumnasTipo"), "nombre", "extra", "titulo", "Extra", "id_cat_filtro_campo", "2"));
+                Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(html, "dlColumnasTipo"), "nombre", "extra", "titulo", "Extra", "id_cat_filtro_campo", "2"));
                 Assert.Equal((short?)2, Campos(id).Single(c => c.nombre == "extra").id_cat_filtro_campo);
                 html = WebUtility.HtmlDecode(n.PostBack(Nombre(html, "dlColumnasTipo\\$btnNuevo"), ""));
-                Assert.True(Guardar(UrlEditor(html, "dlColumnasTipo", Fila(html, ">extra<", "dlColumnasTipo")), "titulo", "Extra 2"));
+                Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(html, "dlColumnasTipo", Fila(html, ">extra<", "dlColumnasTipo")), "titulo", "Extra 2"));
                 Assert.Equal("Extra 2", Campos(id).Single(c => c.nombre == "extra").titulo);
-                Pulsar(n, Fila(html, ">extra<", "dlColumnasTipo"), "Delete");
+                n.Pulsar(Fila(html, ">extra<", "dlColumnasTipo"), "Delete");
                 Assert.Equal(3, Campos(id).Count);
-                Assert.True(Guardar(UrlEditor(html, "dlOperaciones"), "id_operacion", "5"));
+                Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(html, "dlOperaciones"), "id_operacion", "5"));
                 var ops = new ControlBase<Operaciones_tipo>();
                 ops.ObtenerListado(new Operaciones_tipo { id_tipo_gral = (short)id });
                 Assert.Equal(5, (int)ops.Lista.Single().id_operacion);
 
                 // La baja del tipo se lleva sus campos.
-                Pulsar(n, Fila(Get(n, Enlace(n.Get(Basico), "Ver tipos configurados")), nombre, "dlTipoDatos"), "Delete");
+                n.Pulsar(Fila(Get(n, Enlace(n.Get(Basico), "Ver tipos configurados")), nombre, "dlTipoDatos"), "Delete");
                 Assert.Empty(Campos(id));
             }
             finally
@@ -162,7 +136,7 @@ namespace Pruebas
             Assert.Contains("La persona debe ser mayor de edad", html);
             Assert.DoesNotContain("alt=\"Delete\"", html);
             Assert.DoesNotContain("Zona Norte", html);
-            Assert.Contains("Zona Occidente", Pulsar(n, Fila(html, "compra_detalle", "dlCampos"), "Select"));
+            Assert.Contains("Zona Occidente", n.Pulsar(Fila(html, "compra_detalle", "dlCampos"), "Select"));
         }
 
         [Fact]
@@ -171,9 +145,9 @@ namespace Pruebas
             const int zonas = 21; // db/03_prueba009.sql
             var n = new Navegador();
             string html = Get(n, Enlace(n.Get(Prueba009), "Configurar campos", "cat_zonas"));
-            html = Pulsar(n, Fila(html, "cat_zonas", "dlTipoDatos"), "Select");
+            html = n.Pulsar(Fila(html, "cat_zonas", "dlTipoDatos"), "Select");
             for (int i = 0; i < 2; i++)
-                html = Pulsar(n, Fila(html, "alt=\"Delete\"", "dlColumnasTipo"), "Delete");
+                html = n.Pulsar(Fila(html, "alt=\"Delete\"", "dlColumnasTipo"), "Delete");
             Assert.Empty(Campos(zonas));
             n.PostBack("", "", new Dictionary<string, string> { { Nombre(html, "btnImportar"), "Importar columnas tabla" } });
 
@@ -186,7 +160,7 @@ namespace Pruebas
             Assert.Equal(new[] { true, false }, campos.Select(c => c.requerido));
 
             html = Get(n, Prueba009);
-            html = Pulsar(n, Fila(html, "cat_persona", "dlCampos"), "Select");
+            html = n.Pulsar(Fila(html, "cat_persona", "dlCampos"), "Select");
             Assert.Matches("(?s)<th scope=\"col\">tec_id_zona</th><th scope=\"col\">tec_descripcion_zona</th>.*Zona Sur", html);
         }
     }

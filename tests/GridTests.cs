@@ -27,38 +27,11 @@ namespace Pruebas
             return html.Split(new[] { "<tr" }, StringSplitOptions.None).First(f => f.Contains(texto));
         }
 
-        /// <summary>Botón de imagen (Edit, Delete, Select) de la fila: se envía como nombre.x y nombre.y.</summary>
-        static string Pulsar(Navegador nav, string fila, string alt)
-        {
-            string boton = Regex.Match(fila, "name=\"([^\"]+)\"[^>]*alt=\"" + alt + "\"").Groups[1].Value;
-            nav.PostBack("", "", new Dictionary<string, string> { { boton + ".x", "5" }, { boton + ".y", "5" } });
-            return Html(nav);
-        }
-
         static string PostBack(Navegador nav, string objetivo, string argumento = "") { nav.PostBack(objetivo, argumento); return Html(nav); }
         static string Pagina(Navegador nav, string html, int n) { return PostBack(nav, Regex.Match(html, @"__doPostBack\('([^']*grdRegistros)','Page\$").Groups[1].Value, "Page$" + n); }
 
         /// <summary>ActualizarGrid_{grid} al cerrar el editor: postback del botón Nuevo.</summary>
         static string Actualizar(Navegador nav, string grid) { return PostBack(nav, Regex.Match(Html(nav), @"__doPostBack\('([^']*\$" + grid + @"\$btnNuevo)'").Groups[1].Value); }
-
-        /// <summary>URL que abre MostrarEdicion_{grid}: la del botón Nuevo o la de edición de la fila.</summary>
-        static string UrlEditor(string html, string grid, string fila = null)
-        {
-            Match f = Regex.Match(html, "MostrarEdicion_" + grid + @"\(edicion.*?url: '([^']*)&fl='.*?parametros\+'([^']*)'");
-            Match l = Regex.Match(fila ?? html, "MostrarEdicion_" + grid + @"\((?:true|false),'([^']*)','([^']*)','([^']*)'(?:,'([^']*)')?\)");
-            return f.Groups[1].Value + "&fl=" + l.Groups[4].Value + "&kv=" + l.Groups[1].Value + "&dat=" + l.Groups[2].Value + "&def=" + l.Groups[3].Value + f.Groups[2].Value;
-        }
-
-        /// <summary>Abre el editor, escribe los campos (nombre, valor, ...) y pulsa Guardar.</summary>
-        static string Guardar(string url, params string[] campos)
-        {
-            var nav = new Navegador();
-            string html = nav.Get(url);
-            var valores = new Dictionary<string, string> { { Regex.Match(html, "name=\"([^\"]*btnGuardar)\"").Groups[1].Value, "Guardar" } };
-            for (int i = 0; i < campos.Length; i += 2)
-                valores[Regex.Match(html, "name=\"([^\"]*\\|" + campos[i] + "(?:\\$[^\"]*)?)\"").Groups[1].Value] = campos[i + 1];
-            return WebUtility.HtmlDecode(nav.PostBack("", "", valores));
-        }
 
         [Fact]
         public void Lista_pagina_con_el_tamano_de_la_entidad_y_el_paginador_cambia_de_pagina()
@@ -77,20 +50,20 @@ namespace Pruebas
         {
             string nombre = Unico();
             var nav = new Navegador();
-            Assert.Contains("CerrarVentana(true)", Guardar(UrlEditor(Get(nav, "GridBasico.aspx"), "dlPersonas"), "nombre", nombre, "apellidos", "Alta", "edad", "30"));
+            Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(Get(nav, "GridBasico.aspx"), "dlPersonas"), "nombre", nombre, "apellidos", "Alta", "edad", "30"));
             string html = Actualizar(nav, "dlPersonas");
             Assert.Contains("Alta", Fila(html, nombre));
 
-            Assert.Contains("CerrarVentana(true)", Guardar(UrlEditor(html, "dlPersonas", Fila(html, nombre)), "apellidos", "Editado"));
+            Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(html, "dlPersonas", Fila(html, nombre)), "apellidos", "Editado"));
             html = Actualizar(nav, "dlPersonas");
             Assert.Contains("Editado", Fila(html, nombre));
-            Assert.DoesNotContain(nombre, Pulsar(nav, Fila(html, nombre), "Delete"));
+            Assert.DoesNotContain(nombre, nav.Pulsar(Fila(html, nombre), "Delete"));
         }
 
         [Fact]
         public void Campo_requerido_vacio_se_rechaza_con_su_mensaje()
         {
-            string respuesta = Guardar(UrlEditor(Get(new Navegador(), "GridBasico.aspx"), "dlPersonas"), "apellidos", Unico());
+            string respuesta = Navegador.GuardarEditor(Navegador.UrlEditor(Get(new Navegador(), "GridBasico.aspx"), "dlPersonas"), "apellidos", Unico());
             Assert.Contains("El campo Nombre es requerido", respuesta);
             Assert.DoesNotContain("CerrarVentana(true)", respuesta);
         }
@@ -99,14 +72,14 @@ namespace Pruebas
         public void Editor_de_fecha_del_sitio_guarda_y_la_columna_de_fecha_lo_muestra()
         {
             var nav = new Navegador();
-            string url = UrlEditor(Get(nav, "GridPersonalEditor.aspx"), "dlPersonas", Fila(Html(nav), "López Hernández"));
+            string url = Navegador.UrlEditor(Get(nav, "GridPersonalEditor.aspx"), "dlPersonas", Fila(Html(nav), "López Hernández"));
             try
             {
-                Assert.Contains("CerrarVentana(true)", Guardar(url, "fecha_nacimiento", "13/03/1985"));
+                Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(url, "fecha_nacimiento", "13/03/1985"));
                 Assert.Contains("13/03/1985", Fila(Get(nav, "GridPersonalEditor.aspx"), "López Hernández"));
                 Assert.Contains("PNG", new Navegador().Get(Navegador.Sitio010 + "imagenes/cumple.png"));
             }
-            finally { Guardar(url, "fecha_nacimiento", "12/03/1985"); }
+            finally { Navegador.GuardarEditor(url, "fecha_nacimiento", "12/03/1985"); }
         }
 
         [Fact]
@@ -114,10 +87,10 @@ namespace Pruebas
         {
             string nombre = Unico();
             var nav = new Navegador();
-            Guardar(UrlEditor(Get(nav, "GridBasico.aspx"), "dlPersonas"), "nombre", nombre);
+            Navegador.GuardarEditor(Navegador.UrlEditor(Get(nav, "GridBasico.aspx"), "dlPersonas"), "nombre", nombre);
             string html = Get(nav, "GridPersonalEditor.aspx");
             html = Pagina(nav, html, Regex.Matches(html, @"'Page\$(\d+)'").Cast<Match>().Max(m => int.Parse(m.Groups[1].Value)));
-            Assert.DoesNotContain(nombre, Pulsar(nav, Fila(html, nombre), "Delete"));
+            Assert.DoesNotContain(nombre, nav.Pulsar(Fila(html, nombre), "Delete"));
             html = Get(nav, "GridBasico.aspx");
             foreach (string demo in new[] { "López Hernández", "García Martínez", "Rodríguez Pérez", "Navarro Medina" })
                 Assert.Contains(demo, html);
@@ -128,7 +101,7 @@ namespace Pruebas
         {
             var nav = new Navegador();
             Get(nav, "GridEnlaceBasico.aspx");
-            string html = Pulsar(nav, Fila(Html(nav), "A0002"), "Select");
+            string html = nav.Pulsar(Fila(Html(nav), "A0002"), "Select");
             Assert.Contains("FilaGridSeleccionada", Fila(html, "A0002"));
             Assert.DoesNotContain("FilaGridSeleccionada", Fila(html, "A0001"));
             Assert.Contains("240", Fila(html, "P002", "dlCompraDetalle"));
@@ -142,10 +115,10 @@ namespace Pruebas
         {
             var nav = new Navegador();
             Get(nav, pagina);
-            string html = Pulsar(nav, Fila(Html(nav), maestro), "Select");
+            string html = nav.Pulsar(Fila(Html(nav), maestro), "Select");
             Assert.Contains(texto, html.Substring(html.IndexOf("id=\"" + hijo + "_pnlBarra\"")));
             if (clave == null) return;
-            string editor = new Navegador().Get(UrlEditor(html, hijo));
+            string editor = new Navegador().Get(Navegador.UrlEditor(html, hijo));
             Assert.Equal(clave, Navegador.Atributo(Regex.Match(editor, "<input[^>]*\\|id_compra\"[^>]*>").Value, "value"));
         }
 
@@ -167,15 +140,15 @@ namespace Pruebas
             Assert.Equal(2, Regex.Matches(html, "TituloModulo\">Personas \\(tabla dinámica\\)<").Count);
 
             string nombre = Unico();
-            Assert.Contains("CerrarVentana(true)", Guardar(UrlEditor(html, "dlPersonas2"), "nombre", nombre, "telefono", "81 1"));
+            Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(html, "dlPersonas2"), "nombre", nombre, "telefono", "81 1"));
             html = Actualizar(nav, "dlPersonas2");
             Assert.Contains("81 1", Fila(html, nombre, "dlPersonas2"));
             Assert.DoesNotContain(nombre, html.Substring(0, html.IndexOf("id=\"dlPersonas2_pnlBarra\"")));
 
-            Assert.Contains("CerrarVentana(true)", Guardar(UrlEditor(html, "dlPersonas2", Fila(html, nombre, "dlPersonas2")), "telefono", "81 2"));
+            Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(html, "dlPersonas2", Fila(html, nombre, "dlPersonas2")), "telefono", "81 2"));
             html = Actualizar(nav, "dlPersonas2");
             Assert.Contains("81 2", Fila(html, nombre, "dlPersonas2"));
-            html = Pulsar(nav, Fila(html, nombre, "dlPersonas2"), "Delete");
+            html = nav.Pulsar(Fila(html, nombre, "dlPersonas2"), "Delete");
             Assert.DoesNotContain(nombre, html);
             Assert.Contains("Domínguez Soto", html);
         }

@@ -97,6 +97,32 @@ namespace Pruebas
             return Enviar(Url, "multipart/form-data; boundary=" + limite, cuerpo.ToArray());
         }
 
+        /// <summary>Botón de imagen de la fila (Edit, Delete, Select): se envía como nombre.x y nombre.y.</summary>
+        public string Pulsar(string fila, string alt)
+        {
+            string boton = Regex.Match(fila, "name=\"([^\"]+)\"[^>]*alt=\"" + alt + "\"").Groups[1].Value;
+            return WebUtility.HtmlDecode(PostBack("", "", new Dictionary<string, string> { { boton + ".x", "5" }, { boton + ".y", "5" } }));
+        }
+
+        /// <summary>URL que abre MostrarEdicion_{grid}: la del botón Nuevo o la de edición de la fila.</summary>
+        public static string UrlEditor(string html, string grid, string fila = null)
+        {
+            Match f = Regex.Match(html, "MostrarEdicion_" + grid + @"\(edicion.*?url: '([^']*)&fl='.*?parametros\+'([^']*)'");
+            Match l = Regex.Match(fila ?? html, "MostrarEdicion_" + grid + @"\((?:true|false),'([^']*)','([^']*)','([^']*)'(?:,'([^']*)')?\)");
+            return f.Groups[1].Value + "&fl=" + l.Groups[4].Value + "&kv=" + l.Groups[1].Value + "&dat=" + l.Groups[2].Value + "&def=" + l.Groups[3].Value + f.Groups[2].Value;
+        }
+
+        /// <summary>Abre el editor, escribe los campos (nombre, valor, ...) y pulsa Guardar; "CerrarVentana(true)" en la respuesta dice que guardó.</summary>
+        public static string GuardarEditor(string url, params string[] campos)
+        {
+            var nav = new Navegador();
+            string html = nav.Get(url);
+            var valores = new Dictionary<string, string> { { Regex.Match(html, "name=\"([^\"]*btnGuardar)\"").Groups[1].Value, "Guardar" } };
+            for (int i = 0; i < campos.Length; i += 2)
+                valores[Regex.Match(html, "name=\"([^\"]*\\|" + campos[i] + "(?:\\$[^\"]*)?)\"").Groups[1].Value] = campos[i + 1];
+            return WebUtility.HtmlDecode(nav.PostBack("", "", valores));
+        }
+
         /// <summary>Campos con nombre de los input (sin botones ni casillas sin marcar), select y textarea.</summary>
         public static Dictionary<string, string> CamposFormulario(string html)
         {

@@ -69,7 +69,7 @@ namespace Pruebas
             byte[] jpg = wc.DownloadData(Sitio + "imagenes/galeria/th/tulum.jpg");
             var n = new Navegador();
             string html = WebUtility.HtmlDecode(n.Get(Sitio + "Handler/FrmImagenes.aspx"));
-            n.Get(AdminTests.UrlEditor(html, "dlPersonas"));
+            n.Get(Navegador.UrlEditor(html, "dlPersonas"));
             Func<string, string> campo = t => Regex.Match(n.Html, "name=\"([^\"]*" + Regex.Escape(t) + ")\"").Groups[1].Value;
             var valores = new Dictionary<string, string> { { campo("|titulo"), marca }, { campo("|grupo"), marca },
                 { campo("|url_th"), "~/imagenes/galeria/th/tulum.jpg" }, { campo("btnGuardar"), "Guardar" } };
@@ -82,7 +82,7 @@ namespace Pruebas
                 // "Eliminar" del editor borra el archivo y vacía la ruta.
                 html = WebUtility.HtmlDecode(n.Get(Sitio + "Handler/FrmImagenes.aspx"));
                 string fila = html.Split(new[] { "<tr" }, StringSplitOptions.None).First(f => f.Contains(marca));
-                n.Get(AdminTests.UrlEditor(html, "dlPersonas", fila));
+                n.Get(Navegador.UrlEditor(html, "dlPersonas", fila));
                 Assert.Contains("CerrarVentana(true)", n.PostBack("", "", new Dictionary<string, string> {
                     { Regex.Match(n.Html, "type=\"checkbox\" name=\"([^\"]*)\"").Groups[1].Value, "on" }, { campo("btnGuardar"), "Guardar" } }));
                 Assert.Throws<WebException>(() => wc.DownloadData(ruta));
