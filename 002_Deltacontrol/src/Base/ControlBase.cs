@@ -218,18 +218,8 @@ namespace Delta_control.Base
                         if (valor != null && !string.IsNullOrWhiteSpace(valor.ToString()))
                         {
                             //Verifica si es srt para agregar comillas
-                            string strCaracter = infoCampo.tipo.tipo_bd.ToUpper().Contains("CHAR") || infoCampo.tipo.tipo_bd.ToUpper().Contains("TEXT") ? "'" : "";
-                            string strCaracterLike = infoCampo.filtro.operacion.ToUpper() == "LIKE" ? "%" : "";
-                            // Single quotes are doubled so the value stays one literal inside the
-                            // Select expression, e.g. O'Neil becomes O''Neil.
-                            string valorFiltro = valor.ToString().Replace("'", "''");
-                            // DataTable.Select writes "not equal" as <>; the filter catalogue offers !=.
-                            string operacion = infoCampo.filtro.operacion == "!=" ? "<>" : infoCampo.filtro.operacion;
-
-                            if (filtro == null)
-                                filtro = string.Format("{0} {1} {2}{3}{4}{3}{2}", infoCampo.nombre, operacion, strCaracter, strCaracterLike, valorFiltro);
-                            else
-                                filtro += string.Format(" or {0} {1} {2}{3}{4}{3}{2}", infoCampo.nombre, operacion, strCaracter, strCaracterLike, valorFiltro);
+                            string condicion = CondicionFiltro(infoCampo, valor, infoCampo.tipo.tipo_bd.ToUpper().Contains("CHAR") || infoCampo.tipo.tipo_bd.ToUpper().Contains("TEXT"));
+                            filtro = filtro == null ? condicion : filtro + " or " + condicion;
                         }
                     }
                 }
@@ -255,6 +245,21 @@ namespace Delta_control.Base
                 resInfo = null;
             }
             return resInfo;
+        }
+
+        /// <summary>
+        /// Condición de DataTable.Select para un campo del filtro: el valor entre comillas si es texto, entre % con LIKE.
+        /// </summary>
+        private static string CondicionFiltro(Cat_campo_tecnico infoCampo, Object valor, bool esTexto)
+        {
+            string strCaracter = esTexto ? "'" : "";
+            string strCaracterLike = infoCampo.filtro.operacion.ToUpper() == "LIKE" ? "%" : "";
+            // Single quotes are doubled so the value stays one literal inside the
+            // Select expression, e.g. O'Neil becomes O''Neil.
+            string valorFiltro = valor.ToString().Replace("'", "''");
+            // DataTable.Select writes "not equal" as <>; the filter catalogue offers !=.
+            string operacion = infoCampo.filtro.operacion == "!=" ? "<>" : infoCampo.filtro.operacion;
+            return string.Format("{0} {1} {2}{3}{4}{3}{2}", infoCampo.nombre, operacion, strCaracter, strCaracterLike, valorFiltro);
         }
 
         /// <summary>
@@ -301,9 +306,7 @@ namespace Delta_control.Base
                     Object valor = datosFiltro.ObtenerValor(infoCampo.nombre, null);
                     if (valor != null && !string.IsNullOrWhiteSpace(valor.ToString()) && tabla.Columns.Contains(infoCampo.nombre))
                     {
-                        string strCaracter = tabla.Columns[infoCampo.nombre].DataType == typeof(string) || tabla.Columns[infoCampo.nombre].DataType == typeof(DateTime) ? "'" : "";
-                        string strCaracterLike = infoCampo.filtro.operacion.ToUpper() == "LIKE" ? "%" : "";
-                        string condicion = string.Format("{0} {1} {2}{3}{4}{3}{2}", infoCampo.nombre, infoCampo.filtro.operacion == "!=" ? "<>" : infoCampo.filtro.operacion, strCaracter, strCaracterLike, valor.ToString().Replace("'", "''"));
+                        string condicion = CondicionFiltro(infoCampo, valor, tabla.Columns[infoCampo.nombre].DataType == typeof(string) || tabla.Columns[infoCampo.nombre].DataType == typeof(DateTime));
                         filtro = filtro == null ? condicion : filtro + " or " + condicion;
                     }
                 }
