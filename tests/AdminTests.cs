@@ -76,6 +76,28 @@ namespace Pruebas
         }
 
         [Fact]
+        public void Valor_multilinea_queda_igual_al_editar_dos_veces_otro_campo()
+        {
+            string nombre = Unico(), regex = "  ^[A-Z]+$";
+            var tipos = new ControlBase<Cat_tipo_columna>();
+            tipos.Insertar(new Cat_tipo_columna { nombre_tipo = nombre, tipo_codigo = "System.String", regex_validacion = regex });
+            short id = tipos.Dato.id_tipo_columna;
+            try
+            {
+                var n = new Navegador();
+                string url = Enlace(n.Get(Basico), "Ver tipos de datos");
+                for (int i = 0; i < 2; i++)
+                {
+                    string html = Get(n, url);
+                    Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(html, "dlTipoDatos", Fila(html, nombre, "dlTipoDatos")), "nombre_tipo", nombre += i));
+                }
+                tipos.Obtener(new Cat_tipo_columna { id_tipo_columna = id });
+                Assert.Equal(new[] { nombre, regex }, new[] { tipos.Dato.nombre_tipo, tipos.Dato.regex_validacion });
+            }
+            finally { tipos.Eliminar(new Cat_tipo_columna { id_tipo_columna = id }); }
+        }
+
+        [Fact]
         public void CamposTabla_importa_las_columnas_de_la_entidad_y_administra_campos_operaciones_y_tipo()
         {
             int id = new Random().Next(1000, 30000);

@@ -35,6 +35,16 @@ namespace Pruebas
         public byte? edad { get; set; }
     }
 
+    /// <summary>devoluciones por ControlBase, para revisar y borrar la fila que guarda el editor.</summary>
+    [AttEntidad("devoluciones", "id_compra,producto", false)]
+    public class Devolucion : TipoBase
+    {
+        [AttrParametro(SqlDbType.SmallInt, 5, null, ParameterDirection.Input, TIPO_QUERY.DELETE, TIPO_QUERY.Eliminar)]
+        public short id_compra { get; set; }
+        [AttrParametro(SqlDbType.VarChar, 50, null, ParameterDirection.Input, TIPO_QUERY.Eliminar)]
+        public string producto { get; set; }
+    }
+
     /// <summary>
     /// Filtro, Excel, importación, campos de usuario, columnas virtuales, listas dependientes, permisos y editores de 003 por el
     /// sitio 010 en marcha; las personas que crean (apellidos únicos) se borran al final.
@@ -219,7 +229,7 @@ namespace Pruebas
         }
 
         [Fact]
-        public void Columnas_virtuales_solo_en_la_grid_y_lista_dependiente_en_el_editor()
+        public void Columnas_virtuales_solo_en_la_grid()
         {
             var n = new Navegador();
             string html = Texto(n.Get(Navegador.Sitio010 + "Ejemplos/GridColVirtuales.aspx"));
@@ -227,13 +237,29 @@ namespace Pruebas
             Assert.Contains("<td>A0001</td><td>P002</td><td>Ratón óptico</td>", html);
             n.Get(UrlEditor(html, "P002"));
             Assert.DoesNotContain("wcontrol|folio", n.Html);
+        }
 
-            html = Texto(n.Get(Navegador.Sitio010 + "Ejemplos/GridListaDependecias.aspx"));
-            n.Get(UrlEditor(html, null));
-            string compra = Nombre(n.Html, "wcontrol\\|id_compra");
-            n.PostBack(compra, "", V(compra, "2"));
-            string productos = Regex.Match(n.Html, "wcontrol\\|producto\"[^>]*>(.*?)</select>", RegexOptions.Singleline).Groups[1].Value;
-            Assert.Equal(new[] { "P001", "P002" }, Regex.Matches(productos, "value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+        [Fact]
+        public void Lista_dependiente_sigue_cada_cambio_de_compra_y_guarda_el_par_elegido()
+        {
+            var n = new Navegador();
+            n.Get(UrlEditor(n.Get(Navegador.Sitio010 + "Ejemplos/GridListaDependecias.aspx"), null));
+            string compra = Nombre(n.Html, "wcontrol\\|id_compra"), cantidad = Nombre(n.Html, "wcontrol\\|cantidad");
+            Func<string[]> productos = () => Regex.Matches(Regex.Match(n.Html, "wcontrol\\|producto\"[^>]*>(.*?)</select>", RegexOptions.Singleline).Groups[1].Value,
+                "value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+            n.PostBack(compra, "", V(compra, "1"));
+            Assert.Equal(new[] { "P001", "P002", "P003" }, productos());
+            n.PostBack(compra, "", V(compra, "4"));
+            Assert.Equal(new[] { "P004", "P006" }, productos());
+
+            var devoluciones = new ControlBase<Devolucion>();
+            try
+            {
+                Assert.Contains("CerrarVentana(true)", n.PostBack("", "", V(Nombre(n.Html, "btnGuardar"), "Guardar", cantidad, "1")));
+                devoluciones.ObtenerListado(new Devolucion { id_compra = 4 });
+                Assert.Equal(new[] { "P004" }, devoluciones.Lista.Select(d => d.producto));
+            }
+            finally { devoluciones.Eliminar(new Devolucion { id_compra = 4, producto = "P004" }); }
         }
 
         [Fact]

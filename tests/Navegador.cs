@@ -145,7 +145,8 @@ namespace Pruebas
             foreach (Match m in Regex.Matches(html, @"<textarea\b([^>]*)>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
             {
                 string nombre = Atributo(m.Groups[1].Value, "name");
-                if (nombre != null) campos[nombre] = WebUtility.HtmlDecode(m.Groups[2].Value);
+                // Como el navegador, sin el salto de línea que sigue a <textarea>.
+                if (nombre != null) campos[nombre] = Regex.Replace(WebUtility.HtmlDecode(m.Groups[2].Value), "^\r?\n", "");
             }
             return campos;
         }

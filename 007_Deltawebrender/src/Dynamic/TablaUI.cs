@@ -737,6 +737,9 @@ namespace Delta_webrender.Dynamic
                 updatePanel.ContentTemplateContainer.Controls.Add(ncontrol);
 
                 updatePanel.UpdateMode = UpdatePanelUpdateMode.Conditional;
+                // The items are rebuilt from the master's value on every request; Mono would lay the previous
+                // request's saved items over them, so a dependent list keeps no view state.
+                if (ncontrol is ListControl) ncontrol.EnableViewState = false;
                 // Dependency format: "campo|evento" entries separated by commas. For example,
                 // "estado|SelectedIndexChanged" makes the estado control post back and refresh
                 // this panel. Each entry needs the "|evento" part.
@@ -1197,7 +1200,11 @@ namespace Delta_webrender.Dynamic
 
 
                                 dr_campo.Cells.Add(CrearCelda("titulo_" + NombrePropiedad, cm.titulo));
-                                dr_campo.Cells.Add(CrearCelda("dato_" + NombrePropiedad, newControl));
+                                TableCell celdaDato = CrearCelda("dato_" + NombrePropiedad, newControl);
+                                // Mono's multi-line TextBox writes a line break before its text and then the writer's
+                                // indentation, which the browser posts back with the value: the field is written unindented.
+                                celdaDato.SetRenderMethodDelegate((w, c) => { System.IO.StringWriter sw = new System.IO.StringWriter(); foreach (Control h in c.Controls) h.RenderControl(new HtmlTextWriter(sw, string.Empty)); w.Write(sw.ToString()); });
+                                dr_campo.Cells.Add(celdaDato);
                                 dr_campo.Cells.Add(CrearCelda("comentario_" + NombrePropiedad, descripcionCampo));
 
                                 tbCaptura.Rows.Add(dr_campo);
