@@ -107,9 +107,10 @@ namespace Delta_editoresWeb.Editors
                 }
 
                 String fileName = Path.GetFileName(objeto.fl.PostedFile.FileName);
-                String extension = fileName.Substring(fileName.LastIndexOf('.') + 1).ToLower();
+                String extension = Path.GetExtension(fileName).TrimStart('.').ToLower();
 
-                if (!ExtensionesValidas.ToLower().Contains(extension))
+                // La extensión debe ser una de la lista (separada por espacios, comas o punto y coma), no solo parte de su texto.
+                if (Array.IndexOf(ExtensionesValidas.ToLower().Split(new char[] { ' ', ',', ';' }, StringSplitOptions.RemoveEmptyEntries), extension) < 0)
                 {                    
                     throw new Exception("No se permite el tipo de archivo, los tipos permitidos son :" + ExtensionesValidas);
                 }
@@ -123,7 +124,7 @@ namespace Delta_editoresWeb.Editors
                         fi.Delete();
                     }
                 }
-                rutaCarpetaRelativa = RutaCarpeta + (xrutaCarpeta.EndsWith("/") ? "" : "/");
+                rutaCarpetaRelativa = RutaCarpeta + (RutaCarpeta.EndsWith("/") ? "" : "/");
 
                 Text = rutaCarpetaRelativa + fileName;
 
@@ -154,7 +155,7 @@ namespace Delta_editoresWeb.Editors
                 String extension;
                 Image img = new Image() { Height = 20, Width = 20, ImageUrl = Text };
                 extension= Text.Substring(Text.LastIndexOf('.') + 1).ToLower();
-                output.Write("<a href='" + Text.Replace("~/", Fenvimex.Clases.Utilerias.ObtenerHttpServer(Page)) + "' target='_blank'>");
+                output.Write("<a href='" + HttpUtility.HtmlEncode(Text.Replace("~/", Fenvimex.Clases.Utilerias.ObtenerHttpServer(Page))) + "' target='_blank'>");
                 
                 img.ImageUrl = Page.ClientScript.GetWebResourceUrl(GetType(), "Delta_editoresWeb.Imagenes." + extension + ".png");
                 img.RenderControl(output);

@@ -95,7 +95,11 @@ Localizable(true)
 
                 if (objeto.fl.HasFile)
                 {
-
+                    // Solo imágenes: el archivo queda bajo su nombre en una carpeta que el sitio sirve.
+                    if (Array.IndexOf(new String[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }, Path.GetExtension(objeto.fl.PostedFile.FileName).ToLower()) < 0)
+                    {
+                        throw new Exception("No se permite el tipo de archivo, los tipos permitidos son :jpg jpeg png gif bmp");
+                    }
 
                     if (!String.IsNullOrWhiteSpace(Text))
                     {
@@ -105,7 +109,7 @@ Localizable(true)
                             fi.Delete();
                         }
                     }
-                    rutaCarpetaRelativa = RutaCarpeta + (xrutaCarpeta.EndsWith("/") ? "" : "/"); 
+                    rutaCarpetaRelativa = RutaCarpeta + (RutaCarpeta.EndsWith("/") ? "" : "/");
 
                     String fileName = Path.GetFileName(objeto.fl.PostedFile.FileName);
 
@@ -150,7 +154,7 @@ Localizable(true)
             output.Write("<link  rel='stylesheet' type='text/css' href='" + Page.ClientScript.GetWebResourceUrl(this.GetType(), "Delta_editoresWeb.Plugins.css.colorbox.css") + "' />");
             output.Write("<script languaje='javascript' type='text/javascript' src='" + Page.ClientScript.GetWebResourceUrl(this.GetType(), "Delta_editoresWeb.Plugins.js.jquery.colorbox-min.js") + "' ></script>");
             output.Write("<br/>");
-            output.Write("<a class='" + cssImg + "' href='" + Text.Replace("~/", Utilerias.ObtenerHttpServer(Page)) + "'  >");
+            output.Write("<a class='" + cssImg + "' href='" + HttpUtility.HtmlEncode(Text.Replace("~/", Utilerias.ObtenerHttpServer(Page))) + "'  >");
             img.RenderControl(output);
             output.Write("</a>");
 

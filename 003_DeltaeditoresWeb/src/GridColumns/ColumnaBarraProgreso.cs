@@ -48,7 +48,8 @@ namespace Delta_editoresWeb.GridColumns
                 nombre = datos.DataField + "_" + container.DataItemIndex;
                 ltlinkFinal.Text = "<div id='progressBar_" + nombre + "' class='default'><div></div></div>";
 
-                Utilerias.ExecScript(ltlinkFinal.Page, "progress(" + Porciento.ToString() + ", $('#progressBar_" + nombre + "'));", "fijar_valor_" + System.DateTime.Now.Ticks, true);            
+                // One key per row and value: a later binding of the grid (another page) registers its own values.
+                Utilerias.ExecScript(ltlinkFinal.Page, "progress(" + Porciento.ToString() + ", $('#progressBar_" + nombre + "'));", "fijar_valor_" + nombre + "_" + Porciento, true);            
 
         }
 

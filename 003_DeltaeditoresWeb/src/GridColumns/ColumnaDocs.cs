@@ -65,7 +65,7 @@ namespace Delta_editoresWeb.GridColumns
             {
                 String extension = docPredeterminado.ToString().Substring(docPredeterminado.ToString().LastIndexOf('.') + 1).ToLower();
                 imgEstatus.ImageUrl = imgEstatus.Page.ClientScript.GetWebResourceUrl(GetType(), "Delta_editoresWeb.Imagenes." + extension + ".png");
-                ltlink.Text = "<a href='" + docPredeterminado.ToString().Replace("~/", Fenvimex.Clases.Utilerias.ObtenerHttpServer(imgEstatus.Page)) + "' target='_blank'>";
+                ltlink.Text = "<a href='" + HttpUtility.HtmlEncode(docPredeterminado.ToString().Replace("~/", Fenvimex.Clases.Utilerias.ObtenerHttpServer(imgEstatus.Page))) + "' target='_blank'>";
 
             }
             else

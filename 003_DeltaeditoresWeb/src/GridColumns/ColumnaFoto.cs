@@ -62,12 +62,12 @@ namespace Delta_editoresWeb.GridColumns
 
             docPredeterminado = DataBinder.Eval(container.DataItem, datos.DataField);
 
-                imgEstatus.ImageUrl = docPredeterminado.ToString();
+                imgEstatus.ImageUrl = Convert.ToString(docPredeterminado);
                 cssImg = "img_css_" + datos.DataField + "_" + container.DataItemIndex;
                 imgEstatus.Page.Header.Controls.Add(Fenvimex.Clases.Utilerias.CrearLinkCSS(imgEstatus.Page, GetType(), "Delta_editoresWeb.Plugins.css.colorbox.css"));
                 imgEstatus.Page.ClientScript.RegisterClientScriptInclude(imgEstatus.Page.GetType(), "jcolorbox", imgEstatus.Page.ClientScript.GetWebResourceUrl(GetType(), "Delta_editoresWeb.Plugins.js.jquery.colorbox-min.js"));
                 Fenvimex.Clases.Utilerias.ExecScript(imgEstatus.Page, "$('." + cssImg + "').colorbox({rel:'" + cssImg + "'});", "scriptcolumna" + cssImg, true);
-                ltlink.Text = "<a class='" + cssImg + "' href='" + imgEstatus.ImageUrl.Replace("~/", Fenvimex.Clases.Utilerias.ObtenerHttpServer(imgEstatus.Page)) + "'  >";
+                ltlink.Text = "<a class='" + cssImg + "' href='" + HttpUtility.HtmlEncode(imgEstatus.ImageUrl.Replace("~/", Fenvimex.Clases.Utilerias.ObtenerHttpServer(imgEstatus.Page))) + "'  >";
             
         }
 
