@@ -105,11 +105,11 @@ namespace Delta_webControl.Admin
         /// <param name="e"></param>
         void btnCargar_Click(object sender, EventArgs e)
         {
+            ExcelPackage pck = null;
             try
             {
                 FormatoGrid fg = new FormatoGrid();
 
-                ExcelPackage pck = null;
                 ExcelWorksheet hoja = null;
                 ExcelWorksheet hoja_claves = null;
                 ExcelWorksheet hoja_fuente = null;
@@ -200,7 +200,7 @@ namespace Delta_webControl.Admin
 
                                 if (!String.IsNullOrWhiteSpace(_c.tipo.data_source))
                                 {
-                                    valor = ObtenerValorClave(hoja_fuente, valor, _c.nombre);
+                                    valor = ObtenerValorClave(hoja_fuente, valor, _c.nombre) ?? "";
                                 }
 
                                 // Text longer than the field size is cut to that size. A size of 0
@@ -242,7 +242,7 @@ namespace Delta_webControl.Admin
                                 }
                                 if (!String.IsNullOrWhiteSpace(_c.tipo.data_source))
                                 {
-                                    valor = ObtenerValorClave(hoja_fuente, valor, _c.nombre);
+                                    valor = ObtenerValorClave(hoja_fuente, valor, _c.nombre) ?? "";
                                 }
                                 if (_c.tamanio > 0 && valor.Length > _c.tamanio)
                                 {
@@ -269,6 +269,10 @@ namespace Delta_webControl.Admin
             {
                 lblerror.Text = Fenvimex.Clases.Utilerias.getMsgError(ex);
             }
+            finally
+            {
+                if (pck != null) pck.Dispose();
+            }
         }
 
 
@@ -286,7 +290,7 @@ namespace Delta_webControl.Admin
             if (hoja_fuente == null) return valor;
 
             // Cell A1 holds an integer. If it is 0 or missing, no lookup is done and null is
-            // returned, not the original value.
+            // returned, not the original value; the caller then leaves the field empty.
             int tam_par = (int)Fenvimex.Clases.Comun.Convertir(hoja_fuente.Cells["A1"].Value, typeof(int), 0);
             int columna = 0;
             if (tam_par > 0)
@@ -300,8 +304,8 @@ namespace Delta_webControl.Admin
                         break;
                     }
                 }
-                // If the field has no column in "Fuentes", the result is null. A later
-                // valor.Length would then throw, and the whole load stops with an error message.
+                // If the field has no column in "Fuentes", the result is null; the caller then
+                // leaves the field empty.
                 if (columna == 0) return null;
 
                 //recorrer la columna buscando el valor correcto
@@ -309,12 +313,12 @@ namespace Delta_webControl.Admin
                 for (int i = 2; i <= hoja_fuente.Dimension.End.Row; i++)
                 {
                     object tmp = hoja_fuente.Cells[i, columna].Value;
-                    if (tmp != null && tmp.Equals(valor))
+                    if (tmp != null && hoja_fuente.Cells[i, columna].Text == valor)
                     {
                         // The value to return sits in the next column to the right, in the same
-                        // row. Matching uses object Equals against the string, so a cell whose
-                        // stored type is numeric will not match.
-                        return hoja_fuente.Cells[i, columna + 1].Value.ToString();
+                        // row. Matching uses the cell's text, the one the sheet's list offers, so a
+                        // numeric cell matches too.
+                        return Convert.ToString(hoja_fuente.Cells[i, columna + 1].Value);
                     }
                 }
             }

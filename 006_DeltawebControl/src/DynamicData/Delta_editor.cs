@@ -91,12 +91,12 @@ namespace Delta_webControl.DynamicData
                     return true;
 
                 // The user setting is honoured only when that user configuration allows web
-                // configuration. Otherwise the entity attribute decides.
+                // configuration. Otherwise the entity attribute decides, and without one the panel is used.
                 var confPermitirUpdate = (ConfiguracionUser != null && ConfiguracionUser.configuracion_web);
 
                 //Si uo permite configuracion por web, usar el atributo de la clase.
                 if (!(confPermitirUpdate))
-                    return AtributoProp.usarUpdatePanelEdicion;
+                    return AtributoProp == null || AtributoProp.usarUpdatePanelEdicion;
 
                 //si lo permite, checar la configuracion
                 return ConfiguracionUser.upanel_en_edicion;

@@ -105,9 +105,9 @@ namespace Delta_webControl.DynamicData
                 if (ConfiguracionUser == null && this.AtributoProp == null) return true;
 
                 // The user configuration only decides when it exists and has configuracion_web
-                // set. Otherwise the entity attribute decides.
+                // set. Otherwise the entity attribute decides, and without one the panel is used.
                 bool usar =  (this.ConfiguracionUser != null && this.ConfiguracionUser.configuracion_web);
-                if (!usar) return this.AtributoProp.usarUpdatePanelEdicion;
+                if (!usar) return this.AtributoProp == null || this.AtributoProp.usarUpdatePanelEdicion;
 
                 return ConfiguracionUser.upanel_en_edicion;
             }

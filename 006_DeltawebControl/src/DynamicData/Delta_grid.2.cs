@@ -33,22 +33,21 @@ namespace Delta_webControl.DynamicData
         {
             get
             {
-                // The filter entity is kept in Page.Cache, which is shared by the whole
-                // application, not by the session. The key uses only the control ID, so every user
-                // viewing a grid with the same ID shares the same entry.
-                if (Page.Cache["DDG_DatoFiltroPanel" + ID_COMPONENTE] == null)
+                // The filter entity is kept in the user's session under a key made of the control
+                // ID, so each user has the filter of his own grid.
+                if (Page.Session["DDG_DatoFiltroPanel" + ID_COMPONENTE] == null)
                     return null;
-                return (Delta_entidad.Base.TipoBase)Page.Cache["DDG_DatoFiltroPanel" + ID_COMPONENTE];
+                return (Delta_entidad.Base.TipoBase)Page.Session["DDG_DatoFiltroPanel" + ID_COMPONENTE];
             }
             set {
                 if (value == null)
                 {
-                    // Assigning null removes the cache entry instead of storing null; the getter
+                    // Assigning null removes the session entry instead of storing null; the getter
                     // then returns null.
-                    Page.Cache.Remove("DDG_DatoFiltroPanel" + ID_COMPONENTE);
+                    Page.Session.Remove("DDG_DatoFiltroPanel" + ID_COMPONENTE);
                     return;
                 }
-                Page.Cache["DDG_DatoFiltroPanel" + ID_COMPONENTE] = value;
+                Page.Session["DDG_DatoFiltroPanel" + ID_COMPONENTE] = value;
             }
         }
 
@@ -197,21 +196,20 @@ namespace Delta_webControl.DynamicData
         {
             get
             {
-                // Like DatoFiltroPanel, the list lives in the application-wide cache under a key
-                // built only from the control ID, so it is shared across requests and users for
-                // grids with that ID.
-                if (Page.Cache["DDG_ListadoEntidad" + ID_COMPONENTE] == null)
+                // Like DatoFiltroPanel, the list lives in the user's session under a key built from
+                // the control ID, so it is shared across that user's requests only.
+                if (Page.Session["DDG_ListadoEntidad" + ID_COMPONENTE] == null)
                     return null;
-                return Page.Cache["DDG_ListadoEntidad" + ID_COMPONENTE];
+                return Page.Session["DDG_ListadoEntidad" + ID_COMPONENTE];
             }
             set
             {
                 if (value == null)
                 {
-                    Page.Cache.Remove("DDG_ListadoEntidad" + ID_COMPONENTE);
+                    Page.Session.Remove("DDG_ListadoEntidad" + ID_COMPONENTE);
                     return;
                 }
-                Page.Cache["DDG_ListadoEntidad" + ID_COMPONENTE] = value;
+                Page.Session["DDG_ListadoEntidad" + ID_COMPONENTE] = value;
             }
         }
 
@@ -620,13 +618,14 @@ namespace Delta_webControl.DynamicData
                     //Obtenemos el tipo base a trabajar
                     ControlDato.CrearEntidad();
                     TablaControles.LimpiarTabla(tbFiltro, ControlDato.Dato,"wfiltro");
-                    // Any error in clearing is silently ignored, with no message shown to the
-                    // user.
                     MostrarGrid(ActualizarAlFiltrar, null);
                     // As after the other reloads, the lists of grid values follow the list now shown.
                     ActualizarListadoFiltros();
                 }
-                catch { }
+                catch (Exception er)
+                {
+                    lblError.Text = "No se logro limpiar el filtro:" + Utilerias.getMsgError(er);
+                }
             }
             finally
             {

@@ -225,9 +225,9 @@ namespace Delta_webControl.DynamicData
                 hojaFuentes.Protection.IsProtected = true;
                 hojaControl.Protection.SetPassword(Utilerias.Encriptar(ID_COMPONENTE, ConfigProy.claveKey));
                 hojaControl.Protection.IsProtected = true;
-                // The package is stored in the page cache under "xlsx_" plus the component id; the
-                // download route reads it from there by the name sent in "nm".
-                this.Page.Cache["xlsx_" + ID_COMPONENTE] = excel;
+                // The package is stored in the user's session under "xlsx_" plus the component id;
+                // the download route reads it from there by the name sent in "nm".
+                this.Page.Session["xlsx_" + ID_COMPONENTE] = excel;
 
                 // The method name and the cache key travel encrypted in the query string.
                 string Rutatmp = ruta_cargador.Replace("~/", Utilerias.ObtenerHttpServer(this.Page)) + "?url=" + Utilerias.Encriptar("METHOD:GenerarDatosExcel", ConfigProy.claveKey) + "&nm=" + Utilerias.Encriptar("xlsx_" + ID_COMPONENTE, ConfigProy.claveKey);

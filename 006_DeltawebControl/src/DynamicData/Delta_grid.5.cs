@@ -167,7 +167,7 @@ namespace Delta_webControl.DynamicData
             foreach (Cat_campo_tecnico cmp in camposFiltrosTb.Keys)
             {
                 // The current selection is saved before the items are rebuilt and restored
-                // afterwards. It must still be one of the rebuilt values.
+                // afterwards when it is still one of the rebuilt values; otherwise "Todos" stays.
                 seleccion = ((DropDownList)camposFiltrosTb[cmp]).SelectedValue;
                 ((DropDownList)camposFiltrosTb[cmp]).Items.Clear();
 
@@ -184,7 +184,8 @@ namespace Delta_webControl.DynamicData
                             ((DropDownList)camposFiltrosTb[cmp]).Items.Add(d.ObtenerValor<string>(cmp.nombre));
                     }
                 }
-                ((DropDownList)camposFiltrosTb[cmp]).SelectedValue = seleccion;
+                if (((DropDownList)camposFiltrosTb[cmp]).Items.FindByValue(seleccion) != null)
+                    ((DropDownList)camposFiltrosTb[cmp]).SelectedValue = seleccion;
             }
         }
 

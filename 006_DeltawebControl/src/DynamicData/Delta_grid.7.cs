@@ -75,13 +75,10 @@ namespace Delta_webControl.DynamicData
             {
                 if (IdTipoGral > 0)
                 {
-                    // With caching off on this path, ListaCtrl and ListaDinamica are not refreshed
-                    // here.
+                    // With caching off the rows are reloaded all the same; only ListaCtrl keeps no copy.
+                    ControlDato.ListaDinamica = ControlDato.ObtenerListadoTablaXML(ParametrosFiltroLista);
                     if (guardarlistaCache)
-                    {
-                        ListaCtrl = ControlDato.ObtenerListadoTablaXML(ParametrosFiltroLista);
-                        ControlDato.ListaDinamica = ListaCtrl;
-                    }
+                        ListaCtrl = ControlDato.ListaDinamica;
                 }
                 else
                 {
@@ -129,10 +126,12 @@ namespace Delta_webControl.DynamicData
                 else grdRegistros.DataBind();
             }
             else
-            {
                 grdRegistros.DataBind();
+            if (Page.IsPostBack)
+            {
                 // The rebind replaces the row button (an image input, posted as name.x) that the page
-                // already took for the postback, so its command is raised on the new button instead.
+                // already took for the postback, so its command is raised on the new button instead;
+                // also when the list is reloaded, as it always is without list caching.
                 string boton = Page.Request.Form.AllKeys.FirstOrDefault(k => k != null && k.StartsWith(grdRegistros.UniqueID + "$") && k.EndsWith(".x"));
                 if (boton != null && Page.FindControl(boton.Substring(0, boton.Length - 2)) is IPostBackEventHandler nuevo)
                     Page.RegisterRequiresRaiseEvent(nuevo);

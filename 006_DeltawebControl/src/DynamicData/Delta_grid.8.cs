@@ -274,9 +274,9 @@ namespace Delta_webControl.DynamicData
                     {
                         var spv = td.Split('|');
                         if (spv.Length > 1)
-                            dg.ParametrosFiltroLista.Add(spv[1], EntidadActual.ObtenerValor(spv[0], null));
+                            dg.ParametrosFiltroLista.Add(spv[1], EntidadActual?.ObtenerValor(spv[0], null));
                         else
-                            dg.ParametrosFiltroLista.Add(td, EntidadActual.ObtenerValor(td, null));
+                            dg.ParametrosFiltroLista.Add(td, EntidadActual?.ObtenerValor(td, null));
                     }
 
                 }

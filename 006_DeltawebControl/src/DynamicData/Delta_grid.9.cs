@@ -40,7 +40,7 @@ namespace Delta_webControl.DynamicData
   
             variable = Comun.ObtenerValorPropiedad(objEnlace, propiedad_campo).ToString();
 
-            Regex regex = new Regex("{DP-[P-|V-|P+-|V+-]-[a-zA-Z_.]*}");
+            Regex regex = new Regex("{DP-(P|V|P\\+|V\\+)-[a-zA-Z_.]*}");
             ArrayList ListaCodigo = new ArrayList();
             // Each distinct token is collected once, so repeated occurrences are all handled by a
             // single Replace later.

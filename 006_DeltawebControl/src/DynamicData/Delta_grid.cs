@@ -281,7 +281,7 @@ namespace Delta_webControl.DynamicData
             }
             catch (Exception ex)
             {
-                throw new Exception(ex.StackTrace);
+                throw new Exception(ex.StackTrace, ex);
             }
         }
         #endregion
@@ -350,13 +350,13 @@ namespace Delta_webControl.DynamicData
         /// <returns></returns>
         protected internal IDictionary<string, object> ParametrosDef
         {
-            // Entries live in Page.Cache, which is the application-wide cache, under a key made of
-            // a prefix plus ID_COMPONENTE. Every request that builds the same key reads and writes
-            // the same entry. Setting null removes the entry.
+            // Entries live in the user's session under a key made of a prefix plus ID_COMPONENTE.
+            // Every request of that user that builds the same key reads and writes the same entry.
+            // Setting null removes the entry.
             get
             {
-                if ((this.Page.Cache["DDG_ParametrosDef" + ID_COMPONENTE]) != null)
-                    return ((System.Collections.Generic.IDictionary<string, object>)(this.Page.Cache["DDG_ParametrosDef" + ID_COMPONENTE]));
+                if ((this.Page.Session["DDG_ParametrosDef" + ID_COMPONENTE]) != null)
+                    return ((System.Collections.Generic.IDictionary<string, object>)(this.Page.Session["DDG_ParametrosDef" + ID_COMPONENTE]));
                 else
                     return null;
             }
@@ -364,14 +364,14 @@ namespace Delta_webControl.DynamicData
             {
                 if ((value == null))
                 {
-                    this.Page.Cache.Remove("DDG_ParametrosDef" + ID_COMPONENTE);
+                    this.Page.Session.Remove("DDG_ParametrosDef" + ID_COMPONENTE);
                 }
                 else
                 {
-                    if ((this.Page.Cache["DDG_ParametrosDef" + ID_COMPONENTE] == null))
-                        this.Page.Cache["DDG_ParametrosDef" + ID_COMPONENTE] = value;
+                    if ((this.Page.Session["DDG_ParametrosDef" + ID_COMPONENTE] == null))
+                        this.Page.Session["DDG_ParametrosDef" + ID_COMPONENTE] = value;
                     else
-                        this.Page.Cache["DDG_ParametrosDef" + ID_COMPONENTE] = value;
+                        this.Page.Session["DDG_ParametrosDef" + ID_COMPONENTE] = value;
                 }
             }
         }
@@ -407,13 +407,13 @@ namespace Delta_webControl.DynamicData
             {
                 if (this.Page != null)
                 {
-                    dynamic _CtrlDato = this.Page.Cache["control" + ID_COMPONENTE];
+                    dynamic _CtrlDato = this.Page.Session["control" + ID_COMPONENTE];
                     if ((_CtrlDato == null))
                     {
                         _CtrlDato = Fenvimex.Clases.Comun.CrearInstanciaGenerico(typeof(Delta_control.Base.ControlBase<>), new Type[] { _tipo_dato });
                         _CtrlDato.CargarConfiguracionUser(null, IdTipoGral > 0 ? IdTipoGral : (int?)null);
                         ((StateDeltaGrid)EdoControl).DatosConfiguracionDinamica = ((Delta_entidad.EntidadesControl.Cat_tipo_gral)(_CtrlDato.InformacionUsers));
-                        this.Page.Cache["control" + ID_COMPONENTE] = _CtrlDato;
+                        this.Page.Session["control" + ID_COMPONENTE] = _CtrlDato;
                     }
 
                     return _CtrlDato;
@@ -424,9 +424,9 @@ namespace Delta_webControl.DynamicData
             set
             {
                 if ((value == null))
-                    this.Page.Cache.Remove("control" + ID_COMPONENTE);
+                    this.Page.Session.Remove("control" + ID_COMPONENTE);
                 else
-                    this.Page.Cache["control" + ID_COMPONENTE] = value;
+                    this.Page.Session["control" + ID_COMPONENTE] = value;
             }
         }
 
@@ -466,8 +466,8 @@ namespace Delta_webControl.DynamicData
         {
             get
             {
-                if ((this.Page.Cache["DDG_DatoFiltro" + ID_COMPONENTE]) != null)
-                    return ((Delta_entidad.Base.TipoBase)(this.Page.Cache["DDG_DatoFiltro" + ID_COMPONENTE]));
+                if ((this.Page.Session["DDG_DatoFiltro" + ID_COMPONENTE]) != null)
+                    return ((Delta_entidad.Base.TipoBase)(this.Page.Session["DDG_DatoFiltro" + ID_COMPONENTE]));
                 else
                     return null;
             }
@@ -475,14 +475,14 @@ namespace Delta_webControl.DynamicData
             {
                 if ((value == null))
                 {
-                    this.Page.Cache.Remove("DDG_DatoFiltro" + ID_COMPONENTE);
+                    this.Page.Session.Remove("DDG_DatoFiltro" + ID_COMPONENTE);
                 }
                 else
                 {
-                    if ((this.Page.Cache["DDG_DatoFiltro" + ID_COMPONENTE] == null))
-                        this.Page.Cache["DDG_DatoFiltro" + ID_COMPONENTE] = value;
+                    if ((this.Page.Session["DDG_DatoFiltro" + ID_COMPONENTE] == null))
+                        this.Page.Session["DDG_DatoFiltro" + ID_COMPONENTE] = value;
                     else
-                        this.Page.Cache["DDG_DatoFiltro" + ID_COMPONENTE] = value;
+                        this.Page.Session["DDG_DatoFiltro" + ID_COMPONENTE] = value;
                 }
             }
         }
@@ -576,8 +576,8 @@ namespace Delta_webControl.DynamicData
         {
             get
             {
-                if ((this.Page.Cache["DDG_DatoTablaUI" + ID_COMPONENTE]) != null)
-                    return ((Delta_webrender.Dynamic.TablaUI)(this.Page.Cache["DDG_DatoTablaUI" + ID_COMPONENTE]));
+                if ((this.Page.Session["DDG_DatoTablaUI" + ID_COMPONENTE]) != null)
+                    return ((Delta_webrender.Dynamic.TablaUI)(this.Page.Session["DDG_DatoTablaUI" + ID_COMPONENTE]));
                 else
                     return null;
             }
@@ -585,14 +585,14 @@ namespace Delta_webControl.DynamicData
             {
                 if ((value == null))
                 {
-                    this.Page.Cache.Remove("DDG_DatoTablaUI" + ID_COMPONENTE);
+                    this.Page.Session.Remove("DDG_DatoTablaUI" + ID_COMPONENTE);
                 }
                 else
                 {
-                    if ((this.Page.Cache["DDG_DatoTablaUI" + ID_COMPONENTE] == null))
-                        this.Page.Cache["DDG_DatoTablaUI" + ID_COMPONENTE] = value;
+                    if ((this.Page.Session["DDG_DatoTablaUI" + ID_COMPONENTE] == null))
+                        this.Page.Session["DDG_DatoTablaUI" + ID_COMPONENTE] = value;
                     else
-                        this.Page.Cache["DDG_DatoTablaUI" + ID_COMPONENTE] = value;
+                        this.Page.Session["DDG_DatoTablaUI" + ID_COMPONENTE] = value;
                 }
             }
         }

@@ -62,15 +62,28 @@ namespace Delta_webControl.Handlers
             pnlDatos.Controls.Add(btnCargar);
             pnlDatos.Controls.Add(new Literal() { Text = "<br />" });
             pnlDatos.Controls.Add(lblerror);
+
+            // La página que dibuja el formulario y atiende su postback (el clic de btnCargar).
+            Page pg = new Page();
+            HtmlForm form = new HtmlForm();
+            form.Controls.Add(new ScriptManager()); // ExecScript registra el aviso al cerrar por el ScriptManager
+            form.Controls.Add(pnlDatos);
+            pg.Controls.Add(new LiteralControl("<!DOCTYPE html><html>"));
+            pg.Controls.Add(head);
+            pg.Controls.Add(new LiteralControl("<body>"));
+            pg.Controls.Add(form);
+            pg.Controls.Add(new LiteralControl("</body></html>"));
+            pg.Load += new EventHandler(pg_Load);
+            ((IHttpHandler)pg).ProcessRequest(context);
         }
 
         private void btnCargar_Click(object sender, EventArgs e)
         {
+            OfficeOpenXml.ExcelPackage ep = null;
             try
             {
                 int posIni = 1, posFin = 0, totalfilas = 0;
                 FormatoGrid ofg = new FormatoGrid();
-                OfficeOpenXml.ExcelPackage ep = null;
                 OfficeOpenXml.ExcelWorksheet xl_sheet = null;
                 OfficeOpenXml.ExcelWorksheet xl_sheetControl = null;
                 OfficeOpenXml.ExcelWorksheet xl_sheetFuentes = null;
@@ -87,9 +100,9 @@ namespace Delta_webControl.Handlers
                 }
                 {
                     List<Cat_campo_tecnico> l_cat_campo = null;
-                    if ((_ctrl as ControlBase<TablasGral>).InformacionUsers != null)
+                    if ((_ctrl as dynamic).InformacionUsers != null)
                     {
-                        l_cat_campo = (_ctrl as ControlBase<TablasGral>).InformacionUsers.campos;
+                        l_cat_campo = (_ctrl as dynamic).InformacionUsers.campos;
                     }
 
                     ofg.UnirCampos(_tipo_dato, l_cat_campo);
@@ -150,7 +163,7 @@ namespace Delta_webControl.Handlers
                                             }
                                             if (!string.IsNullOrWhiteSpace(ct.tipo.data_source))
                                             {
-                                                valor = ObtenerValorClave(xl_sheetFuentes, valor, ct.nombre);
+                                                valor = ObtenerValorClave(xl_sheetFuentes, valor, ct.nombre) ?? "";
                                             }
                                             if (ct.tamanio > 0)
                                             {
@@ -182,13 +195,14 @@ namespace Delta_webControl.Handlers
                                             ct.columna_doc = xl_sheet.Cells[1, (int)ct.orden].Address.Replace("1", "").Trim();
                                         }
                                         valor = xl_sheet.Cells[ct.columna_doc + j.ToString()].Text;
-                                        if ((ct.tipo.tipo_codigo).ToUpper().Contains("BOOL") && !string.IsNullOrWhiteSpace(valor))
+                                        // A field taken from the entity's attributes has no type code.
+                                        if ((ct.tipo.tipo_codigo ?? "").ToUpper().Contains("BOOL") && !string.IsNullOrWhiteSpace(valor))
                                         {
                                             valor = ((valor.ToUpper() == "VERDADERO" || valor.ToUpper() == "1").ToString());
                                         }
                                         if (!string.IsNullOrWhiteSpace(ct.tipo.data_source))
                                         {
-                                            valor = ObtenerValorClave(xl_sheetFuentes, valor, ct.nombre);
+                                            valor = ObtenerValorClave(xl_sheetFuentes, valor, ct.nombre) ?? "";
                                         }
                                         if (ct.tamanio > 0)
                                         {
@@ -213,6 +227,10 @@ namespace Delta_webControl.Handlers
             catch (Exception ex)
             {
                 lblerror.Text = "No se logro cargar los datos:" + ex.StackTrace;
+            }
+            finally
+            {
+                if (ep != null) ep.Dispose();
             }
         }
 
@@ -240,9 +258,9 @@ namespace Delta_webControl.Handlers
                 }
                 for (int j = 2; j <= hoja_fuente.Dimension.End.Row; j++)
                 {
-                    if (hoja_fuente.Cells[j, indice].Value.Equals(valor)) //SE BUSCA EL VALOR DIRECTO POR QUE SE INDICA EN EL EXCEL SI ES POR EJEMPLO UN COMBO DE OPCIONES
+                    if (hoja_fuente.Cells[j, indice].Value != null && hoja_fuente.Cells[j, indice].Text == valor) //SE BUSCA EL TEXTO DIRECTO POR QUE SE INDICA EN EL EXCEL SI ES POR EJEMPLO UN COMBO DE OPCIONES
                     {
-                        return (hoja_fuente.Cells[j, indice + 1].Value).ToString(); //SE AGREGA UNA COLUMNA YA QUE LA CLAVE SE ENCUENTRA EN ESA POSICION
+                        return Convert.ToString(hoja_fuente.Cells[j, indice + 1].Value); //SE AGREGA UNA COLUMNA YA QUE LA CLAVE SE ENCUENTRA EN ESA POSICION
                     }
                 }
             }

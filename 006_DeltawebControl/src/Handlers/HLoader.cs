@@ -32,6 +32,12 @@ namespace Delta_webControl.Handlers
                     url = Utilerias.DesEncriptar(Utilerias.ObtenerValorGET(this, "url"), ConfigProy.claveKey);
                 }else{
                     url = Utilerias.ObtenerValorGET(this, "url");
+                    // Sin cifrar solo se cargan las pantallas del control (BaseUserControl): ni otro tipo ni un METHOD:.
+                    Type tipo = Type.GetType(url + ", " + url.Split('.')[0]);
+                    if (tipo == null || !tipo.IsSubclassOf(typeof(BaseUserControl)))
+                    {
+                        throw new Exception("No se permite cargar " + url);
+                    }
                 }
 
                 if (url.StartsWith("METHOD:")){                    
@@ -65,8 +71,8 @@ namespace Delta_webControl.Handlers
             try{
                 esArchivo = true;
                 var valCache = Utilerias.DesEncriptar(Utilerias.ObtenerValorGET(this, "nm"), ConfigProy.claveKey);
-                var archivoExcel = (ExcelPackage)this.Page.Cache[valCache];
-                Cache[valCache] = "";
+                var archivoExcel = (ExcelPackage)this.Page.Session[valCache];
+                Session[valCache] = "";
                 if (archivoExcel != null){
                     this.Page.Response.ClearContent();
                     this.Page.Response.ClearHeaders();
@@ -81,7 +87,8 @@ namespace Delta_webControl.Handlers
                     this.Context.ApplicationInstance.CompleteRequest();
                 }
             }
-            catch (Exception){                
+            catch (Exception ex){
+                Response.Write("No se logro generar el archivo:" + Utilerias.getMsgError(ex));
             }
         }
     }

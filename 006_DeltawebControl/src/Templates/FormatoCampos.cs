@@ -120,12 +120,12 @@ namespace Delta_webControl.Templates
                 _ruta = _ruta.Replace("~/",Utilerias.ObtenerHttpServer(ctrl.Page));
                 string clave = Utilerias.RellenarVariablesEntidad(cont.DataItem, "{id_cat_filtro_campo}");
                 o = DataBinder.Eval(cont.DataItem, datos.DataField);
-                (sender as LiteralControl).Text = "<span style='cursor:pointer;' onClick=\"MostrarVentana('Tipo de filtros','" + _ruta + "?url=" + Utilerias.Encriptar("Delta_webControl.Admin.FrmListaFiltros",ConfigProy.claveKey) + "&cl=" + Utilerias.Encriptar(clave,ConfigProy.claveKey) + "&tag=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(_tag)) + "'); \" class='Enlace'>" + o.ToString() + "</span>";
+                (sender as LiteralControl).Text = "<span style='cursor:pointer;' onClick=\"MostrarVentana('Tipo de filtros','" + _ruta + "?url=" + Utilerias.Encriptar("Delta_webControl.Admin.FrmListaFiltros",ConfigProy.claveKey) + "&cl=" + Utilerias.Encriptar(clave,ConfigProy.claveKey) + "&tag=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(_tag)) + "'); \" class='Enlace'>" + HttpUtility.HtmlEncode(Convert.ToString(o)) + "</span>";
             }
             else
             {
                 o = DataBinder.Eval(cont.DataItem, datos.DataField);
-                (sender as LiteralControl).Text  = Convert.ToString(o);    
+                (sender as LiteralControl).Text  = HttpUtility.HtmlEncode(Convert.ToString(o));    
             }                                        
         }
     }
@@ -185,12 +185,12 @@ namespace Delta_webControl.Templates
                 _ruta = _ruta.Replace("~/",Utilerias.ObtenerHttpServer(ctrl.Page));
                 string clave = Utilerias.RellenarVariablesEntidad(cont.DataItem, "{id_editor}");
                 o = DataBinder.Eval(cont.DataItem, datos.DataField);
-                (sender as LiteralControl).Text = "<span style='cursor:pointer;' onClick=\"MostrarVentana('Tipo de editores','" + _ruta + "?url=" + Utilerias.Encriptar("Delta_webControl.Admin.FrmListaEditores",ConfigProy.claveKey) + "&cl=" + Utilerias.Encriptar(clave,ConfigProy.claveKey) + "&tag=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(_tag)) + "'); \" class='Enlace'>" + o.ToString() + "</span>";
+                (sender as LiteralControl).Text = "<span style='cursor:pointer;' onClick=\"MostrarVentana('Tipo de editores','" + _ruta + "?url=" + Utilerias.Encriptar("Delta_webControl.Admin.FrmListaEditores",ConfigProy.claveKey) + "&cl=" + Utilerias.Encriptar(clave,ConfigProy.claveKey) + "&tag=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(_tag)) + "'); \" class='Enlace'>" + HttpUtility.HtmlEncode(Convert.ToString(o)) + "</span>";
             }
             else
             {
                 o = DataBinder.Eval(cont.DataItem, datos.DataField);
-                (sender as LiteralControl).Text  = Convert.ToString(o);    
+                (sender as LiteralControl).Text  = HttpUtility.HtmlEncode(Convert.ToString(o));    
             }                                        
         }
     }

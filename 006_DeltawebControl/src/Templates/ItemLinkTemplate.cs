@@ -39,10 +39,10 @@ namespace Delta_webControl.Templates
                 var idcolumna = Utilerias.RellenarVariablesEntidad(dataItemContainer.DataItem, "{id_tipo_columna}");
 
                 dataValue = DataBinder.Eval(dataItemContainer.DataItem, datos.DataField);                
-                (sender as LiteralControl).Text = "<span style='cursor:pointer;' onClick=\"MostrarVentana('Tipo de datos','" + valoresMPI + "?url=" + Utilerias.Encriptar("Delta_webControl.Admin.FrmListaTipos", ConfigProy.claveKey) + "&cl=" + Utilerias.Encriptar(idcolumna, ConfigProy.claveKey) + "&tag=" + tag + "'); \" class='Enlace'>" + dataValue.ToString() + "</span>";
+                (sender as LiteralControl).Text = "<span style='cursor:pointer;' onClick=\"MostrarVentana('Tipo de datos','" + valoresMPI + "?url=" + Utilerias.Encriptar("Delta_webControl.Admin.FrmListaTipos", ConfigProy.claveKey) + "&cl=" + Utilerias.Encriptar(idcolumna, ConfigProy.claveKey) + "&tag=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(tag)) + "'); \" class='Enlace'>" + HttpUtility.HtmlEncode(Convert.ToString(dataValue)) + "</span>";
             }else{
                 dataValue = DataBinder.Eval(dataItemContainer.DataItem, datos.DataField);
-                (sender as LiteralControl).Text = Convert.ToString(dataValue);
+                (sender as LiteralControl).Text = HttpUtility.HtmlEncode(Convert.ToString(dataValue));
             }
 
         }
