@@ -161,7 +161,8 @@ namespace Fenvimex.Clases
         {
             EventInfo _event = source.GetType().GetEvent(eventName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
             if (_event == null) return;
-            MulticastDelegate eventdelget = (MulticastDelegate)source.GetType().BaseType.GetField(eventName, BindingFlags.Instance | BindingFlags.Public).GetValue(source);
+            // The delegate is the event's (private) backing field in the class that declares it.
+            MulticastDelegate eventdelget = (MulticastDelegate)_event.DeclaringType.GetField(eventName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.GetValue(source);
             if (eventdelget != null)
             {
                 foreach (Delegate dEvento in eventdelget.GetInvocationList())
@@ -177,6 +178,11 @@ namespace Fenvimex.Clases
             if (metodo!=null)
             {
                 metodo.Invoke(objeto, (parametros==null || parametros.Count()==0) ?null :parametros);
+            }
+            else
+            {
+                // A C# event has no raise method: the delegate of its backing field is invoked.
+                ((Delegate)evento.DeclaringType.GetField(evento.Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.GetValue(objeto))?.DynamicInvoke(parametros);
             }
         }
         public static void EjecutarMetodoObj(object objeto, MethodInfo metodo, params object[] parametros)
@@ -209,7 +215,7 @@ namespace Fenvimex.Clases
         }
         public static object EjecutarMetodoObjGenerico(Type objeto, string metodo, Type tipo,params object[] parametros)
         {
-            var _metodo = objeto.GetType().GetMethod(metodo);
+            var _metodo = objeto.GetMethod(metodo);
             if (_metodo != null)
             {
                 _metodo = _metodo.MakeGenericMethod(tipo);
@@ -725,6 +731,10 @@ namespace Fenvimex.Clases
             }
             try
             {
+                // Convert.ChangeType does not convert to an enum (nor to a nullable one): its number or name is taken.
+                Type tipoEnum = Nullable.GetUnderlyingType(tipo) ?? tipo;
+                if (tipoEnum.IsEnum)
+                    return dato is string ? Enum.Parse(tipoEnum, (string)dato, true) : Enum.ToObject(tipoEnum, dato);
                 if (tipo.IsGenericType && !tipo.IsEnum)
                 {
 

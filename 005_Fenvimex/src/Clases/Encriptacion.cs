@@ -65,7 +65,7 @@ namespace Fenvimex.Clases
 
 		public string Encripta(string inputText)
 		{
-			byte[] clearText = System.Text.Encoding.ASCII.GetBytes(inputText);
+			byte[] clearText = System.Text.Encoding.UTF8.GetBytes(inputText);
 			byte[] result;
 
 			using (var algoritmo = new RijndaelManaged())

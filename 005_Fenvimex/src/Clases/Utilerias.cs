@@ -298,16 +298,16 @@ namespace Fenvimex.Clases
             StringBuilder sb = new StringBuilder();
             vscript = vscript.Replace("\n", "");
             sb.Append("<script type=\"text/javascript\"  language=\"javascript\">");
-            // The wrapped script in sb is never used; the raw vscript is what gets registered, so
-            // agregarTry has no effect on the output. Newlines are stripped before registration,
-            // so a script that relies on line breaks to end statements must use semicolons.
+            // The wrapped script in sb is never used; vscript is registered, inside try/catch when
+            // agregarTry is set. Newlines are stripped before registration, so a script that relies
+            // on line breaks to end statements must use semicolons.
             sb.Append("<!--  ");
             if (agregarTry) sb.Append("try{");
             sb.Append(vscript);
             if (agregarTry) sb.Append("}catch(ex){}");
             sb.Append(" //]]>");
             sb.Append("</script>");
-            System.Web.UI.ScriptManager.RegisterStartupScript(pagina, pagina.GetType(), nombre, vscript, true);
+            System.Web.UI.ScriptManager.RegisterStartupScript(pagina, pagina.GetType(), nombre, agregarTry ? "try{" + vscript + "}catch(ex){}" : vscript, true);
         }
 
         public static CustomValidator FijarValidacionRegex(System.Web.UI.Page pagina, Control ctrl, String campo, String regex, string textoError="No valido", string tituloCampo=null, string estilo="errorValidador")
@@ -461,11 +461,10 @@ namespace Fenvimex.Clases
                     if (valor != null)
                     {
                         String fvalor = string.Empty;
-                        // The format key is the last path part read, not the full path. The value
-                        // is used as the format string and the format entry as the argument, so
-                        // the value's own text decides the output.
+                        // The format key is the last path part read, not the full path. The format
+                        // entry is the format string (e.g. "{0:N2}") and the value its argument.
                         if(formatos != null && formatos[campo] != null)
-                            fvalor = string.Format(valor.ToString(), formatos[campo]);
+                            fvalor = string.Format(formatos[campo].ToString(), valor);
                         else
                             fvalor = valor.ToString();
                         codigo = codigo.Replace(cad, fvalor);
