@@ -119,11 +119,12 @@ namespace Delta_entidad.Base
                     xml.Append("<dat ");
                     foreach (string k in this.varDinamicas.Keys)
                     {
-                        // Only fields whose info entry is null or marked dynamic, and not virtual,
-                        // are written back to the database XML.
-                        if (varInfoCampo[k] == null || varInfoCampo[k].es_dinamico)
+                        // Only fields whose info entry is missing, null or marked dynamic, and not
+                        // virtual, are written back to the database XML.
+                        Cat_campo_tecnico info = varInfoCampo.ContainsKey(k) ? varInfoCampo[k] : null;
+                        if (info == null || info.es_dinamico)
                         {
-                            if (varInfoCampo[k] == null || !varInfoCampo[k].es_virtual)
+                            if (info == null || !info.es_virtual)
                             {
                                 // The key becomes the attribute name without escaping, so field
                                 // names must be valid XML names.
