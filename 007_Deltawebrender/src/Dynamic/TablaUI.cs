@@ -308,7 +308,7 @@ namespace Delta_webrender.Dynamic
             // not exist, the control keeps its current value.
             if (entidad.ExisteCampo(dato.nombre, true))
             {
-                Comun.SetValorControlWeb(ctrlWeb, propiedad, Comun.ObtenerDefaultTipo(prop.DeclaringType), null);
+                Comun.SetValorControlWeb(ctrlWeb, propiedad, Comun.ObtenerDefaultTipo(prop.PropertyType), null);
             }
 
         }
@@ -734,7 +734,11 @@ namespace Delta_webrender.Dynamic
             {
                 updatePanel = new UpdatePanel();
                 updatePanel.ID = "up_" + nombre;
+                // A control the page already placed (a custom panel) keeps its place: the update panel goes there.
+                Control padre = ncontrol.Parent;
+                int posicion = padre == null ? -1 : padre.Controls.IndexOf(ncontrol);
                 updatePanel.ContentTemplateContainer.Controls.Add(ncontrol);
+                if (padre != null) padre.Controls.AddAt(posicion, updatePanel);
 
                 updatePanel.UpdateMode = UpdatePanelUpdateMode.Conditional;
                 // The items are rebuilt from the master's value on every request; Mono would lay the previous
@@ -1071,8 +1075,10 @@ namespace Delta_webrender.Dynamic
             // Fields are created in orden order. That order determines both the row order and
             // which dependencies can resolve.
             var propiedades = (from cp in camposDibujar orderby cp.orden select cp);
+            bool soloLecturaTabla = soloLectura;
             foreach (Cat_campo_tecnico cm in propiedades)
             {
+                soloLectura = soloLecturaTabla;
                 if (cm.editable)
                 {
                     campos++;
@@ -1090,8 +1096,8 @@ namespace Delta_webrender.Dynamic
 
                     if (!soloLectura)
                     {
-                        // soloLectura is a method-level variable. Once one custom panel sets
-                        // data-SoloLectura=true, all later fields are also built read-only.
+                        // soloLectura starts each field from the method's argument, so a custom
+                        // panel with data-SoloLectura=true makes only its own field read-only.
                         if (tienePanelPersonalizado && controlPersonalizado is WebControl)
                         {
                             bool soloLect = Comun.Convertir<Boolean>((controlPersonalizado as WebControl).Attributes["data-SoloLectura"]);
@@ -1143,7 +1149,7 @@ namespace Delta_webrender.Dynamic
                         if (!soloLectura)
                         {
                             // Read-only fields get neither the regex validator nor styling.
-                            cv = Utilerias.FijarValidacionRegex(pagina, newControl, cm.nombre, cm.tipo.regex_validacion, cm.tipo.texto_regex, cm.titulo, "errorValidador");
+                            cv = Utilerias.FijarValidacionRegex(pagina, controlPersonalizado, cm.nombre, cm.tipo.regex_validacion, cm.tipo.texto_regex, cm.titulo, "errorValidador");
 
                             ConfigurarControl(newControl, cm);
                         }
@@ -1153,9 +1159,9 @@ namespace Delta_webrender.Dynamic
                         {
                             descripcionCampo.Text = "* ";
                             rv = new RequiredFieldValidator();
-                            // This uses newControl's ID. When newControl is the UpdatePanel
-                            // wrapper, the ID is "up_" plus the name.
-                            rv.ControlToValidate = newControl.ID;
+                            // The editor itself is validated, also when newControl is the UpdatePanel
+                            // that wraps it (a field with a dependency).
+                            rv.ControlToValidate = controlPersonalizado.ID;
                             rv.SetFocusOnError = true;
                             rv.ValidationGroup = "validacionEntidad";
                             rv.EnableClientScript = false;
