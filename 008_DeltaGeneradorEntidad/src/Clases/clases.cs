@@ -256,6 +256,9 @@ namespace DeltaGeneradorEntidad.Clases
 
             Manejador.AddParameter(Comando, nombre, tipo, direccion, columnaFuente, DataRowVersion.Current,
                 valor);
+            // The size given (an output string parameter needs one) goes to the parameter.
+            if (tamanio > 0)
+                Comando.Parameters[nombre].Size = tamanio;
         }
 
         /// <summary>
@@ -341,7 +344,7 @@ namespace DeltaGeneradorEntidad.Clases
                 if (Valor == null || Valor.Equals(DBNull.Value))
                     return default(T);
                 else
-                    return (T)Convert.ChangeType(Valor, typeof(T));
+                    return (T)Convert.ChangeType(Valor, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
             }
             catch (Exception)
             {
