@@ -34,8 +34,17 @@ namespace SitioRenlaTec.Handler
             }
 			ltImagenes.Text = resultado.ToString();
             WebClient wc = new WebClient();
-            string respuesta = wc.DownloadString((System.Configuration.ConfigurationManager.AppSettings["servidorImagenes"] ?? "http://demo.example/") + "Handler/HImagenes.ashx?grupo=dg");
-            Context.Response.Write(respuesta);
+            string servidor = System.Configuration.ConfigurationManager.AppSettings["servidorImagenes"] ?? "http://demo.example/";
+            // The gallery server's photos of the same group join the list, unless that server is this site (its photos are
+            // the ones above); a server that does not answer leaves the page with its own list.
+            if (servidor != host)
+            {
+                try
+                {
+                    ltImagenes.Text += wc.DownloadString(servidor + "Handler/HImagenes.ashx?grupo=" + HttpUtility.UrlEncode(grupo));
+                }
+                catch (WebException) { }
+            }
 		}
 	}
 }
