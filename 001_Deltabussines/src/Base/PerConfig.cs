@@ -200,9 +200,8 @@ namespace Delta_bussines.Base
         }
 
         /// <summary>
-        /// With a transaction that has a live connection, a new connection is built from its
-        /// connection string. The connection this instance held before is replaced, and the new one
-        /// is opened here.
+        /// With a transaction that has a live connection, that connection is used: the connection
+        /// this instance held before is replaced by it, and it is opened here if it is not open.
         /// </summary>
         public void ObtenerConexion(Boolean conTransaccion) {
             try {
@@ -210,7 +209,7 @@ namespace Delta_bussines.Base
                     Conexion = new System.Data.SqlClient.SqlConnection(CadenaConexion);
                 }
                 else if (Transaccion != null && Transaccion.Connection != null) {
-                    Conexion = new System.Data.SqlClient.SqlConnection(Transaccion.Connection.ConnectionString);
+                    Conexion = (System.Data.SqlClient.SqlConnection)Transaccion.Connection;
                 }
 
                 if (Conexion.State != ConnectionState.Open) {

@@ -20,7 +20,7 @@ namespace Delta_bussines.PersistenciaControl
     {
         #region importarDatos
         /// <summary>
-        /// Errors are swallowed, so the caller cannot tell whether the import ran.
+        /// Errors reach the caller through ProcesarError, so a shared transaction can be rolled back.
         /// </summary>
         public void ImportarDatosDeTabla(int tipo_gral, object perPrimaria = null) {
             try {
@@ -38,7 +38,8 @@ namespace Delta_bussines.PersistenciaControl
                 EjecutarQuery();
 
             }
-            catch (Exception) {
+            catch (Exception ex) {
+                ProcesarError(ex);
             }
             finally {
                 LiberarLector(dr);
