@@ -76,6 +76,26 @@ namespace Pruebas
         }
 
         [Fact]
+        public void Nombre_con_menor_que_se_muestra_como_texto_en_la_columna_de_enlace()
+        {
+            string nombre = Unico() + " <fijo>";
+            var editores = new ControlBase<Cat_editor>();
+            editores.Insertar(new Cat_editor { nombre = nombre, editor = "System.Web.UI.WebControls.TextBox", propiedad_valor = "Text" });
+            var tipos = new ControlBase<Cat_tipo_columna>();
+            tipos.Insertar(new Cat_tipo_columna { nombre_tipo = Unico(), tipo_codigo = "System.String", id_editor = editores.Dato.id_editor });
+            try
+            {
+                var n = new Navegador();
+                Assert.Contains("class='Enlace'>" + WebUtility.HtmlEncode(nombre) + "</span>", n.Get(Enlace(n.Get(Basico), "Ver tipos de datos")));
+            }
+            finally
+            {
+                tipos.Eliminar(new Cat_tipo_columna { id_tipo_columna = tipos.Dato.id_tipo_columna });
+                editores.Eliminar(new Cat_editor { id_editor = editores.Dato.id_editor });
+            }
+        }
+
+        [Fact]
         public void Valor_multilinea_queda_igual_al_editar_dos_veces_otro_campo()
         {
             string nombre = Unico(), regex = "  ^[A-Z]+$";

@@ -83,6 +83,8 @@ namespace Pruebas
             secundario.Insertar(new Cat_filtro_campo() { nombre = Unico(), id_editor = (short)idEditor, operacion = "=" });
             short? idFiltro = secundario.Dato.id_cat_filtro_campo;
             Assert.True(idEditor > 0 && idFiltro > 0);
+            // El secundario trabaja en la conexión de la transacción, no en una nueva que nadie cierra.
+            Assert.Same(primario.persistencia.Conexion, secundario.persistencia.Conexion);
 
             // Un fallo del secundario no termina la transacción: después sigue viendo la fila (sin confirmar) del primario.
             Assert.ThrowsAny<Exception>(() => secundario.ObtenerListadoSP(null, 0, "dg_no_existe_obtener"));
@@ -93,6 +95,14 @@ namespace Pruebas
 
             Assert.Null(LeerEditor(idEditor));
             Assert.Null(LeerFiltro(idFiltro));
+        }
+
+        [Fact]
+        public void Importar_columnas_que_falla_llega_al_que_llama()
+        {
+            var sinServidor = new { Conexion = new SqlConnection("Data Source=127.0.0.1,1;Initial Catalog=deltagrid;User ID=sa;Password=sa;Connect Timeout=2"),
+                Transaccion = (SqlTransaction)null };
+            Assert.ThrowsAny<Exception>(() => new PerDatosDinamicos().ImportarDatosDeTabla(1, sinServidor));
         }
 
         [Fact]

@@ -65,6 +65,35 @@ namespace Pruebas
             Assert.Equal("No se logro ejecutar el query", error.Message);
         }
 
+        /// <summary>Llama un procedimiento con un parámetro de salida de texto, con el tamaño dado a AgregarParametro.</summary>
+        class Salida : Conexion_BD
+        {
+            public object Texto()
+            {
+                ObtenerConexion();
+                ConfigurarComando("prueba_salida", CommandType.StoredProcedure);
+                AgregarParametro("@texto", SqlDbType.VarChar, null, 20, ParameterDirection.Output);
+                EjecutarQuery();
+                return Comando.Parameters["@texto"].Value;
+            }
+        }
+
+        [Fact]
+        public void ParametroDeSalidaDeTextoLlevaSuTamano_YObtenerValorDaElValorAnulable()
+        {
+            ControlTablas ct = new ControlTablas();
+            ct.EjecutarScript("CREATE FUNCTION prueba_salida(OUT texto varchar) LANGUAGE sql AS $$ SELECT 'hola'::varchar $$");
+            try
+            {
+                Assert.Equal("hola", new Salida().Texto());
+            }
+            finally
+            {
+                ct.EjecutarScript("DROP FUNCTION prueba_salida");
+            }
+            Assert.Equal(5, ct.obtenerValor<int?>(5));
+        }
+
         [Fact]
         public void AjusteErroneo_LlegaComoLaExcepcionDelCodigo()
         {

@@ -52,7 +52,8 @@ namespace Pruebas
     [Collection("Sitio")]
     public class GridDatosTests
     {
-        const string Dinamico = Navegador.Sitio010 + "Ejemplos/GridDinamico.aspx", Grid = "ctl00$ContentPlaceHolder1$dlPersonas$";
+        const string Dinamico = Navegador.Sitio010 + "Ejemplos/GridDinamico.aspx", Filtro = Navegador.Sitio010 + "Ejemplos/GrdFiltro.aspx",
+            Grid = "ctl00$ContentPlaceHolder1$dlPersonas$", CampoFiltro = Grid + "dlPersonas|wfiltro|", Aplicar = Grid + "dlPersonas_btnAplicarFiltro";
 
         static Dictionary<string, string> V(params string[] p) { return Enumerable.Range(0, p.Length / 2).ToDictionary(i => p[2 * i], i => p[2 * i + 1]); }
         static string Texto(string html) { return WebUtility.HtmlDecode(html); }
@@ -89,11 +90,15 @@ namespace Pruebas
             return t.Groups[1].Value + f.Groups[4].Value + "&kv=" + f.Groups[1].Value + "&dat=" + f.Groups[2].Value + "&def=" + f.Groups[3].Value + t.Groups[2].Value;
         }
 
-        /// <summary>Abre FrmImportarExcel como el botón Importar y sube el libro con el rango de filas dado.</summary>
-        static string Importar(Navegador n, byte[] libro, int inicio, int fin)
+        /// <summary>
+        /// Abre FrmImportarExcel como el botón Importar (o, con manejador, HCargador.ashx con los mismos datos) y sube el libro
+        /// con el rango de filas dado.
+        /// </summary>
+        static string Importar(Navegador n, byte[] libro, int inicio, int fin, bool manejador = false)
         {
             n.Get(Dinamico);
-            n.Get(Regex.Match(Texto(n.Html), @"MostrarImportar_dlPersonas\(\) \{.*?url: '([^']*)'").Groups[1].Value);
+            string url = Regex.Match(Texto(n.Html), @"MostrarImportar_dlPersonas\(\) \{.*?url: '([^']*)'").Groups[1].Value;
+            n.Get(manejador ? Regex.Replace(url, @"HLoader\.aspx\?url=[^&]*&", "HCargador.ashx?") : url);
             return n.PostBackArchivo(Nombre(n.Html, "type=\"file\""), "libro.xlsx", libro, V(Nombre(n.Html, "txtInicio"), inicio.ToString(),
                 Nombre(n.Html, "txtFinal"), fin.ToString(), Nombre(n.Html, "value=\"Cargar archivo"), "Cargar archivo..."));
         }
@@ -102,21 +107,38 @@ namespace Pruebas
         public void Filtro_por_texto_y_por_valores_de_la_grid_y_limpiar()
         {
             var n = new Navegador();
-            n.Get(Navegador.Sitio010 + "Ejemplos/GrdFiltro.aspx");
-            string campo = Grid + "dlPersonas|wfiltro|", aplicar = Grid + "dlPersonas_btnAplicarFiltro";
-            n.PostBack("", "", V(campo + "nombre", "José", aplicar, "Aplicar"));
+            n.Get(Filtro);
+            n.PostBack("", "", V(CampoFiltro + "nombre", "José", Aplicar, "Aplicar"));
             Assert.Contains("<td>José</td>", Texto(n.Html));
             Assert.DoesNotContain("<td>Mar", n.Html);
             n.PostBack("", "", V(Grid + "dlPersonas_btnLimpiarFiltro", "Limpiar"));
             Assert.Contains("<td>María</td>", Texto(n.Html));
-            n.PostBack("", "", V(campo + "sexo", "Femenino", aplicar, "Aplicar"));
+            n.PostBack("", "", V(CampoFiltro + "sexo", "Femenino", Aplicar, "Aplicar"));
             Assert.Contains("<td>Femenino</td>", n.Html);
             Assert.DoesNotContain("<td>Masculino</td>", n.Html);
 
             n.Get(Dinamico); // campo de usuario con la fila DG "Contiene" (LIKE)
-            n.PostBack("", "", V(campo + "correo", "lupita", aplicar, "Aplicar"));
+            n.PostBack("", "", V(CampoFiltro + "correo", "lupita", Aplicar, "Aplicar"));
             Assert.Contains("<td>Guadalupe</td>", n.Html);
             Assert.DoesNotContain("<td>Jos", n.Html);
+        }
+
+        [Fact]
+        public void Filtro_y_libro_de_Excel_quedan_en_la_sesion_de_cada_usuario()
+        {
+            var a = new Navegador();
+            a.Get(Filtro);
+            a.PostBack("", "", V(CampoFiltro + "nombre", "José", Aplicar, "Aplicar"));
+            new Navegador().Get(Filtro);
+            a.PostBack("", "");
+            Assert.Contains("<td>José</td>", Texto(a.Html));
+            Assert.DoesNotContain("<td>Mar", a.Html);
+
+            a.Get(Dinamico);
+            a.PostBack("", "", V(Grid + "btnEditarExcel", "Editar"));
+            string libro = Regex.Match(a.Html, @"ifrm.setAttribute\('src', '([^']*)'").Groups[1].Value;
+            Assert.NotEqual("PK", Encoding.ASCII.GetString(new Navegador().Descargar(libro).Take(2).ToArray()));
+            Assert.Equal("PK", Encoding.ASCII.GetString(a.Descargar(libro).Take(2).ToArray()));
         }
 
         [Fact]
@@ -176,7 +198,8 @@ namespace Pruebas
             try
             {
                 var n = new Navegador();
-                Importar(n, libro.GetAsByteArray(), 2, 3);
+                byte[] bytes = libro.GetAsByteArray();
+                Importar(n, bytes, 2, 3);
                 Persona[] nuevas = Personas(marca);
                 Assert.Equal(new[] { "uno", "dos" }, nuevas.Select(r => r.nombre));
                 Assert.Equal((byte)30, nuevas[0].edad);
@@ -184,14 +207,47 @@ namespace Pruebas
 
                 Assert.Matches("<span class=\"error\">[^<]+</span>", Importar(n, Encoding.UTF8.GetBytes("no es un libro"), 0, 0));
                 Assert.Equal(2, Personas(marca).Length);
+
+                // HCargador.ashx, con los datos del mismo enlace, dibuja su formulario e importa igual.
+                Assert.Contains("cambio_dlPersonas=true", Importar(n, bytes, 4, 4, true));
+                Assert.Equal(new[] { "uno", "dos", "tres" }, Personas(marca).Select(r => r.nombre));
             }
             finally { Borrar(marca); }
+        }
+
+        class Fuentes : Delta_webControl.Admin.FrmImportarExcel
+        {
+            public string Clave(ExcelWorksheet hoja, string valor, string campo) { return ObtenerValorClave(hoja, valor, campo); }
+        }
+
+        class FuentesManejador : Delta_webControl.Handlers.HCargador
+        {
+            public string Clave(ExcelWorksheet hoja, string valor, string campo) { return ObtenerValorClave(hoja, valor, campo); }
+        }
+
+        [Fact]
+        public void Hoja_Fuentes_da_la_clave_del_texto_elegido_aunque_sea_un_numero()
+        {
+            var hoja = new ExcelPackage().Workbook.Worksheets.Add("Fuentes");
+            hoja.Cells["A1"].Value = 1;
+            hoja.Cells["B1"].Value = "talla";
+            hoja.Cells["B2"].Value = 32;
+            hoja.Cells["C2"].Value = "T32";
+            hoja.Cells["B3"].Value = "Chica";
+            hoja.Cells["C3"].Value = "S";
+            hoja.Cells["D4"].Value = "otra columna";
+            foreach (Func<ExcelWorksheet, string, string, string> clave in new Func<ExcelWorksheet, string, string, string>[] { new Fuentes().Clave, new FuentesManejador().Clave })
+            {
+                Assert.Equal("T32", clave(hoja, "32", "talla"));
+                Assert.Equal("S", clave(hoja, "Chica", "talla"));
+                Assert.Null(clave(hoja, "Grande", "talla"));
+            }
         }
 
         [Fact]
         public void Campos_de_usuario_con_los_editores_de_003_se_guardan_en_campos_user_y_se_muestran()
         {
-            string marca = Nueva(), archivo = marca + ".txt";
+            string marca = Nueva(), archivo = marca + "_d'Ana.txt", enlace = "/archivos/" + archivo.Replace("'", "&#39;") + "' target='_blank'>";
             try
             {
                 var n = new Navegador();
@@ -210,20 +266,24 @@ namespace Pruebas
                 Assert.Equal(new DateTime(1990, 4, 14), r.fecha_nacimiento);
 
                 UltimaPagina(n);
-                Assert.Contains("/archivos/" + archivo + "' target='_blank'>", n.Html);
+                Assert.Contains(enlace, n.Html);
                 Assert.Matches(@"progress\(60, \$\('#progressBar_avance_\d+'\)\)", n.Html);
 
                 // Sin "Cambiar" la contraseña se queda; "Eliminar" quita el documento.
                 n.Get(editor);
+                Assert.Contains(enlace, n.Html);
                 Assert.Equal(2, Casillas(n.Html).Length);
                 n.PostBack("", "", V(Casillas(n.Html)[0], "on", Nombre(n.Html, "btnGuardar"), "Guardar"));
                 xml = XElement.Parse(Personas(marca).Single().campos_user);
                 Assert.Equal(Comun.getMD5("secreta"), (string)xml.Attribute("clave"));
                 Assert.Equal("", (string)xml.Attribute("documento"));
 
-                n.Get(editor);
-                n.PostBackArchivo(Nombre(n.Html, "type=\"file\""), marca + ".exe", new byte[] { 1 }, V(Nombre(n.Html, "btnGuardar"), "Guardar"));
-                Assert.Contains("No se permite el tipo de archivo", n.Html);
+                foreach (string extension in new[] { ".exe", ".d" }) // ".d" es parte del texto de la lista, no una extensión de ella
+                {
+                    n.Get(editor);
+                    n.PostBackArchivo(Nombre(n.Html, "type=\"file\""), marca + extension, new byte[] { 1 }, V(Nombre(n.Html, "btnGuardar"), "Guardar"));
+                    Assert.Contains("No se permite el tipo de archivo", n.Html);
+                }
             }
             finally { Borrar(marca); }
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
+using Delta_control.Base;
 using Delta_entidad.EntidadesControl;
 using Xunit;
 
@@ -151,6 +152,38 @@ namespace Pruebas
             html = nav.Pulsar(Fila(html, nombre, "dlPersonas2"), "Delete");
             Assert.DoesNotContain(nombre, html);
             Assert.Contains("Domínguez Soto", html);
+        }
+
+        [Fact]
+        public void Tabla_dinamica_sin_lista_en_cache_carga_sus_filas()
+        {
+            var tipos = new ControlBase<Cat_tipo_gral>();
+            tipos.Obtener(new Cat_tipo_gral { id_tipo_gral = 4 });
+            Cat_tipo_gral tipo = tipos.Dato;
+            bool enCache = tipo.guardar_lista_en_cache;
+            tipo.guardar_lista_en_cache = false;
+            tipos.Insertar(tipo);
+            try
+            {
+                // Sin lista en caché cada carga lee de nuevo las filas del XML: la que agrega el editor se ve al actualizar.
+                var nav = new Navegador();
+                string nombre = Unico();
+                Assert.Contains("CerrarVentana(true)", Navegador.GuardarEditor(Navegador.UrlEditor(Get(nav, "GridTBDinamica.aspx"), "dlPersonas2"), "nombre", nombre));
+                Assert.DoesNotContain(nombre, nav.Pulsar(Fila(Actualizar(nav, "dlPersonas2"), nombre, "dlPersonas2"), "Delete"));
+            }
+            finally
+            {
+                tipo.guardar_lista_en_cache = enCache;
+                tipos.Insertar(tipo);
+            }
+        }
+
+        [Fact]
+        public void Variables_DP_del_texto_toman_su_valor_del_grid_con_cualquier_origen()
+        {
+            var texto = new System.Web.UI.WebControls.Label { Text = "{DP-P-ID} {DP-V+-ID}" };
+            new Delta_webControl.DynamicData.Delta_grid { ID = "dlPersonas" }.RellenarVariablesCodigo(texto, "Text");
+            Assert.Equal("dlPersonas dlPersonas", texto.Text);
         }
 
         [Fact]

@@ -70,7 +70,9 @@ namespace Pruebas
             Assert.Null(d.ObtenerValor("fijo"));
             d.FijarValor("correo", "<\"&'>");
             d.FijarValor("calculo", "no se guarda");
+            d.SetValue("nota", "sin campo configurado");
             XElement xml = XElement.Parse(d.campos_user);
+            Assert.Equal("sin campo configurado", (string)xml.Attribute("nota"));
             Assert.Equal("7", (string)xml.Attribute("talla"));
             Assert.Equal("<\"&'>", (string)xml.Attribute("correo"));
             Assert.Null(xml.Attribute("calculo"));
@@ -106,6 +108,29 @@ namespace Pruebas
             Assert.Equal(texto, Utilerias.DesEncriptar(cifrado, Claves));
             Assert.Equal(texto, Utilerias.DesEncriptar(cifrado.Replace('+', ' '), Claves));
             Assert.Equal("", Utilerias.Encriptar(" ", Claves));
+            Assert.Equal("José Núñez", Utilerias.DesEncriptar(Utilerias.Encriptar("José Núñez", Claves), Claves));
+        }
+
+        class Boton : System.Web.UI.Control
+        {
+            public event EventHandler Pulsado;
+        }
+
+        [Fact]
+        public void Comun_LanzaEventosDeCSharpInvocaGenericosEstaticosConvierteEnumsYFormatea()
+        {
+            Boton boton = new Boton();
+            int veces = 0;
+            boton.Pulsado += (s, e) => veces++;
+            Comun.ProvocarEvento(boton, "Pulsado", boton, EventArgs.Empty);
+            Comun.EjecutarMetodoObj(boton, Comun.ObtenerEvento(boton, "Pulsado"), boton, EventArgs.Empty);
+            Assert.Equal(2, veces);
+
+            Assert.Equal(true, Comun.EjecutarMetodoObjGenerico(typeof(Comun), "EsDeTipo", typeof(int), "5"));
+            Assert.Equal(DayOfWeek.Monday, Comun.Convertir(1, typeof(DayOfWeek)));
+            Assert.Equal(DayOfWeek.Friday, Comun.Convertir("Friday", typeof(DayOfWeek?)));
+            Assert.Equal("Total 007", Utilerias.RellenarVariablesCodigo(new { cantidad = 7 }, "Total {cantidad}",
+                Newtonsoft.Json.Linq.JObject.Parse("{\"cantidad\": \"{0:000}\"}")));
         }
 
         [Fact]

@@ -53,18 +53,16 @@ namespace Pruebas
         public void VisorImagen_muestra_su_grupo_y_la_lista_de_HImagenes_del_servidorImagenes()
         {
             string html = WebUtility.HtmlDecode(new Navegador().Get(Sitio + "Handler/VisorImagen.aspx?grupo=jalisco"));
-            string pagina = html.Substring(html.IndexOf("<!DOCTYPE"));
-            // Su lista (grupo jalisco) va en la página; antes, la de HImagenes.ashx?grupo=dg de servidorImagenes (este sitio).
-            Assert.Matches("(?s)<ul>.*<h4>Guadalajara</h4>.*</ul>", pagina);
-            Assert.DoesNotContain("Barranca del Cobre", pagina);
-            Assert.StartsWith(Sitio, html);
-            Assert.Contains("<h4>Barranca del Cobre</h4>", html.Substring(0, html.IndexOf("<!DOCTYPE")));
+            // Su lista (grupo jalisco) va en la página, una vez: servidorImagenes es este sitio. Ninguna foto de otro grupo.
+            Assert.Matches("(?s)<ul>.*<h4>Guadalajara</h4>.*</ul>", html);
+            Assert.Single(Regex.Matches(html, "<h4>Guadalajara</h4>"));
+            Assert.DoesNotContain("Barranca del Cobre", html);
         }
 
         [Fact]
         public void FrmImagenes_guarda_la_imagen_subida_bajo_RutaCarpeta_y_la_galeria_la_muestra()
         {
-            string marca = "prueba" + Guid.NewGuid().ToString("N").Substring(0, 8), archivo = marca + ".jpg", ruta = Sitio + "imagenes/galeria/" + archivo;
+            string marca = "prueba" + Guid.NewGuid().ToString("N").Substring(0, 8), archivo = marca + "_d'Ana.jpg", ruta = Sitio + "imagenes/galeria/" + archivo;
             var wc = new WebClient();
             byte[] jpg = wc.DownloadData(Sitio + "imagenes/galeria/th/tulum.jpg");
             var n = new Navegador();
@@ -73,16 +71,22 @@ namespace Pruebas
             Func<string, string> campo = t => Regex.Match(n.Html, "name=\"([^\"]*" + Regex.Escape(t) + ")\"").Groups[1].Value;
             var valores = new Dictionary<string, string> { { campo("|titulo"), marca }, { campo("|grupo"), marca },
                 { campo("|url_th"), "~/imagenes/galeria/th/tulum.jpg" }, { campo("btnGuardar"), "Guardar" } };
-            Assert.Contains("CerrarVentana(true)", n.PostBackArchivo(Regex.Match(n.Html, "type=\"file\" name=\"([^\"]*)\"").Groups[1].Value, archivo, jpg, valores));
+            string archivoCampo = Regex.Match(n.Html, "type=\"file\" name=\"([^\"]*)\"").Groups[1].Value;
+            Assert.Contains("No se permite el tipo de archivo", n.PostBackArchivo(archivoCampo, marca + ".aspx", jpg, valores));
+            Assert.Contains("CerrarVentana(true)", n.PostBackArchivo(archivoCampo, archivo, jpg, valores));
             try
             {
-                Assert.Contains("<a href=\"" + ruta + "\">", n.Get(Sitio + "Handler/HImagenes.ashx?grupo=" + marca));
+                Assert.Contains("<a href=\"" + ruta.Replace("'", "&#39;") + "\">", n.Get(Sitio + "Handler/HImagenes.ashx?grupo=" + marca));
                 Assert.Equal(jpg, wc.DownloadData(ruta));
 
-                // "Eliminar" del editor borra el archivo y vacía la ruta.
-                html = WebUtility.HtmlDecode(n.Get(Sitio + "Handler/FrmImagenes.aspx"));
+                // El enlace de la columna y el del editor llevan el nombre con su apóstrofo como texto del atributo.
+                html = n.Get(Sitio + "Handler/FrmImagenes.aspx");
                 string fila = html.Split(new[] { "<tr" }, StringSplitOptions.None).First(f => f.Contains(marca));
-                n.Get(Navegador.UrlEditor(html, "dlPersonas", fila));
+                Assert.Contains("href='" + ruta.Replace("'", "&#39;") + "'", fila);
+                n.Get(Navegador.UrlEditor(WebUtility.HtmlDecode(html), "dlPersonas", WebUtility.HtmlDecode(fila)));
+                Assert.Contains("href='" + ruta.Replace("'", "&#39;") + "'", n.Html);
+
+                // "Eliminar" del editor borra el archivo y vacía la ruta.
                 Assert.Contains("CerrarVentana(true)", n.PostBack("", "", new Dictionary<string, string> {
                     { Regex.Match(n.Html, "type=\"checkbox\" name=\"([^\"]*)\"").Groups[1].Value, "on" }, { campo("btnGuardar"), "Guardar" } }));
                 Assert.Throws<WebException>(() => wc.DownloadData(ruta));

@@ -34,6 +34,15 @@ namespace Pruebas
         public int existencia { get; set; }
     }
 
+    /// <summary>Entidad con un campo requerido que depende de otro (queda en un UpdatePanel).</summary>
+    public class Envio : TipoBase
+    {
+        [AttPropiedad("Origen", true, false, false, true, TIPO_EDITOR.TEXBOX, null, 1)]
+        public string origen { get; set; }
+        [AttPropiedad(Etiqueta = "Destino", Requerida = true, EsVisible = true, ConfiguracionEspecial = "origen|TextChanged", Orden = 2)]
+        public string destino { get; set; }
+    }
+
     /// <summary>Editor con los eventos que TablaUI llama antes y después de la captura.</summary>
     public class EditorMayusculas : TextBox
     {
@@ -97,6 +106,25 @@ namespace Pruebas
             dynamic leido = new Articulo();
             tabla.RellenarEntidad(tb, ref leido);
             Assert.Equal("4 DOS 12 DOS", leido.clave + " " + leido.nombre + " " + leido.existencia + " " + editor.Visto);
+        }
+
+        static void Requerido()
+        {
+            var pagina = new Page();
+            var tb = new Table();
+            pagina.Controls.Add(tb);
+            new TablaUI { contenedor = "c", tipo = typeof(Envio) }.CrearPanelCaptura(tb, pagina);
+            Func<Control, IEnumerable<Control>> todos = null;
+            todos = c => c.Controls.Cast<Control>().SelectMany(h => new[] { h }.Concat(todos(h)));
+            var validador = todos(pagina).OfType<RequiredFieldValidator>().Single();
+            validador.Validate();
+            AppDomain.CurrentDomain.SetData("resultado", validador.ControlToValidate + " " + validador.IsValid);
+        }
+
+        [Fact]
+        public void Campo_requerido_con_dependencia_valida_su_editor_y_no_el_UpdatePanel()
+        {
+            Assert.Equal("c|wcontrol|destino False", Ajuste.EnOtroDominio("vdefEstatus", "true", Requerido));
         }
 
         /// <summary>Página que corre una acción en su Load, con el contexto de ProcessRequest.</summary>
