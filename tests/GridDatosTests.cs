@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -185,6 +187,59 @@ namespace Pruebas
                 Assert.Equal((byte)33, r.edad);
             }
             finally { Borrar(marca); }
+        }
+
+        /// <summary>
+        /// Campo de usuario de GridDinamico (tipo 5) en la columna G con una lista fija larga: el libro la toma de la hoja Fuentes
+        /// y al importar guarda el valor del texto elegido; una celda vacía deja el campo vacío sin detener la carga.
+        /// </summary>
+        [Fact]
+        public void Campo_con_lista_sale_de_Fuentes_y_al_importar_guarda_el_valor_del_texto_elegido()
+        {
+            string marca = Nueva(), otra = Nueva();
+            var tipos = new ControlBase<Cat_tipo_columna>();
+            tipos.Insertar(new Cat_tipo_columna { nombre_tipo = marca, tipo_codigo = "System.String", listado_fijo = true, id_editor = 1,
+                data_source = string.Join(",", Enumerable.Range(1, 30).Select(i => "Talla número " + i + "|" + i)) });
+            var campos = new ControlBase<Cat_campo_tecnico>();
+            campos.Insertar(new Cat_campo_tecnico { id_tipo_gral = 5, nombre = "talla", titulo = "Talla", id_tipo_columna = tipos.Dato.id_tipo_columna,
+                columna_doc = "G", orden = 12, tamanio = 10, mostrar_tabla = true, editable = true });
+            campos.ObtenerListado(new Cat_campo_tecnico { id_tipo_gral = 5 });
+            int idCampo = campos.Lista.Single(c => c.nombre == "talla").id_campo;
+            using (var conexion = new SqlConnection(ConfigurationManager.AppSettings["Conexion"])) // _IU no escribe es_dinamico
+            {
+                conexion.Open();
+                var comando = new SqlCommand("update dg_cat_campo_tecnico set es_dinamico = true where id_campo = @id_campo", conexion);
+                comando.Parameters.AddWithValue("@id_campo", idCampo);
+                comando.ExecuteNonQuery();
+            }
+            try
+            {
+                var n = new Navegador();
+                n.Get(Dinamico);
+                n.PostBack("", "", V(Grid + "btnEditarExcel", "Editar"));
+                byte[] bytes = n.Descargar(Regex.Match(n.Html, @"ifrm.setAttribute\('src', '([^']*)'").Groups[1].Value);
+                int[] filas;
+                using (var libro = new ExcelPackage(new MemoryStream(bytes)))
+                {
+                    ExcelWorksheet datos = libro.Workbook.Worksheets["Datos"];
+                    var lista = (OfficeOpenXml.DataValidation.ExcelDataValidationList)datos.DataValidations.Single();
+                    Assert.Equal("'Fuentes'!$B$2:$B$31", lista.Formula.ExcelFormula);
+                    filas = new[] { marca, otra }.Select(m => Enumerable.Range(2, datos.Dimension.End.Row - 1).Single(f => datos.Cells[f, 1].Text == m)).ToArray();
+                    datos.Cells[filas[0], 7].Value = "Talla número 7";
+                    bytes = libro.GetAsByteArray();
+                }
+                foreach (int f in filas)
+                    Assert.Contains("cambio_dlPersonas=true", Importar(n, bytes, f, f));
+                Assert.Equal("7", (string)XElement.Parse(Personas(marca).Single().campos_user).Attribute("talla"));
+                Assert.Equal("", (string)XElement.Parse(Personas(otra).Single().campos_user).Attribute("talla"));
+            }
+            finally
+            {
+                campos.Eliminar(new Cat_campo_tecnico { id_campo = idCampo, id_tipo_gral = 5 });
+                tipos.Eliminar(new Cat_tipo_columna { id_tipo_columna = tipos.Dato.id_tipo_columna });
+                Borrar(marca);
+                Borrar(otra);
+            }
         }
 
         [Fact]

@@ -128,13 +128,13 @@ namespace Delta_webControl.DynamicData
                                         hojaFuentes.Column(colNumDb + 1).Hidden = true;
                                         hojaFuentes.Cells[1, colNumDb].Value = campoUnir.nombre;
                                         hojaFuentes.Cells[rowMostrarDatos, colNumDb].Value = dato.ObtenerDato(campoUnir.tipo.campo_texto);
-                                        // The list takes the cell's displayed text, so what is
-                                        // picked in the sheet is the text and not the value; the
-                                        // value column next to it links the two.
-                                        valRangoDatos.Formula.Values.Add(hojaFuentes.Cells[rowMostrarDatos, colNumDb].Text);
                                         hojaFuentes.Cells[rowMostrarDatos, colNumDb + 1].Value = dato.ObtenerDato(campoUnir.tipo.campo_valor);
                                         rowMostrarDatos++;
                                     }
+                                    // The list takes the texts from their cells in "Fuentes" (an inline
+                                    // list can't pass 255 characters), so what is picked in the sheet is
+                                    // the text and not the value; the value column next to it links the two.
+                                    valRangoDatos.Formula.ExcelFormula = hojaFuentes.Cells[2, colNumDb, rowMostrarDatos - 1, colNumDb].FullAddressAbsolute;
                                     // Moves past the text and value pair; a source that is not
                                     // enumerable takes no columns.
                                     colNumDb = colNumDb + 2;
