@@ -37,7 +37,7 @@ namespace Pruebas
         public R Espiar<R>(T dato, Func<R> llamada)
         {
             Firma = null;
-            varRecogerValoreSalida = p => { Anotar(); RecogerValoresParametrosSalida(dato); };
+            varRecogerValoresSalida = p => { Anotar(); RecogerValoresParametrosSalida(dato); };
             varGenerarEntidad = dr => { Anotar(); return CrearEntidadBase(dr); };
             return llamada();
         }

@@ -51,7 +51,7 @@ namespace Delta_bussines.Base
         public GenerarEntidad varGenerarEntidad = null;
 
         public delegate void RecogerValoresSalida(params System.Data.SqlClient.SqlParameter[] parametros);
-        public RecogerValoresSalida varRecogerValoreSalida = null;
+        public RecogerValoresSalida varRecogerValoresSalida = null;
 
         #endregion
          
@@ -113,7 +113,7 @@ namespace Delta_bussines.Base
         public SqlConnection Conexion;
         public SqlDatabase Manejador;
         public bool _CerrarConexionManual = false;
-        public bool _CompartirtiendoConexion = false;
+        public bool _CompartiendoConexion = false;
         public bool ManejarTransaccion = false;
 
         public bool CerrarConexionManual {
@@ -125,16 +125,15 @@ namespace Delta_bussines.Base
             }
         }
 
-        public bool CompartiendoConexion { set { _CompartirtiendoConexion = value; } get { return _CompartirtiendoConexion; } }
+        public bool CompartiendoConexion { set { _CompartiendoConexion = value; } get { return _CompartiendoConexion; } }
         /// <summary>
         /// Once the configuration comes from the web settings, those settings decide on their own.
         /// The entity attribute flag counts only while no web configuration is loaded.
         /// </summary>
         public bool ManejarCamposUSERS {
             get {
-                TENTIDAD entidadAux = new TENTIDAD();
-                bool isUserControl = ConfigCamposUsers != null && ConfigCamposUsers.configuracion_web;
-                return (datosEntidad != null && datosEntidad.manejarDataUsers && !isUserControl) || (isUserControl && ConfigCamposUsers.manejar_users);
+                bool esConfiguracionWeb = ConfigCamposUsers != null && ConfigCamposUsers.configuracion_web;
+                return (datosEntidad != null && datosEntidad.manejarDataUsers && !esConfiguracionWeb) || (esConfiguracionWeb && ConfigCamposUsers.manejar_users);
                 
             }
         }
@@ -156,7 +155,7 @@ namespace Delta_bussines.Base
             Conexion = (SqlConnection)Comun.ObtenerDato(Clase, "Conexion");
             Transaccion = (SqlTransaction)Comun.ObtenerDato(Clase, "Transaccion");
             if(Conexion != null){
-                _CompartirtiendoConexion = true;
+                _CompartiendoConexion = true;
                 _CerrarConexionManual = true;
             }
             ObtenerConexion();
@@ -186,8 +185,8 @@ namespace Delta_bussines.Base
         /// </summary>
         public T ObtenerParametro<T>(int posicion, params object[] Datos) {
             try {
-                int TieneDatos = Datos == null ? 0 : Datos.Length;
-                if (posicion >= 0 && posicion < TieneDatos) {
+                int cantidadDatos = Datos == null ? 0 : Datos.Length;
+                if (posicion >= 0 && posicion < cantidadDatos) {
                     return (T)Convert.ChangeType(Datos[posicion], typeof(T));
                 }
                 else {
@@ -249,7 +248,7 @@ namespace Delta_bussines.Base
         }
 
         protected void LiberarDelegados() {
-            varRecogerValoreSalida = null;
+            varRecogerValoresSalida = null;
             varGenerarEntidad = null;
         }
 
@@ -266,7 +265,6 @@ namespace Delta_bussines.Base
             }
             Manejador = null;
             Comando = null;
-            lector = null;
         }
 
         /// <summary>
@@ -274,7 +272,7 @@ namespace Delta_bussines.Base
         /// FinalizarTransaccion() before this call is lost.
         /// </summary>
         public void LiberarConexion() {
-            _CompartirtiendoConexion = false; 
+            _CompartiendoConexion = false; 
             _CerrarConexionManual = false;
             FinalizarTransaccion(false);
             if (Conexion != null) {
@@ -458,17 +456,17 @@ namespace Delta_bussines.Base
                 // When enabled, the first row returned overwrites the entity's properties by
                 // column name, before output parameters are read.
                 if (ActualizarDatosUpdateInsert) {
-                    DataTable dx = EjecutarTabla();
-                    if (dx != null && dx.Rows.Count > 0) {
-                        foreach (DataColumn dc in dx.Columns) { 
-                            Datos.FijarValor(dc.ColumnName, dx.Rows[0][dc.ColumnName]);
+                    DataTable resultado = EjecutarTabla();
+                    if (resultado != null && resultado.Rows.Count > 0) {
+                        foreach (DataColumn dc in resultado.Columns) { 
+                            Datos.FijarValor(dc.ColumnName, resultado.Rows[0][dc.ColumnName]);
                         }
                     }
                 } else { 
                     EjecutarQuery();
                 }
-                if (varRecogerValoreSalida != null) {//Se toma el definido por el usuario
-                    varRecogerValoreSalida();
+                if (varRecogerValoresSalida != null) {//Se toma el definido por el usuario
+                    varRecogerValoresSalida();
                 }
                 else {
                     RecogerValoresParametrosSalida(Datos);
@@ -499,8 +497,8 @@ namespace Delta_bussines.Base
                 InsertarParametros(TIPO_QUERY.ELIMINA, Datos);
                 EjecutarQuery();
 
-                if (varRecogerValoreSalida != null) {//Se toma el definido por el usuario
-                    varRecogerValoreSalida();
+                if (varRecogerValoresSalida != null) {//Se toma el definido por el usuario
+                    varRecogerValoresSalida();
                 }
             }
             catch (Exception ex) {
@@ -689,14 +687,14 @@ namespace Delta_bussines.Base
                 if (parametroInfo.Length > 0 && ((Delta_entidad.Atributos.AttrParametro)parametroInfo[0]).propTipos.Contains(tipo)) {
                     //Es un parametro
                     Delta_entidad.Atributos.AttrParametro parametro = (Delta_entidad.Atributos.AttrParametro)parametroInfo[0];
-                    string norParametro = parametro.propNombreParametro == null ? '@' + propiedad.Name : parametro.propNombreParametro;
+                    string nombreParametro = parametro.propNombreParametro == null ? '@' + propiedad.Name : parametro.propNombreParametro;
                     AgregarParametro(
-                                        norParametro,
+                                        nombreParametro,
                                         parametro.propTipoDato,
                                         propiedad.GetValue(dato, null),
                                         parametro.propPrecision,
                                         tipo == TIPO_QUERY.INSERTA ? parametro.propDireccionPar : ParameterDirection.Input,
-                                        norParametro.Remove(0,1));
+                                        nombreParametro.Remove(0,1));
                     
                 }
             }

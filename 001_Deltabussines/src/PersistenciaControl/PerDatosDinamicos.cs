@@ -117,7 +117,7 @@ namespace Delta_bussines.PersistenciaControl
                         if (campo.id_cat_filtro_campo > 0 && campo.id_cat_filtro_campo != null) {
                             campo.filtro = perFiltro.Obtener(new Cat_filtro_campo() { id_cat_filtro_campo = campo.id_cat_filtro_campo });
                             if (campo.filtro != null) {
-                                campo.editorFiltro = perEditores.Obtener(new Cat_editor() { id_editor = (int)campo.filtro.id_editor });
+                                campo.editorFiltro = perEditores.Obtener(new Cat_editor() { id_editor = campo.filtro.id_editor });
                             }
                         }
                     }
