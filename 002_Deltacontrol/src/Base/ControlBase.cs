@@ -126,7 +126,7 @@ namespace Delta_control.Base
         }
 
         /// <summary>
-        /// Este es el dato actually en tratamiento, para mantanerlo siempre se utilizó este mercanismo, porque 
+        /// Este es el dato actual en tratamiento, para mantanerlo siempre se utilizó este mercanismo, porque 
         /// hay que guardar el dato entre varios request para persisitir los cambios hasta el que el usuario decida finalizar el tratamiento
         /// </summary>
         private D _Dato;
@@ -148,7 +148,7 @@ namespace Delta_control.Base
         //----* Guarda la información del tipo actual, que tiene asociado estra entidad *----
 
         /// <summary>
-        /// Procesa el error, para que su informacion se devuelve hacia the controlador que llama, para que sea catalogado bien el error
+        /// Procesa el error, para que su informacion se devuelve hacia el controlador que llama, para que sea catalogado bien el error
         /// </summary>
         protected internal void ProcesarExcepcion(Exception ex)
         {
@@ -172,7 +172,7 @@ namespace Delta_control.Base
                     Dato = entidad;
 
                 //Obtiene el Dato actual, dada la configuracion del tipo actual
-                Dato = (D)persistencia.Obtener(this.Dato, this.PersistenciaPrimaria);
+                Dato = persistencia.Obtener(this.Dato, this.PersistenciaPrimaria);
 
                 //Indica que sus datos de user están actualizados
                 if (Dato != null)
@@ -379,7 +379,7 @@ namespace Delta_control.Base
         /// <summary>
         /// Finaliza la transaccion y hace un commit o rollback, dependiendo de si Error = true entonces hace lo último 
         /// </summary>
-        /// <param name="Estatus">true = inidca si se hace commit, false = indica si se hace rollback</param>
+        /// <param name="estatus">true = inidca si se hace commit, false = indica si se hace rollback</param>
         public void ConfirmarTransaccion(bool estatus = true)
         {
             // Commit or rollback must happen before the connection is released.
@@ -555,7 +555,7 @@ namespace Delta_control.Base
         /// <summary>
         /// Inserta un nuevo registro a la tabla
         /// </summary>
-        /// <param name="Dato"></param>
+        /// <param name="datos"></param>
         public void Insertar(D datos = null, bool finalizar = true)
         {
             try
@@ -601,7 +601,7 @@ namespace Delta_control.Base
         /// <summary>
         /// Elimina un registro de la tabla, solo si existe ese registro
         /// </summary>
-        /// <param name="Dato"></param>
+        /// <param name="entidad"></param>
         public void Eliminar(D entidad = null, bool finalizar = true)
         {
             try
@@ -687,7 +687,6 @@ namespace Delta_control.Base
         /// Obtiene todos los datos asociados a la lista en renglones (ItemGral), el cual debe tener dadas las configuraciones necesarias y que ya se hayan ejecutado los
         /// métodos necesarios para cargar la información de los campos dinámicos. __se reutiliza ObtenerListadoTablaXML(IDictionary<string, object> datosFiltro)__
         /// </summary>
-        /// <param name="datosFiltro"></param>
         /// <returns></returns>
         public List<ItemGral> ObtenerListadoTablaXML()
         {

@@ -65,7 +65,7 @@ namespace Delta_control.Control_Admin
             }
             catch (Exception ex)
             {
-                // Rollback must come before ProcessarExcepcion, which may rethrow.
+                // Rollback must come before ProcesarExcepcion, which may rethrow.
                 persistencia.FinalizarTransaccion(false);
                 ProcesarExcepcion(ex);
             }
