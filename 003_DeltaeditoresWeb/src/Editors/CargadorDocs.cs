@@ -98,8 +98,8 @@ namespace Delta_editoresWeb.Editors
             {
 
                 String rutaCarpetaRelativa;
-                String xrutaCarpeta = objeto.Page.Server.MapPath(RutaCarpeta);
-                DirectoryInfo dir = new DirectoryInfo(xrutaCarpeta);
+                String rutaCarpetaFisica = objeto.Page.Server.MapPath(RutaCarpeta);
+                DirectoryInfo dir = new DirectoryInfo(rutaCarpetaFisica);
 
                 if (!dir.Exists)
                 {

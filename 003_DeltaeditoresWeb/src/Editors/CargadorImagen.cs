@@ -84,8 +84,8 @@ Localizable(true)
             if (objeto.fl.HasFile)
             {
                 String rutaCarpetaRelativa;
-                String xrutaCarpeta = objeto.Page.Server.MapPath(RutaCarpeta);
-                DirectoryInfo dir = new DirectoryInfo(xrutaCarpeta);
+                String rutaCarpetaFisica = objeto.Page.Server.MapPath(RutaCarpeta);
+                DirectoryInfo dir = new DirectoryInfo(rutaCarpetaFisica);
 
                 if (!dir.Exists)
                 {

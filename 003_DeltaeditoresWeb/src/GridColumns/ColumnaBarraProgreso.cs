@@ -3,8 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using System.Web.UI.WebControls.WebParts;
-using System.Web.UI.WebControls;
 using Fenvimex.Clases;
 
 namespace Delta_editoresWeb.GridColumns
@@ -32,24 +30,24 @@ namespace Delta_editoresWeb.GridColumns
 
         public void InstantiateIn(Control container)
         {
-            LiteralControl ltlinkFinal = new LiteralControl();
-            ltlinkFinal.DataBinding += new EventHandler(linkFinal_DataBinding);
-            container.Controls.Add(ltlinkFinal);
+            LiteralControl ltBarra = new LiteralControl();
+            ltBarra.DataBinding += new EventHandler(ltBarra_DataBinding);
+            container.Controls.Add(ltBarra);
         }
 
-        private void linkFinal_DataBinding(object sender, System.EventArgs e)
+        private void ltBarra_DataBinding(object sender, System.EventArgs e)
         {
-            LiteralControl ltlinkFinal = (LiteralControl)sender;
-            IDataItemContainer container = (IDataItemContainer)ltlinkFinal.NamingContainer;
+            LiteralControl ltBarra = (LiteralControl)sender;
+            IDataItemContainer container = (IDataItemContainer)ltBarra.NamingContainer;
             
-                ltlinkFinal.Page.Header.Controls.Add(Utilerias.CrearLinkCSS(ltlinkFinal.Page, GetType(), "Delta_editoresWeb.Plugins.css.gral.css"));
+                ltBarra.Page.Header.Controls.Add(Utilerias.CrearLinkCSS(ltBarra.Page, GetType(), "Delta_editoresWeb.Plugins.css.gral.css"));
 
                 object Porciento = DataBinder.Eval(container.DataItem, datos.DataField);
                 nombre = datos.DataField + "_" + container.DataItemIndex;
-                ltlinkFinal.Text = "<div id='progressBar_" + nombre + "' class='default'><div></div></div>";
+                ltBarra.Text = "<div id='progressBar_" + nombre + "' class='default'><div></div></div>";
 
                 // One key per row and value: a later binding of the grid (another page) registers its own values.
-                Utilerias.ExecScript(ltlinkFinal.Page, "progress(" + Porciento.ToString() + ", $('#progressBar_" + nombre + "'));", "fijar_valor_" + nombre + "_" + Porciento, true);            
+                Utilerias.ExecScript(ltBarra.Page, "progress(" + Porciento.ToString() + ", $('#progressBar_" + nombre + "'));", "fijar_valor_" + nombre + "_" + Porciento, true);            
 
         }
 

@@ -3,8 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using System.Web.UI.WebControls.WebParts;
-using System.Web.UI.WebControls;
 
 
 namespace Delta_editoresWeb.GridColumns
@@ -23,7 +21,7 @@ namespace Delta_editoresWeb.GridColumns
     public class ItemImagenTemplate : ITemplate
     {
         protected ColumnaFoto datos;
-        Image lblinfo;
+        Image imgInfo;
 
         public ItemImagenTemplate(ColumnaFoto padre)
         {
@@ -35,39 +33,38 @@ namespace Delta_editoresWeb.GridColumns
         public void InstantiateIn(Control container)
         {
             ltlink = new Literal() { Text = "" };
-            Literal ltlink2 = new Literal() { Text = "</a>" };
-            lblinfo = new Image() { Width = 100, Height = 100, ImageAlign = ImageAlign.Middle };
+            Literal ltlinkCierre = new Literal() { Text = "</a>" };
+            imgInfo = new Image() { Width = 100, Height = 100, ImageAlign = ImageAlign.Middle };
             
-            lblinfo.DataBinding += new EventHandler(OnDataBinding);
+            imgInfo.DataBinding += new EventHandler(OnDataBinding);
             ltlink.DataBinding += new EventHandler(ltlink_DataBinding);
 
             container.Controls.Add(ltlink);
-            container.Controls.Add(lblinfo);
-            container.Controls.Add(ltlink2);
+            container.Controls.Add(imgInfo);
+            container.Controls.Add(ltlinkCierre);
         }
 
         void ltlink_DataBinding(object sender, System.EventArgs e)
         {
-            Literal imgEstatus = (Literal)sender;
         }
 
         private void OnDataBinding(object sender, System.EventArgs e)
         {
-            Image imgEstatus = (Image)sender;
+            Image imgFoto = (Image)sender;
             String cssImg = "";
-            object docPredeterminado = null;
-            IDataItemContainer container = (IDataItemContainer)imgEstatus.NamingContainer;
+            object rutaFoto = null;
+            IDataItemContainer container = (IDataItemContainer)imgFoto.NamingContainer;
             GridViewRow padre = container as GridViewRow;
             Control tabla = padre.Parent.Parent;
 
-            docPredeterminado = DataBinder.Eval(container.DataItem, datos.DataField);
+            rutaFoto = DataBinder.Eval(container.DataItem, datos.DataField);
 
-                imgEstatus.ImageUrl = Convert.ToString(docPredeterminado);
+                imgFoto.ImageUrl = Convert.ToString(rutaFoto);
                 cssImg = "img_css_" + datos.DataField + "_" + container.DataItemIndex;
-                imgEstatus.Page.Header.Controls.Add(Fenvimex.Clases.Utilerias.CrearLinkCSS(imgEstatus.Page, GetType(), "Delta_editoresWeb.Plugins.css.colorbox.css"));
-                imgEstatus.Page.ClientScript.RegisterClientScriptInclude(imgEstatus.Page.GetType(), "jcolorbox", imgEstatus.Page.ClientScript.GetWebResourceUrl(GetType(), "Delta_editoresWeb.Plugins.js.jquery.colorbox-min.js"));
-                Fenvimex.Clases.Utilerias.ExecScript(imgEstatus.Page, "$('." + cssImg + "').colorbox({rel:'" + cssImg + "'});", "scriptcolumna" + cssImg, true);
-                ltlink.Text = "<a class='" + cssImg + "' href='" + HttpUtility.HtmlEncode(imgEstatus.ImageUrl.Replace("~/", Fenvimex.Clases.Utilerias.ObtenerHttpServer(imgEstatus.Page))) + "'  >";
+                imgFoto.Page.Header.Controls.Add(Fenvimex.Clases.Utilerias.CrearLinkCSS(imgFoto.Page, GetType(), "Delta_editoresWeb.Plugins.css.colorbox.css"));
+                imgFoto.Page.ClientScript.RegisterClientScriptInclude(imgFoto.Page.GetType(), "jcolorbox", imgFoto.Page.ClientScript.GetWebResourceUrl(GetType(), "Delta_editoresWeb.Plugins.js.jquery.colorbox-min.js"));
+                Fenvimex.Clases.Utilerias.ExecScript(imgFoto.Page, "$('." + cssImg + "').colorbox({rel:'" + cssImg + "'});", "scriptcolumna" + cssImg, true);
+                ltlink.Text = "<a class='" + cssImg + "' href='" + HttpUtility.HtmlEncode(imgFoto.ImageUrl.Replace("~/", Fenvimex.Clases.Utilerias.ObtenerHttpServer(imgFoto.Page))) + "'  >";
             
         }
 
