@@ -205,10 +205,10 @@ namespace Pruebas
             var config = new Cat_tipo_gral { campos = new List<Cat_campo_tecnico> { campo("id_compra", "System.Int32"), campo("monto", "System.Double") } };
             var tabla = new TablasGral { dato = "<tabla><dat id_compra=\"1\" monto=\"5\" /><dat id_compra=\"3\" monto=\"7\" /></tabla>" };
 
-            List<ItemGral> filas = tabla.ObtenerITemsTabla(config, 1, 3, new Dictionary<string, object> { { "id_compra", 3 } });
+            List<ItemGral> filas = tabla.ObtenerItemsTabla(config, 1, 3, new Dictionary<string, object> { { "id_compra", 3 } });
             Assert.Equal(2, Assert.Single(filas).Fila);
             Assert.Equal(7.0, filas[0].ObtenerValor("monto"));
-            Assert.Equal(2, tabla.ObtenerITemsTabla(config, 1, 3).Count);
+            Assert.Equal(2, tabla.ObtenerItemsTabla(config, 1, 3).Count);
         }
     }
 }

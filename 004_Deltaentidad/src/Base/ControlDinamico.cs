@@ -19,14 +19,13 @@ namespace Delta_entidad.Base
         /// </summary>
         public override DynamicMetaObject BindGetMember(GetMemberBinder binder)
         {
-            Expression sejf       = this.Expression;
-            TipoBase value           = (TipoBase)this.Value;
+            Expression self = this.Expression;
             Expression restrictedSelf;
             ConstantExpression name = Expression.Constant(binder.Name);
             // The temp variable receives TryGetValue's out value and is scoped to the returned
             // block.
             ParameterExpression temp = Expression.Variable(typeof(object));
-            MethodCallExpression tryGetMemberCall = Expression.Call(Expression.Convert(sejf, typeof(TipoBase)),
+            MethodCallExpression tryGetMemberCall = Expression.Call(Expression.Convert(self, typeof(TipoBase)),
                          typeof(TipoBase).GetMethod("TryGetValue"), name, temp);
             BlockExpression result = Expression.Block(
                     binder.FallbackGetMember(this).Expression,
@@ -35,24 +34,24 @@ namespace Delta_entidad.Base
                         Expression.Condition(tryGetMemberCall, temp, result));
             // An instance restriction ties the cached rule to this exact object, so each distinct
             // TipoBase instance re-binds on its first access.
-            BindingRestrictions restriction = BindingRestrictions.GetInstanceRestriction(sejf, value);
+            BindingRestrictions restriction = BindingRestrictions.GetInstanceRestriction(self, this.Value);
             return new DynamicMetaObject(restrictedSelf, restriction);
         }
 
         public override DynamicMetaObject BindSetMember(SetMemberBinder binder, DynamicMetaObject value)
         {
-            Expression sejf           = this.Expression;
+            Expression self = this.Expression;
             ConstantExpression name = Expression.Constant(binder.Name);
             // Boxes the value to object so it matches SetValue's parameter. The same boxed
             // expression is returned as the assignment result.
             UnaryExpression expObj = Expression.Convert(value.Expression, typeof(object));
             BlockExpression result = Expression.Block(
-               Expression.Call(Expression.Convert(sejf, typeof(TipoBase)), typeof(TipoBase).GetMethod("SetValue"), name, expObj),
+               Expression.Call(Expression.Convert(self, typeof(TipoBase)), typeof(TipoBase).GetMethod("SetValue"), name, expObj),
                 expObj);
 
             // Unlike get, set uses a type restriction, so one cached rule serves every TipoBase
             // instance.
-            BindingRestrictions restriction = BindingRestrictions.GetTypeRestriction(sejf, typeof(TipoBase));
+            BindingRestrictions restriction = BindingRestrictions.GetTypeRestriction(self, typeof(TipoBase));
 
 
             return new DynamicMetaObject(result, restriction);
@@ -60,9 +59,8 @@ namespace Delta_entidad.Base
 
         public override IEnumerable<string> GetDynamicMemberNames()
         {
-            TipoBase value = (TipoBase)this.Value;
             // Enumerates only the keys held by the instance, not its declared CLR properties.
-            return value.GetKeys();
+            return ((TipoBase)this.Value).GetKeys();
         }
     }
 }

@@ -19,7 +19,6 @@ namespace Delta_entidad.Base
     [Serializable]
     public class TipoBase : ITipo
     {
-        const string nombreLista = "listadoGral";
         private Dictionary<string, Cat_campo_tecnico> varInfoCampo = new Dictionary<string, Cat_campo_tecnico>();
         private Dictionary<string, object> varDinamicas = new Dictionary<string, object>();
         private string _campos_user;
@@ -95,8 +94,7 @@ namespace Delta_entidad.Base
 
         public IEnumerable<string> GetKeys()
         {
-            var keys = this.varDinamicas.Keys;
-            return keys;
+            return this.varDinamicas.Keys;
         }
 
         protected internal DynamicMetaObject GetMetaObject(System.Linq.Expressions.Expression parameter)
@@ -232,7 +230,6 @@ namespace Delta_entidad.Base
         /// <returns></returns>
         public int ObtenerFilaEdicion(Cat_tipo_gral configuracion, Dictionary<string, object> parametros)
         {
-            List<ItemGral> retVal = new List<ItemGral>();
             XmlDocument doc = new XmlDocument();
             object dato = Comun.ObtenerValorPropiedad(this, "dato");
             if (dato == null || string.IsNullOrWhiteSpace(dato.ToString()))
@@ -266,7 +263,7 @@ namespace Delta_entidad.Base
         /// Obtencion de los elementos de la tabla a partir de una configuracion dada de la columna dato
         /// </summary>
         /// <returns></returns>
-        public List<ItemGral> ObtenerITemsTabla(Cat_tipo_gral configuracion, int id_tabla, int id_tipo_tabla, Dictionary<string, object> datosFiltro = null)
+        public List<ItemGral> ObtenerItemsTabla(Cat_tipo_gral configuracion, int id_tabla, int id_tipo_tabla, Dictionary<string, object> datosFiltro = null)
         {
             List<ItemGral> retVal = new List<ItemGral>();
             XmlDocument doc = new XmlDocument();
@@ -307,7 +304,6 @@ namespace Delta_entidad.Base
             if (datosFiltro == null)
                 return true;
 
-            bool ok = true;
             foreach (var k in datosFiltro.Keys)
             {
                 var val = item.ObtenerValor(k);
@@ -331,7 +327,7 @@ namespace Delta_entidad.Base
 
             }
 
-            return ok;
+            return true;
         }
 
         public string SerializarJSON()

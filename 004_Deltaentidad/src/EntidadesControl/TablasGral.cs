@@ -86,12 +86,11 @@ namespace Delta_entidad.EntidadesControl
         {
             ItemGral item = new ItemGral();
 
-            String Dato = this.dato;
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
             // Throws on a null, empty or malformed dato, so a record with no rows cannot be read
             // here.
-            xmlDoc.LoadXml(Dato);
+            xmlDoc.LoadXml(this.dato);
             // FirstChild is taken as the root; an XML declaration or leading comment in dato would
             // become the root instead.
             XmlNode xmlRaiz = xmlDoc.FirstChild;
@@ -110,10 +109,9 @@ namespace Delta_entidad.EntidadesControl
 
         public void EliminarFila(int fila)
         {
-            String Dato = this.dato;
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
-            xmlDoc.LoadXml(Dato);
+            xmlDoc.LoadXml(this.dato);
             XmlNode xmlRaiz = xmlDoc.FirstChild;
             // Out-of-range rows leave dato unchanged, so a failed delete is silent.
             if (fila >= 1) if (fila <= xmlRaiz.ChildNodes.Count)

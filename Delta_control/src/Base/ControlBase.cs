@@ -677,7 +677,7 @@ namespace Delta_control.Base
         public List<ItemGral> ObtenerListadoTablaXML(IDictionary<string, object> datosFiltro)
         {
             if (Dato != null)
-                return Dato.ObtenerITemsTabla(persistencia.ConfigCamposUsers, ((TablasGral)(object)Dato).id_tabla_gral, ((TablasGral)(object)Dato).id_tipo_gral, datosFiltro as Dictionary<string, object>);
+                return Dato.ObtenerItemsTabla(persistencia.ConfigCamposUsers, ((TablasGral)(object)Dato).id_tabla_gral, ((TablasGral)(object)Dato).id_tipo_gral, datosFiltro as Dictionary<string, object>);
 
             // With no current Dato the result is an empty list, never null.
             return new List<ItemGral>();
