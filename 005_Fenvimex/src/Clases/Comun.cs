@@ -97,8 +97,7 @@ namespace Fenvimex.Clases
             {
                 return null;
             }
-            object[] atributos = null;
-            atributos = prop.GetCustomAttributes(typeof(T), false);
+            object[] atributos = prop.GetCustomAttributes(typeof(T), false);
             if (atributos != null && atributos.Length > 0)
             {
                 return (T)atributos[0];
@@ -162,10 +161,10 @@ namespace Fenvimex.Clases
             EventInfo _event = source.GetType().GetEvent(eventName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
             if (_event == null) return;
             // The delegate is the event's (private) backing field in the class that declares it.
-            MulticastDelegate eventdelget = (MulticastDelegate)_event.DeclaringType.GetField(eventName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.GetValue(source);
-            if (eventdelget != null)
+            MulticastDelegate delegadoEvento = (MulticastDelegate)_event.DeclaringType.GetField(eventName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.GetValue(source);
+            if (delegadoEvento != null)
             {
-                foreach (Delegate dEvento in eventdelget.GetInvocationList())
+                foreach (Delegate dEvento in delegadoEvento.GetInvocationList())
                 {
                     dEvento.Method.Invoke(dEvento.Target, parametros);
                 }
@@ -213,13 +212,13 @@ namespace Fenvimex.Clases
         {
             return EjecutarMetodoObjGenerico(objeto.GetType(), metodo, tipo, parametros);
         }
-        public static object EjecutarMetodoObjGenerico(Type objeto, string metodo, Type tipo,params object[] parametros)
+        public static object EjecutarMetodoObjGenerico(Type tipoObjeto, string metodo, Type tipo,params object[] parametros)
         {
-            var _metodo = objeto.GetMethod(metodo);
+            var _metodo = tipoObjeto.GetMethod(metodo);
             if (_metodo != null)
             {
                 _metodo = _metodo.MakeGenericMethod(tipo);
-                return _metodo.Invoke(objeto, (parametros == null || parametros.Count() == 0) ? null : parametros);
+                return _metodo.Invoke(tipoObjeto, (parametros == null || parametros.Count() == 0) ? null : parametros);
             }
             return null;
         }
@@ -378,10 +377,7 @@ namespace Fenvimex.Clases
         /// <returns></returns>
         public static EventInfo ObtenerEvento(object objeto, string nombre)
         {
-            var _evento = objeto.GetType().GetEvent(nombre);
-            if (_evento != null) return _evento;
-           
-            return null;
+            return objeto.GetType().GetEvent(nombre);
         }
 
         public static bool PropiedadDinamica(string propiedad, List<Object> configUsers)
@@ -479,7 +475,7 @@ namespace Fenvimex.Clases
         /// </summary>
         /// <param name="clave"></param>
         /// <returns></returns>
-        public static Object ObtnerValorSesion(System.Web.UI.Page pagina, String clave)
+        public static Object ObtenerValorSesion(System.Web.UI.Page pagina, String clave)
         {
            return pagina.Session[clave];
         }
@@ -501,10 +497,9 @@ namespace Fenvimex.Clases
                     assembly = fullname.Split('.')[0];
                 }
             
-                var type = Assembly.Load(assembly).GetType(name);
-                return type;
+                return Assembly.Load(assembly).GetType(name);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -522,7 +517,7 @@ namespace Fenvimex.Clases
                 if (cadena != null)
                 return int.Parse(cadena.ToString());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return 0;
             }
@@ -578,9 +573,7 @@ namespace Fenvimex.Clases
         /// <returns></returns>
         public static Object ObtenerDefaultTipo(Type tipo)
         {
-            var defaults = typeof(DefaultTipo<>);
-            object generic = CrearInstanciaGenerico(defaults, tipo);
-            return ((dynamic)generic).ObtenerValorDefault();
+            return ((dynamic)CrearInstanciaGenerico(typeof(DefaultTipo<>), tipo)).ObtenerValorDefault();
         }
 
         /// <summary>
@@ -675,11 +668,11 @@ namespace Fenvimex.Clases
 
         public static object CrearInstancia(string nombreCompleto)
         {
-            string[] nombre;
+            string[] partesNombre;
             try
             {
-                nombre = nombreCompleto.Split('.');
-                ObjectHandle objH = Activator.CreateInstance(nombre[0], nombreCompleto);
+                partesNombre = nombreCompleto.Split('.');
+                ObjectHandle objH = Activator.CreateInstance(partesNombre[0], nombreCompleto);
                 return objH.Unwrap();
             }
             catch
@@ -715,7 +708,7 @@ namespace Fenvimex.Clases
                 return obHndl.Unwrap();
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw new Exception(string.Format("No existe el tipo {1} en el ensamblado {0}, revise la configuración de la entidad.", dll,tipo)); 
                     

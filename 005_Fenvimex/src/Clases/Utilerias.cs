@@ -50,10 +50,10 @@ namespace Fenvimex.Clases
 
         public static TA ObtenerAtributoPropiedad<TA>(System.Type tipo) where TA : Attribute
         {
-            IEnumerable<Object> atributosAuditoria = tipo.GetCustomAttributes(true).Where(e => e.GetType() == typeof(TA));
-            if (atributosAuditoria.Count() > 0)
+            IEnumerable<Object> atributos = tipo.GetCustomAttributes(true).Where(e => e.GetType() == typeof(TA));
+            if (atributos.Count() > 0)
             {
-                return (TA)atributosAuditoria.First();
+                return (TA)atributos.First();
             }
             else
                 return null;
@@ -202,7 +202,7 @@ namespace Fenvimex.Clases
             {
                 return JsonConvert.SerializeObject(Objeto);
             }
-            catch (Exception ex) 
+            catch (Exception) 
             {
                 // A serialization failure gives an empty string, which GuardarClase then stores as
                 // an empty hidden value.
@@ -271,14 +271,7 @@ namespace Fenvimex.Clases
         {
             if (nombre == null)
                 nombre = "script1";
-            StringBuilder sb = new StringBuilder();
-            sb.Append("<script type=\"text/javascript\"  language=\"javascript\">");
-            sb.Append("<!--  ");
-            sb.Append(vscript);
-            sb.Append(" //]]>");
-            sb.Append("</script>");
-            // Only vscript is registered, not the wrapped text in sb; the last argument true lets
-            // ASP.NET add the script tags itself.
+            // The last argument true lets ASP.NET add the script tags itself.
             pagina.Page.ClientScript.RegisterStartupScript(pagina.GetType(), nombre, vscript, true);
         }
 
@@ -295,18 +288,10 @@ namespace Fenvimex.Clases
         public static void ExecScript(System.Web.UI.Page pagina, String vscript, string nombre, Boolean agregarTry = false)
         {
             if (nombre == null) nombre = "script1";
-            StringBuilder sb = new StringBuilder();
             vscript = vscript.Replace("\n", "");
-            sb.Append("<script type=\"text/javascript\"  language=\"javascript\">");
-            // The wrapped script in sb is never used; vscript is registered, inside try/catch when
-            // agregarTry is set. Newlines are stripped before registration, so a script that relies
-            // on line breaks to end statements must use semicolons.
-            sb.Append("<!--  ");
-            if (agregarTry) sb.Append("try{");
-            sb.Append(vscript);
-            if (agregarTry) sb.Append("}catch(ex){}");
-            sb.Append(" //]]>");
-            sb.Append("</script>");
+            // vscript is registered, inside try/catch when agregarTry is set. Newlines are stripped
+            // before registration, so a script that relies on line breaks to end statements must
+            // use semicolons.
             System.Web.UI.ScriptManager.RegisterStartupScript(pagina, pagina.GetType(), nombre, agregarTry ? "try{" + vscript + "}catch(ex){}" : vscript, true);
         }
 
@@ -340,7 +325,7 @@ namespace Fenvimex.Clases
         public static HtmlLink CrearLinkCSS(System.Web.UI.Page pagina, System.Type tipo, string css)
         {
             HtmlLink hl = new HtmlLink();
-            hl.Href = hl.Href = pagina.ClientScript.GetWebResourceUrl(tipo, css);
+            hl.Href = pagina.ClientScript.GetWebResourceUrl(tipo, css);
             hl.Attributes.Add("rel", "stylesheet");
             hl.Attributes.Add("type", "text/css");
             return hl;
@@ -586,14 +571,13 @@ namespace Fenvimex.Clases
 
         public static void EscribirStream(Stream origen, Stream destino, Int32 tamBuffer=10000)
         {
-            int tam = tamBuffer;
-            byte[] buffer = new byte[tam];
+            byte[] buffer = new byte[tamBuffer];
             origen.Position = 0;
             // The loop ends by position, so a source whose Read returns 0 before Length is reached
             // would loop forever.
             while (origen.Position < origen.Length)
             {
-                int byteRead = origen.Read(buffer, 0, tam);
+                int byteRead = origen.Read(buffer, 0, tamBuffer);
                 destino.Write(buffer, 0, byteRead);
             }
         }

@@ -273,7 +273,7 @@ namespace Delta_webControl.DynamicData
                 //Cargar el codigo necesario
                 ImprimirFunciones(id);
 
-                _ctrl = Comun.ObtnerValorSesion(this.Page, "control" + id);
+                _ctrl = Comun.ObtenerValorSesion(this.Page, "control" + id);
                 if (_ctrl == null)
                 {
                     try
@@ -394,7 +394,7 @@ namespace Delta_webControl.DynamicData
                         }
                     }
                     else if (EntidadEdicion == null)
-                        EntidadEdicion = Comun.ObtnerValorSesion(this.Page, "entidad" + id);
+                        EntidadEdicion = Comun.ObtenerValorSesion(this.Page, "entidad" + id);
 
                     
                     //Comprobar si la entidad a editar YA EXISTE PERO ES UNA TABLA GENERAL FALLARA
