@@ -21,10 +21,10 @@ namespace Delta_webControl
             string fileContent = string.Empty;
             Type type = GetType();
             string nameContent = type.Name + ".aspx";
-            Stream vr = Assembly.GetExecutingAssembly().GetManifestResourceStream(type, nameContent);
-            using (StreamReader fs = new StreamReader(vr))
+            Stream recurso = Assembly.GetExecutingAssembly().GetManifestResourceStream(type, nameContent);
+            using (StreamReader lector = new StreamReader(recurso))
             {
-                fileContent = fs.ReadToEnd();
+                fileContent = lector.ReadToEnd();
             }
             {
                 Control item = this.Page.ParseControl(fileContent);

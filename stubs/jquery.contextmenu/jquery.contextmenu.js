@@ -1,7 +1,7 @@
 /*
  * Stand-in for the jQuery context menu plugin that the grid's emitted script calls; no package
  * registry serves it. Embedded in Delta_webControl as "Delta_webControl.js.jquery.contextmenu.js".
- * Only what Delta_grid.4.cs calls:
+ * Only what Delta_grid.Configuracion.cs calls:
  *   $(selector).contextmenu({ width, items: [{ icon, text, alias, type, action }], onShow: function (menu) {...} }, id);
  *   menu.applyrule({ name, disable: true, items: [alias, ...] });
  * A right click on the element opens the menu at the pointer. type 'splitLine' is a separator,

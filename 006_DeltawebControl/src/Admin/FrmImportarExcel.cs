@@ -46,7 +46,7 @@ namespace Delta_webControl.Admin
         /// <summary>
         /// evento de carga del formulario, 
         /// instancia la entidad y 
-        /// a√±ade los controles a la pantalla
+        /// añade los controles a la pantalla
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -185,7 +185,7 @@ namespace Delta_webControl.Admin
                                 // The column letter is taken from the row-1 address, for example
                                 // "C1" becomes "C". The field definition is rewritten, so later
                                 // rows reuse that letter directly.
-                                if (_c.columna_doc == "ORDEN") _c.columna_doc = hoja.Cells[1, (int)_c.orden].Address.Replace("1", "").Trim();
+                                if (_c.columna_doc == "ORDEN") _c.columna_doc = hoja.Cells[1, _c.orden].Address.Replace("1", "").Trim();
                                 string valor = hoja.Cells[_c.columna_doc + i.ToString()].Text.Trim();
 
                                 //caso especial para los booleanos
@@ -194,8 +194,7 @@ namespace Delta_webControl.Admin
                                     // Only "VERDADERO" or "1" (any case) become true. Any other
                                     // non-empty text becomes false. Empty cells are left as they
                                     // are.
-                                    bool tmp = valor.ToUpper() == "VERDADERO" || valor.ToUpper() == "1";
-                                    valor = tmp.ToString();
+                                    valor = (valor.ToUpper() == "VERDADERO" || valor.ToUpper() == "1").ToString();
                                 }
 
                                 if (!String.IsNullOrWhiteSpace(_c.tipo.data_source))
@@ -207,7 +206,7 @@ namespace Delta_webControl.Admin
                                 // means no limit.
                                 if (_c.tamanio > 0 && valor.Length > _c.tamanio)
                                 {
-                                    valor = valor.Substring(0, (int)_c.tamanio);
+                                    valor = valor.Substring(0, _c.tamanio);
                                 }
 
                                 _reg.FijarValor(_c.nombre, valor);
@@ -231,14 +230,13 @@ namespace Delta_webControl.Admin
                         {
                             if (!String.IsNullOrWhiteSpace(_c.columna_doc) && !_c.solo_lectura && _c.editable)
                             {
-                                if (_c.columna_doc == "ORDEN") _c.columna_doc = hoja.Cells[1, (int)_c.orden].Address.Replace("1", "").Trim();
+                                if (_c.columna_doc == "ORDEN") _c.columna_doc = hoja.Cells[1, _c.orden].Address.Replace("1", "").Trim();
                                 string valor = hoja.Cells[_c.columna_doc + i.ToString()].Text;
 
                                 //caso especial para los booleanos
                                 if (_c.tipo_editor.editor.Contains("CHECK") && !String.IsNullOrWhiteSpace(valor))
                                 {
-                                    bool tmp = valor.ToUpper() == "VERDADERO" || valor.ToUpper() == "1";
-                                    valor = tmp.ToString();
+                                    valor = (valor.ToUpper() == "VERDADERO" || valor.ToUpper() == "1").ToString();
                                 }
                                 if (!String.IsNullOrWhiteSpace(_c.tipo.data_source))
                                 {
@@ -246,7 +244,7 @@ namespace Delta_webControl.Admin
                                 }
                                 if (_c.tamanio > 0 && valor.Length > _c.tamanio)
                                 {
-                                    valor = valor.Substring(0, (int)_c.tamanio);
+                                    valor = valor.Substring(0, _c.tamanio);
                                 }
                                 Dato.FijarValor(_c.nombre, valor);
                             }
@@ -283,7 +281,7 @@ namespace Delta_webControl.Admin
         /// <param name="hoja_fuente">hoja de excel con los datos fuente</param>
         /// <param name="valor">valor del campo a buscar en la hoja</param>
         /// <param name="campo">nombre del campo a buscar</param>
-        /// <returns>dato que concuerda con [valor, campo] en la hoja de calculo, el campo debe estar en alguna columna de la hoja de calculo (primer parametro indica el tama√±o del par)</returns>
+        /// <returns>dato que concuerda con [valor, campo] en la hoja de calculo, el campo debe estar en alguna columna de la hoja de calculo (primer parametro indica el tamaño del par)</returns>
         protected string ObtenerValorClave(ExcelWorksheet hoja_fuente, string valor, string campo)
         {
             // With no "Fuentes" sheet the raw cell text passes through unchanged.
@@ -312,8 +310,7 @@ namespace Delta_webControl.Admin
 
                 for (int i = 2; i <= hoja_fuente.Dimension.End.Row; i++)
                 {
-                    object tmp = hoja_fuente.Cells[i, columna].Value;
-                    if (tmp != null && hoja_fuente.Cells[i, columna].Text == valor)
+                    if (hoja_fuente.Cells[i, columna].Value != null && hoja_fuente.Cells[i, columna].Text == valor)
                     {
                         // The value to return sits in the next column to the right, in the same
                         // row. Matching uses the cell's text, the one the sheet's list offers, so a

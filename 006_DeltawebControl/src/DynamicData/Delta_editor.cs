@@ -42,7 +42,7 @@ namespace Delta_webControl.DynamicData
         {
             get
             {
-                return (AttEntidad)Comun.ObtenerAtributoEntidad<AttEntidad>(Tipo);
+                return Comun.ObtenerAtributoEntidad<AttEntidad>(Tipo);
             }
         }
 
@@ -201,7 +201,7 @@ namespace Delta_webControl.DynamicData
         /// <summary>
         /// Parametros de consulta
         /// </summary>
-        public Dictionary<string, object> ParametrosConsuta
+        public Dictionary<string, object> ParametrosConsulta
         {
             get
             {
@@ -316,7 +316,7 @@ namespace Delta_webControl.DynamicData
         /// </summary>
         public void LimpiarDatos()
         {
-            ParametrosConsuta = null;
+            ParametrosConsulta = null;
             // For the general table the loaded table is kept and only the selected row is cleared.
             // For any other type the edited entity is dropped.
             if (EntidadEdicion != null && EntidadEdicion.GetType() == typeof(TablasGral))
@@ -425,7 +425,7 @@ namespace Delta_webControl.DynamicData
                 if (!this.Page.IsPostBack || actualizar)
                 {
                     //si existen parametros de busqueda.
-                    if (ParametrosConsuta != null && ParametrosConsuta.Count > 0)
+                    if (ParametrosConsulta != null && ParametrosConsulta.Count > 0)
                     {
                         if (Tipo != typeof(TablasGral))
                         {
@@ -433,7 +433,7 @@ namespace Delta_webControl.DynamicData
                             object entidad = Comun.CrearInstancia(Tipo);
                             // The decrypted search values are copied onto an empty entity, which
                             // the controller then uses as the lookup key.
-                            Comun.RellenarEntidad(ParametrosConsuta, entidad);
+                            Comun.RellenarEntidad(ParametrosConsulta, entidad);
                             //obtener datos
                             Comun.EjecutarMetodoObj(_ctrl, "Obtener", new object[] { entidad });
                             //guardar la entidad en seccion
@@ -442,7 +442,7 @@ namespace Delta_webControl.DynamicData
                         else
                         {
                             //verificar la fila a editar
-                            FilaEdicion = (EntidadEdicion as TablasGral).ObtenerFilaEdicion(ConfiguracionUser, ParametrosConsuta);
+                            FilaEdicion = (EntidadEdicion as TablasGral).ObtenerFilaEdicion(ConfiguracionUser, ParametrosConsulta);
                         }
                     }
 

@@ -237,23 +237,10 @@ namespace Delta_webControl.DynamicData
                 UpdatePanel1.ContentTemplateContainer.Controls.Add(HEntidadMaster);
                 UpdatePanel1.ContentTemplateContainer.Controls.Add(HEntidadActual);
 
-                // Of these triggers, only the one for the Nuevo button is added to the update
-                // panel.
-                AsyncPostBackTrigger ctrl1 = new AsyncPostBackTrigger();
-                AsyncPostBackTrigger btnAplicarFiltrosTrigger = new AsyncPostBackTrigger();
-                AsyncPostBackTrigger btnLimpiarFiltrosTrigger = new AsyncPostBackTrigger();
-                AsyncPostBackTrigger gridtrigger = new AsyncPostBackTrigger();
-
-                gridtrigger.ControlID = grdRegistros.ID;
-                gridtrigger.EventName = "RowDeleting";
-
-                ctrl1.ControlID = btnNuevo.ID;
-                ctrl1.EventName = "Click";
-                btnAplicarFiltrosTrigger.ControlID = btnAplicarFiltro.ID;
-                btnAplicarFiltrosTrigger.EventName = "Click";
-                btnLimpiarFiltrosTrigger.ControlID = btnLimpiaFiltro.ID;
-                btnLimpiarFiltrosTrigger.EventName = "Click";
-                UpdatePanel1.Triggers.Add(ctrl1);
+                AsyncPostBackTrigger btnNuevoTrigger = new AsyncPostBackTrigger();
+                btnNuevoTrigger.ControlID = btnNuevo.ID;
+                btnNuevoTrigger.EventName = "Click";
+                UpdatePanel1.Triggers.Add(btnNuevoTrigger);
                 this.Controls.Add(lbltitulo);
                 this.Controls.Add(HClaves);
                 this.Controls.Add(UpdatePanel1);
@@ -387,11 +374,11 @@ namespace Delta_webControl.DynamicData
                 if ((EdoControl == null))
                     EdoControl = new StateDeltaGrid();
 
-                return ((StateDeltaGrid)EdoControl).EstatusUI; ;
+                return EdoControl.EstatusUI;
             }
             set
             {
-                ((StateDeltaGrid)EdoControl).EstatusUI = value;
+                EdoControl.EstatusUI = value;
             }
         }
 
@@ -412,7 +399,7 @@ namespace Delta_webControl.DynamicData
                     {
                         _CtrlDato = Fenvimex.Clases.Comun.CrearInstanciaGenerico(typeof(Delta_control.Base.ControlBase<>), new Type[] { _tipo_dato });
                         _CtrlDato.CargarConfiguracionUser(null, IdTipoGral > 0 ? IdTipoGral : (int?)null);
-                        ((StateDeltaGrid)EdoControl).DatosConfiguracionDinamica = ((Delta_entidad.EntidadesControl.Cat_tipo_gral)(_CtrlDato.InformacionUsers));
+                        EdoControl.DatosConfiguracionDinamica = ((Delta_entidad.EntidadesControl.Cat_tipo_gral)(_CtrlDato.InformacionUsers));
                         this.Page.Session["control" + ID_COMPONENTE] = _CtrlDato;
                     }
 
@@ -515,7 +502,7 @@ namespace Delta_webControl.DynamicData
                     if (!configWeb)
                         return AtributosEntidad.operaciones.Contains(Fenvimex.Estaticos.Enumerados.TIPO_OPERACION_GRID.EDITAR);
 
-                    return ((ConfiguracionUser.operaciones).Exists(op => op.id_operacion == 2));
+                    return ((ConfiguracionUser.operaciones).Exists(op => op.id_operacion == (int)Fenvimex.Estaticos.Enumerados.TIPO_OPERACION_GRID.EDITAR));
                 }
                 else
                 {
@@ -534,7 +521,7 @@ namespace Delta_webControl.DynamicData
                 {
                     if (Utilerias.DefinicionEstatusUI(EstatusUI[Fenvimex.Estaticos.Enumerados.TIPO_OPERACION_GRID.FILTRAR]))
                     {
-                        return ((ConfiguracionUser.operaciones).Exists(op => op.id_operacion == 7));
+                        return ((ConfiguracionUser.operaciones).Exists(op => op.id_operacion == (int)Fenvimex.Estaticos.Enumerados.TIPO_OPERACION_GRID.FILTRAR));
                     }
                     else
                         return false;
@@ -558,7 +545,7 @@ namespace Delta_webControl.DynamicData
                     if (!configWEB)
                         return AtributosEntidad.operaciones.Contains(Fenvimex.Estaticos.Enumerados.TIPO_OPERACION_GRID.ELIMINAR);
 
-                    return ((ConfiguracionUser.operaciones).Exists(op => op.id_operacion == 3));
+                    return ((ConfiguracionUser.operaciones).Exists(op => op.id_operacion == (int)Fenvimex.Estaticos.Enumerados.TIPO_OPERACION_GRID.ELIMINAR));
                 }
                 else
                 {

@@ -46,8 +46,8 @@ namespace Delta_webControl.Handlers
             }
             else
             {
-                object ren = Comun.ObtenerTipo(_tipo_dato.Assembly.GetName(true).Name, _tipo_dato.FullName);
-                _ctrl = Comun.CrearInstanciaGenerico(typeof(ControlBase<>), new Type[] { ren.GetType() });
+                object entidad = Comun.ObtenerTipo(_tipo_dato.Assembly.GetName(true).Name, _tipo_dato.FullName);
+                _ctrl = Comun.CrearInstanciaGenerico(typeof(ControlBase<>), new Type[] { entidad.GetType() });
             }
 
             btnCargar.Click += new EventHandler(btnCargar_Click);
@@ -154,7 +154,7 @@ namespace Delta_webControl.Handlers
                                         {
                                             if(ct.columna_doc == "ORDEN")
                                             {
-                                                ct.columna_doc = xl_sheet.Cells[1, (int)ct.orden].Address.Replace("1", "").Trim();
+                                                ct.columna_doc = xl_sheet.Cells[1, ct.orden].Address.Replace("1", "").Trim();
                                             }
                                             valor = xl_sheet.Cells[ct.columna_doc + j.ToString()].Text.Trim();
                                             if ((ct.tipo.tipo_codigo).ToUpper().Contains("BOOL") && !string.IsNullOrWhiteSpace(valor))
@@ -169,7 +169,7 @@ namespace Delta_webControl.Handlers
                                             {
                                                 if (valor.Length > ct.tamanio)
                                                 {
-                                                    valor = valor.Substring(0, (int)ct.tamanio);
+                                                    valor = valor.Substring(0, ct.tamanio);
                                                 }
                                             }
                                             ng.FijarValor(ct.nombre, valor);
@@ -192,7 +192,7 @@ namespace Delta_webControl.Handlers
                                     {
                                         if (ct.columna_doc == "ORDEN")
                                         {
-                                            ct.columna_doc = xl_sheet.Cells[1, (int)ct.orden].Address.Replace("1", "").Trim();
+                                            ct.columna_doc = xl_sheet.Cells[1, ct.orden].Address.Replace("1", "").Trim();
                                         }
                                         valor = xl_sheet.Cells[ct.columna_doc + j.ToString()].Text;
                                         // A field taken from the entity's attributes has no type code.
@@ -208,7 +208,7 @@ namespace Delta_webControl.Handlers
                                         {
                                             if (valor.Length > ct.tamanio)
                                             {
-                                                valor = valor.Substring(0, (int)ct.tamanio);
+                                                valor = valor.Substring(0, ct.tamanio);
                                             }
                                         }
                                         o.FijarValor(ct.nombre, valor);

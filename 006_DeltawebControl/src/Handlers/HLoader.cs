@@ -41,9 +41,9 @@ namespace Delta_webControl.Handlers
                 }
 
                 if (url.StartsWith("METHOD:")){                    
-                    MethodInfo archivoInfo = this.GetType().GetMethod(url.Replace("METHOD:", ""));
-                    if (archivoInfo != null){
-                        archivoInfo.Invoke(this, null);
+                    MethodInfo metodoInfo = this.GetType().GetMethod(url.Replace("METHOD:", ""));
+                    if (metodoInfo != null){
+                        metodoInfo.Invoke(this, null);
                     }
                 }
                 else{

@@ -27,19 +27,19 @@ namespace Delta_webControl.Templates
         private void OnDataBinding(object sender, EventArgs e)
         {           
             Control c = (Control)sender;
-            var valoresMPI = System.Configuration.ConfigurationManager.AppSettings["rutaCargador"];           
+            var rutaCargador = System.Configuration.ConfigurationManager.AppSettings["rutaCargador"];           
             object dataValue = null;
 
             IDataItemContainer dataItemContainer = (IDataItemContainer)c.NamingContainer;
-            var Datos = (dataItemContainer as GridViewRow).Parent.Parent as GridView;
-            var tag = Utilerias.ObtenerValorGET(Datos.Page, "tag");
+            var grid = (dataItemContainer as GridViewRow).Parent.Parent as GridView;
+            var tag = Utilerias.ObtenerValorGET(grid.Page, "tag");
 
-            if (valoresMPI != null){
-                valoresMPI = valoresMPI.Replace("~/", Utilerias.ObtenerHttpServer(c.Page));
+            if (rutaCargador != null){
+                rutaCargador = rutaCargador.Replace("~/", Utilerias.ObtenerHttpServer(c.Page));
                 var idcolumna = Utilerias.RellenarVariablesEntidad(dataItemContainer.DataItem, "{id_tipo_columna}");
 
                 dataValue = DataBinder.Eval(dataItemContainer.DataItem, datos.DataField);                
-                (sender as LiteralControl).Text = "<span style='cursor:pointer;' onClick=\"MostrarVentana('Tipo de datos','" + valoresMPI + "?url=" + Utilerias.Encriptar("Delta_webControl.Admin.FrmListaTipos", ConfigProy.claveKey) + "&cl=" + Utilerias.Encriptar(idcolumna, ConfigProy.claveKey) + "&tag=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(tag)) + "'); \" class='Enlace'>" + HttpUtility.HtmlEncode(Convert.ToString(dataValue)) + "</span>";
+                (sender as LiteralControl).Text = "<span style='cursor:pointer;' onClick=\"MostrarVentana('Tipo de datos','" + rutaCargador + "?url=" + Utilerias.Encriptar("Delta_webControl.Admin.FrmListaTipos", ConfigProy.claveKey) + "&cl=" + Utilerias.Encriptar(idcolumna, ConfigProy.claveKey) + "&tag=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(tag)) + "'); \" class='Enlace'>" + HttpUtility.HtmlEncode(Convert.ToString(dataValue)) + "</span>";
             }else{
                 dataValue = DataBinder.Eval(dataItemContainer.DataItem, datos.DataField);
                 (sender as LiteralControl).Text = HttpUtility.HtmlEncode(Convert.ToString(dataValue));

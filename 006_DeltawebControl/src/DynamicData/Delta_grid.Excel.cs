@@ -33,15 +33,12 @@ namespace Delta_webControl.DynamicData
     {
         private void btnEditarExcel_Click(object sender, EventArgs e)
         {
-            FileStream fs = null;
-            string archivoEditar = ID_COMPONENTE + "_edit.xlsx";
             dynamic ListaEditar = null;
             int colNumDb = 2;
             int numFuenteDatos = 0;
             try
             {
                 MostrarGrid(false, null, false);
-                var stream = new MemoryStream();
                 ExcelPackage excel = new ExcelPackage();
                 var hoja = excel.Workbook.Worksheets.Add("Datos");
                 var hojaFuentes = excel.Workbook.Worksheets.Add("Fuentes");
@@ -74,7 +71,7 @@ namespace Delta_webControl.DynamicData
                                 // Replace strips every "1", so a position whose letters sit beside
                                 // a digit 1 in the address is not split this way. The field object
                                 // is changed in place, so the data pass below finds a real letter.
-                                campoUnir.columna_doc = hoja.Cells[1, (int)campoUnir.orden].Address.Replace("1", "").Trim();
+                                campoUnir.columna_doc = hoja.Cells[1, campoUnir.orden].Address.Replace("1", "").Trim();
                             }
                             hoja.Cells[campoUnir.columna_doc + 1.ToString()].Value = campoUnir.titulo;
 
@@ -193,7 +190,7 @@ namespace Delta_webControl.DynamicData
                                 {
                                     if (campoUnir.columna_doc == "ORDEN")
                                     {
-                                        campoUnir.columna_doc = hoja.Cells[1, (int)campoUnir.orden].Address.Replace("1", "").Trim();
+                                        campoUnir.columna_doc = hoja.Cells[1, campoUnir.orden].Address.Replace("1", "").Trim();
                                     }
                                     if (campoUnir.tipo_editor.grid_formato != null)
                                     {
@@ -245,14 +242,6 @@ namespace Delta_webControl.DynamicData
                 // A failure is shown in the error label and not thrown on.
                 lblError.Text = "No se logro generar el archivo:" + Utilerias.getMsgError(ex);
             }
-            finally
-            {
-                if (fs != null)
-                {
-                    fs.Close();
-                    fs = null;
-                }
-            }
         }
 
         private void PaginaBase_LoadComplete(object sender, EventArgs e)
@@ -260,7 +249,7 @@ namespace Delta_webControl.DynamicData
             Utilerias.CerrarNotificacionesModal(this.Page);
         }
 
-        public void dijuarBotones(GridView grid)
+        public void DibujarBotones(GridView grid)
         {
         }
     }

@@ -25,7 +25,6 @@ namespace Delta_webControl.DynamicData
     using Delta_webrender;
     using Delta_webrender.Dynamic;
     using Delta_webControl.Seguridad;
-    using dicHash = System.Collections.Hashtable;
     
     public partial class Delta_grid : System.Web.UI.WebControls.WebControl, System.Web.UI.INamingContainer
     {
@@ -58,25 +57,25 @@ namespace Delta_webControl.DynamicData
 
                 string objOrigen = codigo[2];//El origen en este caso es la propiedad, dejando en el origen el objeto PADRE
                 string tipoOrigen = codigo[1];
-                object valoObjeto = this;                
+                object valorObjeto = this;                
 
                 // The path is resolved from this grid, one segment at a time. For example "A.B"
                 // reads A from the grid and then B from that result.
                 foreach (string p in objOrigen.Split('.'))
                 {
-                    valoObjeto = Comun.ObtenerDato(valoObjeto, p);
+                    valorObjeto = Comun.ObtenerDato(valorObjeto, p);
                     // A null segment stops the walk, and the token is left in the text unchanged.
-                    if (valoObjeto == null) break;
+                    if (valorObjeto == null) break;
                 }
 
-                if (valoObjeto != null)
+                if (valorObjeto != null)
                 {
                     // Dates are always written as dd/MM/yyyy, whatever the current culture is.
-                    if (valoObjeto is DateTime)
+                    if (valorObjeto is DateTime)
                     {
-                        valoObjeto = Comun.Convertir<DateTime>(valoObjeto).ToString("dd/MM/yyyy");
+                        valorObjeto = Comun.Convertir<DateTime>(valorObjeto).ToString("dd/MM/yyyy");
                     }
-                    variable = variable.Replace(v, valoObjeto.ToString());
+                    variable = variable.Replace(v, valorObjeto.ToString());
                 }
             }
 

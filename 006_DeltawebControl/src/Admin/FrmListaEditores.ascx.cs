@@ -33,11 +33,11 @@ namespace Delta_webControl.Admin
                 this.dlEditores.PermitirEdicion = Delta_grid.ObtenerEstatusGlobales(PERMISOS_GLOBALES.LISTA_EDITORES_EDITAR, estadosPermisos);
                 this.dlEditores.PermitirEliminar = Delta_grid.ObtenerEstatusGlobales(PERMISOS_GLOBALES.LISTA_EDITORES_BORRAR, estadosPermisos);
 
-                int id_editor_minor = Comun.Convertir<int>( Utilerias.DesEncriptar(Utilerias.ObtenerValorGET(this.Page, "cl"),ConfigProy.claveKey));
-                if (id_editor_minor > 0)
+                int id_editor = Comun.Convertir<int>( Utilerias.DesEncriptar(Utilerias.ObtenerValorGET(this.Page, "cl"),ConfigProy.claveKey));
+                if (id_editor > 0)
                 {
                     this.dlEditores.ParametrosFiltroLista = new System.Collections.Generic.Dictionary<string, object>();
-                    this.dlEditores.ParametrosFiltroLista["id_editor"] = id_editor_minor;
+                    this.dlEditores.ParametrosFiltroLista["id_editor"] = id_editor;
                 }
             }
             catch (Exception ex)

@@ -16,7 +16,7 @@ namespace Delta_webControl.DynamicData
 {
     public partial class Delta_grid : WebControl, INamingContainer
     {
-        #region "Medotodos"
+        #region "Metodos"
 
         /// <summary>
         /// Loads the grid's list, reloading when actualizar is true or caching is disabled,
@@ -100,15 +100,15 @@ namespace Delta_webControl.DynamicData
             grdRegistros.DataSource = ControlDato.ListaATabla(MostrarFiltro, DatoFiltroPanel, TablaControles?.listaCamposDibujar, ParametrosFiltroLista);
             AttEntidad attDatoAdd = Utilerias.ObtenerAtributoPropiedad<AttEntidad>(TipoBaseControl) ?? AtributosEntidad;
 
-            var ev = attDatoAdd != null ? attDatoAdd.keys : "";
+            var claves = attDatoAdd != null ? attDatoAdd.keys : "";
             // Dynamic lists use "Fila" as the key expression instead of the entity attribute's
             // keys.
             if (EsDinamico)
-                ev = "Fila";
+                claves = "Fila";
             Nullable<bool> permiteEditar = null;
             if (PermiteSeleccionar && attDatoAdd.operaciones.Contains(Fenvimex.Estaticos.Enumerados.TIPO_OPERACION_GRID.SIN_SELECCION) == false)
                 permiteEditar = PermiteSeleccionar;
-            ctrlGrid.AplicarFormatoGrid(this.Page, this.GetType(), tipoCTRL, grdRegistros, ev, Comun.ObtenerValorPropiedad<Cat_tipo_gral>(ControlDato, "InformacionUsers"),
+            ctrlGrid.AplicarFormatoGrid(this.Page, this.GetType(), tipoCTRL, grdRegistros, claves, Comun.ObtenerValorPropiedad<Cat_tipo_gral>(ControlDato, "InformacionUsers"),
                 EdicionMem, EliminarMem, permiteEditar, attDatoAdd.operaciones);
             if (!(Page.IsPostBack || Page.IsCallback) || actualizar || soloActualizarBotones)
             {

@@ -17,7 +17,6 @@ using Delta_entidad.Base;
 using Delta_webrender;
 using System.Reflection;
 using System.Linq.Expressions;
-using ex = Microsoft.CSharp.RuntimeBinder.RuntimeBinderException;
 
 namespace Delta_webControl.DynamicData
 {
@@ -94,13 +93,13 @@ namespace Delta_webControl.DynamicData
         /// Recargar la grid solo cuando los cambios son directamente a la base.
         /// Si en la pagina se llaman funciones de actualizar contenido de la grid, con FiltrarDatos() es suficiente
         /// </summary>
-        public void RecargarLista(bool soloActulizarBotones = false)
+        public void RecargarLista(bool soloActualizarBotones = false)
         {
 
             // Clearing the selection first stops a stale row index from pointing at a different
             // record after the reload.
             grdRegistros.SelectedIndex = -1;
-            MostrarGrid(true, null, soloActulizarBotones);
+            MostrarGrid(true, null, soloActualizarBotones);
             this.UPanel.Update();
         }
 
@@ -137,8 +136,7 @@ namespace Delta_webControl.DynamicData
                 {
                     foreach (var param in method.GetParameters())
                     {
-                        var d = param.DefaultValue;
-                        defParam.Add(d);
+                        defParam.Add(param.DefaultValue);
                     }
                     parametros = defParam.ToArray();
                 }

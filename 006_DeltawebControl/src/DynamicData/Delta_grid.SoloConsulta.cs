@@ -28,15 +28,15 @@ namespace Delta_webControl.DynamicData
 			// A ClaveTipoTabla of zero or less is passed as -1.
 			Comun.EjecutarMetodoObjGet(ControlDato, "CargarConfiguracionUser", null, ClaveTipoTabla > 0 ? ClaveTipoTabla : -1);
 
-			var _PermisoUser = (Cat_tipo_gral)Comun.ObtenerValorPropiedad(ControlDato, "InformacionUsers");
+			var informacionUsers = (Cat_tipo_gral)Comun.ObtenerValorPropiedad(ControlDato, "InformacionUsers");
 
 			// A configured user query replaces any Query_Ejecutar set earlier, even when it is
 			// empty.
-			if (_PermisoUser != null) Query_Ejecutar = _PermisoUser.consulta;
+			if (informacionUsers != null) Query_Ejecutar = informacionUsers.consulta;
 
 			// Throws only when both are missing; with user settings present, an empty query still
 			// reaches EjecutarComando.
-			if (string.IsNullOrWhiteSpace(Query_Ejecutar) && _PermisoUser == null)
+			if (string.IsNullOrWhiteSpace(Query_Ejecutar) && informacionUsers == null)
 			{
 				throw new Exception("No se ha configurado un Query para rellenar la tabla");
 			}
@@ -44,9 +44,9 @@ namespace Delta_webControl.DynamicData
 			var _Data = (DataTable)Comun.EjecutarMetodoObjGet(ControlDato, "EjecutarComando", Query_Ejecutar, MostrarFiltro, DatoFiltroPanel, TablaControles?.listaCamposDibujar, ParametrosFiltroLista);
 
 			// Grid formatting is applied only when the user settings define at least one column.
-			if (_PermisoUser != null && _PermisoUser.campos != null && _PermisoUser.campos.Count > 0)
+			if (informacionUsers != null && informacionUsers.campos != null && informacionUsers.campos.Count > 0)
 			{
-				ctrlGrid.AplicarFormatoGrid(this.Page, this.GetType(), TipoBaseControl, grdRegistros, null, _PermisoUser, false, false, null, new TIPO_OPERACION_GRID[0]);
+				ctrlGrid.AplicarFormatoGrid(this.Page, this.GetType(), TipoBaseControl, grdRegistros, null, informacionUsers, false, false, null, new TIPO_OPERACION_GRID[0]);
 			}
 
 			grdRegistros.DataSource = _Data.DefaultView;

@@ -58,7 +58,7 @@ namespace Delta_webControl.DynamicData
 
                 this.Page.ClientScript.RegisterClientScriptInclude(this.Page.GetType(), "jcontexmenu", this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "Delta_webControl.js.jquery.contextmenu.js"));
                 btnLimpiaFiltro.Enabled = DatoFiltroPanel != null;
-                dijuarBotones(grdRegistros);
+                DibujarBotones(grdRegistros);
                 lblError.Text = "";
                 if (ControlDato == null)
                 {

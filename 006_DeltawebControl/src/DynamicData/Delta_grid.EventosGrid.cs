@@ -150,7 +150,6 @@ namespace Delta_webControl.DynamicData
         protected void grdRegistros_RowDataBound(object sender, GridViewRowEventArgs e)
         {
 
-            var misDatos = (IList)((GridView)sender).DataSource;
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
                 foreach (DataControlFieldCell celda in e.Row.Cells)
@@ -282,7 +281,7 @@ namespace Delta_webControl.DynamicData
                 }
                 // The linked grid gets a clone, so changes there do not alter this grid's current
                 // entity.
-                dg.EntidadMaster = (Delta_entidad.Base.TipoBase)Fenvimex.Clases.Comun.ClonarEntidad( (Delta_entidad.Base.TipoBase)EntidadActual);
+                dg.EntidadMaster = (Delta_entidad.Base.TipoBase)Fenvimex.Clases.Comun.ClonarEntidad(EntidadActual);
                 dg.ConfigurarUI();
                 // The linked grid's update panel is refreshed explicitly so it redraws during a
                 // partial postback.
