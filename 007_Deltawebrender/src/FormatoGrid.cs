@@ -144,7 +144,7 @@ namespace Delta_webrender
                 grid.DataKeyNames = keys.Split(',');
             }
 
-            if (operaciones.Length > 0 || operaciones.Length > 0)
+            if (operaciones.Length > 0)
             {
                 CommandField comandos = new CommandField();
                 comandos.ButtonType = ButtonType.Image;
@@ -154,7 +154,7 @@ namespace Delta_webrender
                 comandos.ShowEditButton = operaciones.Contains(TIPO_OPERACION_GRID.EDITAR) && (permiso_editar.HasValue ? permiso_editar.Value : true);
                 comandos.ShowCancelButton = comandos.ShowEditButton;
                 comandos.ShowDeleteButton = operaciones.Contains(TIPO_OPERACION_GRID.ELIMINAR) && (permite_eliminar.HasValue ? permite_eliminar.Value : true);
-                comandos.ShowSelectButton = operaciones.Contains(TIPO_OPERACION_GRID.SELEECIONAR) && (permiso_seleccionar.HasValue ? permiso_seleccionar.Value : true);
+                comandos.ShowSelectButton = operaciones.Contains(TIPO_OPERACION_GRID.SELECCIONAR) && (permiso_seleccionar.HasValue ? permiso_seleccionar.Value : true);
 
                 // Pagina is used dynamically and must expose ClientScript. The images are resolved
                 // as web resources against the assembly of tipo.

@@ -197,17 +197,17 @@ namespace Delta_webrender.Dynamic
                 {
                     foreach (dynamic config in configUsers)
                     {
-                        bool editabe = false;
+                        bool editable = false;
                         if (ValidacionDibujarConfig == null)
                         {
-                            editabe = config.editable;
+                            editable = config.editable;
                         }
                         else
                         {
-                            editabe = ValidacionDibujarConfig.Invoke(config);
+                            editable = ValidacionDibujarConfig.Invoke(config);
                         }
 
-                        if (editabe)
+                        if (editable)
                         {
                             this.camposDibujar.Insert(0, config);
                         }
@@ -747,9 +747,9 @@ namespace Delta_webrender.Dynamic
                 // Dependency format: "campo|evento" entries separated by commas. For example,
                 // "estado|SelectedIndexChanged" makes the estado control post back and refresh
                 // this panel. Each entry needs the "|evento" part.
-                foreach (string idCs in infoCampo.dependencia.Split(','))
+                foreach (string idDependiente in infoCampo.dependencia.Split(','))
                 {
-                    string[] infodepende = idCs.Split('|');
+                    string[] infodepende = idDependiente.Split('|');
                     // Dependencies on fields not yet created, or not drawn at all, are silently
                     // ignored.
                     if (ctrlCreados[infodepende[0]] != null)
@@ -802,7 +802,7 @@ namespace Delta_webrender.Dynamic
             // required, or indexing throws.
             string[] datosmetodo = datosCampo.tipo.data_source.Split('|');
             string NombreEnsamblado = datosmetodo[0];
-            string campo_observador = datosmetodo[1];
+            string NombreClase = datosmetodo[1];
             string NombreMetodo = datosmetodo[2];
             string propiedadResultado = null;
             if (datosmetodo.Length > 3)
@@ -850,22 +850,22 @@ namespace Delta_webrender.Dynamic
             object objeto = null;
             // The form "Tipo=Arg1,Arg2" creates a closed generic type. The '=' part must come
             // first, because the arguments are split on ','.
-            if (campo_observador.Contains("="))
+            if (NombreClase.Contains("="))
             {
                 List<Type> tiDatosGenericos = new List<Type>();
-                string datosGenericos = campo_observador.Split('=')[1];
+                string datosGenericos = NombreClase.Split('=')[1];
                 foreach (string tpgen in datosGenericos.Split(','))
                 {
                     tiDatosGenericos.Add(Comun.ObtenerTipoPorNombreEnsamblado(tpgen));
                 }
                 objeto = Comun.CrearInstanciaGenerico(
-                    Comun.ObtenerTipoPorNombreEnsamblado(campo_observador.Split('=')[0]),
+                    Comun.ObtenerTipoPorNombreEnsamblado(NombreClase.Split('=')[0]),
                     tiDatosGenericos.ToArray()
                     );
             }
             else
             {
-                objeto = Comun.ObtenerTipo(NombreEnsamblado, campo_observador);
+                objeto = Comun.ObtenerTipo(NombreEnsamblado, NombreClase);
 
             }
 
@@ -1063,9 +1063,9 @@ namespace Delta_webrender.Dynamic
 
             // This trailing row collects HiddenField editors, which have no title or comment row.
             // It is added last.
-            TableRow controlPanel = new TableRow();
+            TableRow filaControlesPanel = new TableRow();
             TableCell celdaControlesPanel = new TableCell();
-            controlPanel.Cells.Add(celdaControlesPanel);
+            filaControlesPanel.Cells.Add(celdaControlesPanel);
 
             #region Obtiene todas las propiedades
 
@@ -1202,7 +1202,7 @@ namespace Delta_webrender.Dynamic
                             if (!(newControl is HiddenField))
                             {
                                 //creando tabla
-                                TableRow dr_campo = CrearFIla(NombrePropiedad);
+                                TableRow dr_campo = CrearFila(NombrePropiedad);
 
 
                                 dr_campo.Cells.Add(CrearCelda("titulo_" + NombrePropiedad, cm.titulo));
@@ -1230,7 +1230,7 @@ namespace Delta_webrender.Dynamic
                 }
             }
 
-            tbCaptura.Rows.Add(controlPanel);
+            tbCaptura.Rows.Add(filaControlesPanel);
             // This check runs after the table has been built. The exception counts editable fields
             // even when none of them was drawn, and the empty panel row remains in the table.
             if (campos == 0)
@@ -1239,7 +1239,7 @@ namespace Delta_webrender.Dynamic
             }
         }
 
-        public static TableRow CrearFIla(String id)
+        public static TableRow CrearFila(String id)
         {
             TableRow fila = new TableRow();
             fila.ID = "tb_" + id;

@@ -293,7 +293,7 @@ namespace Delta_webControl.DynamicData
                 {
                     // The row ID uses the current row count, so each inserted row gets a different
                     // suffix within the same build.
-                    tbFiltro.Rows.AddAt(tbFiltro.Rows.Count - 1, TablaUI.CrearFIla(this.ID + "_fila_controles" + tbFiltro.Rows.Count.ToString()));
+                    tbFiltro.Rows.AddAt(tbFiltro.Rows.Count - 1, TablaUI.CrearFila(this.ID + "_fila_controles" + tbFiltro.Rows.Count.ToString()));
                     col = 0;
                 }
             }

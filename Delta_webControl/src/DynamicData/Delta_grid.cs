@@ -204,8 +204,8 @@ namespace Delta_webControl.DynamicData
 
                 // Row order matters. Index 0 holds the filter controls and index 1 holds the
                 // buttons that are added below.
-                tbFiltro.Rows.Add(Delta_webrender.Dynamic.TablaUI.CrearFIla(this.ID + "_fila_controles"));
-                tbFiltro.Rows.Add(Delta_webrender.Dynamic.TablaUI.CrearFIla(this.ID + "_fila_botones"));
+                tbFiltro.Rows.Add(Delta_webrender.Dynamic.TablaUI.CrearFila(this.ID + "_fila_controles"));
+                tbFiltro.Rows.Add(Delta_webrender.Dynamic.TablaUI.CrearFila(this.ID + "_fila_botones"));
 
                 ltPanelFiltro = new Literal() { Text = "<div class='TituloPanelFiltro' id='titFiltro_{0}'>Filtro de datos</div>" };
                 this.btnAplicarFiltro.Click += new System.EventHandler(this.btnFiltro_Click);
