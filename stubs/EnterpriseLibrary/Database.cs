@@ -1,6 +1,6 @@
 // Stand-in for Microsoft.Practices.EnterpriseLibrary.Data (Enterprise Library Data Access Block),
 // which no package registry serves. Only the members that Delta_bussines (PerConfig) and
-// DeltaGeneradorEntidad (clases.cs) call; the work is handed on to ADO.NET. Without a
+// DeltaGeneradorEntidad (Conexion_BD.cs) call; the work is handed on to ADO.NET. Without a
 // transaction each call opens its own connection from the connection string and closes it (a
 // reader closes it when it is closed); with one, the call runs on the transaction's connection.
 using System;

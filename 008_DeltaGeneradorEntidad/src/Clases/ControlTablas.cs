@@ -26,7 +26,7 @@ namespace DeltaGeneradorEntidad.Clases
                 // the command without text.
                 ConfigurarComando(Memoria.valorConfig("metodoBD"), CommandType.Text);
 
-                return EjecutarTabla() as DataTable;
+                return EjecutarTabla();
             }
             catch (Exception error)
             {
@@ -79,7 +79,7 @@ namespace DeltaGeneradorEntidad.Clases
 
                 ConfigurarComando(Memoria.valorConfig("metodoTB"), CommandType.Text);
 
-                return (DataTable)EjecutarTabla();
+                return EjecutarTabla();
             }
             catch (Exception error)
             {
@@ -109,7 +109,7 @@ namespace DeltaGeneradorEntidad.Clases
                 AgregarParametro("esquema", SqlDbType.VarChar, esquema, 50);
                 AgregarParametro("tabla", SqlDbType.VarChar, nombre_tabla, 50);
 
-                return (DataTable)EjecutarTabla();
+                return EjecutarTabla();
             }
             catch (Exception error)
             {
@@ -137,7 +137,7 @@ namespace DeltaGeneradorEntidad.Clases
                 // The "metodoColumnas" query gets only the table name, with no schema.
                 AgregarParametro("tabla", SqlDbType.VarChar, nombre_tabla, 50);
 
-                return (DataTable)EjecutarTabla();
+                return EjecutarTabla();
             }
             catch (Exception error)
             {

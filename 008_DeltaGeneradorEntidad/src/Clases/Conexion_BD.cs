@@ -275,9 +275,6 @@ namespace DeltaGeneradorEntidad.Clases
             // before ConfigurarComando.
             Manejador = null;
             Comando = null;
-            // Only the local copy is cleared; the caller's reference to the reader keeps its
-            // value.
-            lector = null;
         }
 
         /// <summary>
