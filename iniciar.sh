@@ -8,7 +8,7 @@ set -e
 RAIZ=$(cd "$(dirname "$0")" && pwd)
 RUN=$RAIZ/run
 SITIO010=$RAIZ/010_SitioRenlaTec/src
-SITIO009=$RAIZ/009_DeltaGridv2Imp/src
+SITIO009=$RAIZ/DeltaGrid_v2_Imp/src
 
 detener() {
     for f in "$RUN/nginx.pid" "$RUN/fcgi-010.pid" "$RUN/fcgi-009.pid"; do
