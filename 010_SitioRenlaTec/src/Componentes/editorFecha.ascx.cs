@@ -46,7 +46,7 @@ namespace SitioRenlaTec.Componentes
 			set { this.ViewState["formato"] = value; }
 		}
 
-		public DateTime? FechaSeleccioanda
+		public DateTime? FechaSeleccionada
 		{
 			// Parses the text with Comun.Convertir; an empty box is expected to give null.
 			get { return Comun.Convertir<DateTime?>(txt_fecha.Text); }

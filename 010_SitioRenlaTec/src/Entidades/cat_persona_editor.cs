@@ -44,12 +44,12 @@ namespace SitioRenlaTec.Entidades
 
 		private DateTime? _fecha_nacimiento;
 		/// <summary>
-		/// The editor binds through FechaSeleccioanda and sets formatoJQuery to dd/mm/yy and
+		/// The editor binds through FechaSeleccionada and sets formatoJQuery to dd/mm/yy and
 		/// formato to dd/MM/yyyy, so the picker and server parsing agree.
 		/// </summary>
 		[AttPropiedad("Fecha de nacimiento", true, false, false, true, TIPO_EDITOR.EditBox, "Formato de la fecha es dd/mm/yyyy", 3)]
 		[AttrParametro(SqlDbType.DateTime, 23, null, ParameterDirection.Input, TIPO_QUERY.Consulta)]
-		[AttEditor("SitioRenlaTec", "~/Componentes/editorFecha.ascx", "FechaSeleccioanda", "SitioRenlaTec", "SitioRenlaTec.Componentes.ColumnaGridFecha", null, "formatoJQuery|dd/mm/yy,formato|dd/MM/yyyy")]
+		[AttEditor("SitioRenlaTec", "~/Componentes/editorFecha.ascx", "FechaSeleccionada", "SitioRenlaTec", "SitioRenlaTec.Componentes.ColumnaGridFecha", null, "formatoJQuery|dd/mm/yy,formato|dd/MM/yyyy")]
 		public DateTime? fecha_nacimiento
 		{
 			get { return _fecha_nacimiento; }

@@ -33,7 +33,6 @@ namespace SitioRenlaTec.Handler
                 resultado.AppendLine("</a></li>"); 
             }
 			ltImagenes.Text = resultado.ToString();
-            WebClient wc = new WebClient();
             string servidor = System.Configuration.ConfigurationManager.AppSettings["servidorImagenes"] ?? "http://demo.example/";
             // The gallery server's photos of the same group join the list, unless that server is this site (its photos are
             // the ones above); a server that does not answer leaves the page with its own list.
@@ -41,7 +40,7 @@ namespace SitioRenlaTec.Handler
             {
                 try
                 {
-                    ltImagenes.Text += wc.DownloadString(servidor + "Handler/HImagenes.ashx?grupo=" + HttpUtility.UrlEncode(grupo));
+                    ltImagenes.Text += new WebClient().DownloadString(servidor + "Handler/HImagenes.ashx?grupo=" + HttpUtility.UrlEncode(grupo));
                 }
                 catch (WebException) { }
             }
