@@ -7,7 +7,7 @@
 set -e
 RAIZ=$(cd "$(dirname "$0")" && pwd)
 RUN=$RAIZ/run
-SITIO010=$RAIZ/010_SitioRenlaTec/src
+SITIO010=$RAIZ/SitioRenlaTec/src
 SITIO009=$RAIZ/DeltaGrid_v2_Imp/src
 
 detener() {
