@@ -80,8 +80,8 @@ namespace Delta_webControl.DynamicData
                                 // The type is looked up again by assembly name and full name, and
                                 // the generic argument is taken from the runtime type of the
                                 // object that comes back, not from _tipo_dato itself.
-                                object CTipoEnsamblado = Comun.ObtenerTipo(_tipo_dato.Assembly.GetName(true).Name, _tipo_dato.FullName);
-                                ctrl_base = Comun.CrearInstanciaGenerico(typeof(ControlBase<>), new Type[] { CTipoEnsamblado.GetType() });
+                                object entidad = Comun.ObtenerTipo(_tipo_dato.Assembly.GetName(true).Name, _tipo_dato.FullName);
+                                ctrl_base = Comun.CrearInstanciaGenerico(typeof(ControlBase<>), new Type[] { entidad.GetType() });
                             }
                         }
                         if (ctrl_base == null)

@@ -310,10 +310,10 @@ namespace Delta_webControl.DynamicData
             // reset.
             ConfigurarDatos(false);
 
-            var mostrarC = ((ConfiguracionUser != null) && ConfiguracionUser.configuracion_web);
+            var configWeb = ((ConfiguracionUser != null) && ConfiguracionUser.configuracion_web);
             // The title comes from user configuration only when web configuration is enabled and
             // the title is not blank; otherwise lbltitulo keeps its current text.
-            if (mostrarC && (!string.IsNullOrWhiteSpace(ConfiguracionUser.titulo)))
+            if (configWeb && (!string.IsNullOrWhiteSpace(ConfiguracionUser.titulo)))
             {
                 lbltitulo.Text = ConfiguracionUser.titulo;
             }
